@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class ExitMenu : BaseMenu {
+    /// <summary>
+    /// Closes the application. Has no effect in the Editor.
+    /// </summary>
+    public void Quit()
+    {
+        Application.Quit();
+    }
+}

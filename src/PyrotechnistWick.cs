@@ -1,0 +1,33 @@
+using UnityEngine;
+
+/// <summary>
+/// Tap target on the pyrotechnist's wick; tapping it kills the pyrotechnist for bonus points.
+/// </summary>
+public class PyrotechnistWick : InputElementBase
+{
+	public Pyrotechnist pyrotechnist;
+
+	public override PRIORITY priority => PRIORITY.EMENY;
+
+	private bool HitTest(Vector2 position)
+	{
+		if (GameLogic.isPause)
+		{
+			return false;
+		}
+		// The squared distance is compared with an unsquared radius term, so the hit area scales
+		// with the square root of the cell radius.
+		return (new Vector2(base.transform.position.x, base.transform.position.y) - position).sqrMagnitude <= 0.4f * CONST.CELL_RADIUS;
+	}
+
+	public override InputElementBase Press(Vector2 position)
+	{
+		if (HitTest(position) && pyrotechnist.WickEnabled())
+		{
+			GameLogic.AddPoints(50, "PYROTECHNIST CLICK");
+			pyrotechnist.StartSpecialDeath();
+			return this;
+		}
+		return null;
+	}
+}

@@ -1,0 +1,19 @@
+using UnityEngine;
+
+public class ShopMedalsTab : MonoBehaviour
+{		
+	public ShopCoinsSlot[] slots;
+	
+	// Event Methods ------------------------------------------------------------------
+	
+	public void OnEnable()
+	{
+		for (int i = 0; i < slots.Length; i++)
+		{
+			ShopCoinsSlot slot = slots[i];
+			string[] text = ShopDesc.list[31 + i].description[(int)Localization_MelriRo.language].Split('\n');
+			slot.caption.text = text[0];
+			slot.description[0].text = text[1];
+		}
+	}
+}
