@@ -1,0 +1,152 @@
+// Stand-in for the Google Play billing plug-in (GoogleIAB, GoogleIABManager, GooglePurchase): called members only;
+// answers unpaid unless a test sets GoogleIAB.answerPaid. Answers come, as from the store, on the next frame
+// through GoogleIABManager's events.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class GooglePurchase {
+	public enum GooglePurchaseState {
+		Purchased
+	}
+
+	public string productId;
+	public GooglePurchaseState purchaseState;
+	public string originalJson;
+	public string signature;
+}
+
+public class GoogleSkuInfo {
+	public string productId;
+	public string price;
+}
+
+// Receives the store's answers and raises them as events on the frame after the request.
+public class GoogleIABManager : MonoBehaviour {
+	public static event Action<List<GooglePurchase>, List<GoogleSkuInfo>> queryInventorySucceededEvent;
+	public static event Action<string, string> purchaseCompleteAwaitingVerificationEvent;
+	public static event Action<GooglePurchase> purchaseSucceededEvent;
+	public static event Action<string> purchaseFailedEvent;
+	public static event Action<GooglePurchase> consumePurchaseSucceededEvent;
+	public static event Action<string> consumePurchaseFailedEvent;
+
+	private static GoogleIABManager _instance;
+	private static List<Action> _answers = new List<Action>();
+
+	private static void Answer(Action answer) {
+		_answers.Add(answer);
+		if (_instance == null) {
+			GameObject go = new GameObject("GoogleIABManager");
+			DontDestroyOnLoad(go);
+			_instance = go.AddComponent<GoogleIABManager>();
+		}
+	}
+
+	private void Update() {
+		List<Action> answers = new List<Action>(_answers);
+		_answers.Clear();
+		foreach (Action answer in answers) {
+			answer();
+		}
+	}
+
+	// Answers still waiting when the listener object goes (the host's reset) are dropped with it.
+	private void OnDestroy() {
+		_answers.Clear();
+	}
+
+	internal static void AnswerInventory(List<GooglePurchase> purchases, List<GoogleSkuInfo> skus) {
+		Answer(() => {
+			if (queryInventorySucceededEvent != null) {
+				queryInventorySucceededEvent(purchases, skus);
+			}
+		});
+	}
+
+	internal static void AnswerPurchaseSucceeded(GooglePurchase purchase) {
+		Answer(() => {
+			if (purchaseCompleteAwaitingVerificationEvent != null) {
+				purchaseCompleteAwaitingVerificationEvent(purchase.originalJson, purchase.signature);
+			}
+			if (purchaseSucceededEvent != null) {
+				purchaseSucceededEvent(purchase);
+			}
+		});
+	}
+
+	internal static void AnswerPurchaseFailed(string error) {
+		Answer(() => {
+			if (purchaseFailedEvent != null) {
+				purchaseFailedEvent(error);
+			}
+		});
+	}
+
+	internal static void AnswerConsumeSucceeded(GooglePurchase purchase) {
+		Answer(() => {
+			if (consumePurchaseSucceededEvent != null) {
+				consumePurchaseSucceededEvent(purchase);
+			}
+		});
+	}
+
+	internal static void AnswerConsumeFailed(string error) {
+		Answer(() => {
+			if (consumePurchaseFailedEvent != null) {
+				consumePurchaseFailedEvent(error);
+			}
+		});
+	}
+}
+
+public class GoogleIAB {
+	// Set only by a test's own call: purchases then succeed instead of being cancelled.
+	public static bool answerPaid = false;
+
+	// Products bought and not yet consumed in this run.
+	private static Dictionary<string, GooglePurchase> _owned = new Dictionary<string, GooglePurchase>();
+
+	public static void init(string publicKey) {
+		Debug.Log("[GoogleIAB] init");
+	}
+
+	// Answers with a blank-priced entry for each asked product and no purchases.
+	public static void queryInventory(string[] skus) {
+		Debug.Log("[GoogleIAB] queryInventory " + string.Join(", ", skus));
+		List<GoogleSkuInfo> infos = new List<GoogleSkuInfo>();
+		foreach (string sku in skus) {
+			GoogleSkuInfo info = new GoogleSkuInfo();
+			info.productId = sku;
+			info.price = string.Empty;
+			infos.Add(info);
+		}
+		GoogleIABManager.AnswerInventory(new List<GooglePurchase>(), infos);
+	}
+
+	public static void purchaseProduct(string sku) {
+		Debug.Log("[GoogleIAB] purchaseProduct " + sku + (answerPaid ? ": paid" : ": not paid"));
+		if (!answerPaid) {
+			GoogleIABManager.AnswerPurchaseFailed("User canceled. (response: -1005:User cancelled)");
+			return;
+		}
+		GooglePurchase purchase = new GooglePurchase();
+		purchase.productId = sku;
+		purchase.purchaseState = GooglePurchase.GooglePurchaseState.Purchased;
+		purchase.originalJson = "{\"productId\":\"" + sku + "\",\"purchaseState\":0}";
+		purchase.signature = string.Empty;
+		_owned[sku] = purchase;
+		GoogleIABManager.AnswerPurchaseSucceeded(purchase);
+	}
+
+	public static void consumeProduct(string sku) {
+		GooglePurchase purchase;
+		if (sku != null && _owned.TryGetValue(sku, out purchase)) {
+			_owned.Remove(sku);
+			Debug.Log("[GoogleIAB] consumeProduct " + sku);
+			GoogleIABManager.AnswerConsumeSucceeded(purchase);
+		} else {
+			Debug.Log("[GoogleIAB] consumeProduct " + sku + ": not owned");
+			GoogleIABManager.AnswerConsumeFailed("Item not owned: " + sku);
+		}
+	}
+}
