@@ -8,7 +8,7 @@ using com.amazon.device.iap.cpt;
 
 public class AM_Purchase
 {
-	public static event Action<string[]> productPricesReceived;
+	public static Action<string[]> productPricesReceived;
 
 	private static bool _wasInit = false;
 
@@ -98,6 +98,20 @@ public class AM_Purchase
 		_purchaseResultCallback = null;
 	}
 
+	// Prices in the order of _items; a product the store did not list gets an empty price.
+	private static void ProductDataResponseListener(GetProductDataResponse args)
+	{
+		string[] prices = new string[_items.Length];
+		for(int i = 0; i < _items.Length; i++)
+		{
+			prices[i] = args.ProductDataMap.ContainsKey(_items[i]) ? args.ProductDataMap[_items[i]].Price : string.Empty;
+		}
+		if(productPricesReceived != null)
+		{
+			productPricesReceived(prices);
+		}
+	}
+
 	protected static Action<object, Action<bool>> _validationPurchase;
 
 	protected static string _publicKey;
@@ -116,6 +130,27 @@ public class AM_Purchase
 		}
 		_initResultCallback += callback;
 		_wasBought = new bool[_items.Length];
+		if(!_initCallbackWasAdded)
+		{
+			_initCallbackWasAdded = true;
+			GoogleIABManager.purchaseSucceededEvent += purchaseSucceededEvent;
+			GoogleIABManager.purchaseCompleteAwaitingVerificationEvent += purchaseCompleteAwaitingVerificationEvent;
+			GoogleIABManager.purchaseFailedEvent += purchaseFailedEvent;
+			GoogleIABManager.consumePurchaseSucceededEvent += consumePurchaseSucceededEvent;
+			GoogleIABManager.consumePurchaseFailedEvent += consumePurchaseFailedEvent;
+			AmazonIapV2Impl.Instance.AddPurchaseResponseListener(PurchaseResponseListener);
+			AmazonIapV2Impl.Instance.AddGetPurchaseUpdatesResponseListener(UpdatesResponseListener);
+			AmazonIapV2Impl.Instance.AddGetProductDataResponseListener(ProductDataResponseListener);
+		}
+		if(!string.IsNullOrEmpty(_publicKey))
+		{
+			GoogleIAB.init(_publicKey);
+		}
+		else
+		{
+			AmazonIapV2Impl.Instance.GetPurchaseUpdates(new ResetInput(){Reset = true});
+			AmazonIapV2Impl.Instance.GetProductData(new SkusInput(){Skus = new List<string>(_items)});
+		}
 		return AM_INIT_ERROR.OK;
 	}
 

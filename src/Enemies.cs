@@ -238,7 +238,7 @@ public class Enemies : MonoBehaviour {
 			((AeroEnemy)e)._id = (int)type - (int)ENEMY_TYPE.AERO_CUCUMBERS;
 		} else if (type == ENEMY_TYPE.CARROT_BOMBER_GADGET || type == ENEMY_TYPE.CARROT_BOMBER_COIN) {
 			e = Instantiate(Prefabs.enemyPrefabs[(int)ENEMY_TYPE.CARROT_BOMBER]);
-			((CarrotBomber)e).boxType = (type == ENEMY_TYPE.CARROT_BOMBER_GADGET ? CARROT_BOX_TYPE.GADGET : CARROT_BOX_TYPE.COIN);
+			((CarrotBomber)e).boxType = (type == ENEMY_TYPE.CARROT_BOMBER_GADGET ? CARROT_BOX_TYPE.GADGET : CARROT_BOX_TYPE.COINS);
 		} else {
 			e = Instantiate(Prefabs.enemyPrefabs[(int)type]);
 		}

@@ -95,6 +95,7 @@ public class GameLogic : MonoBehaviour
 	{
 		PreStartLevel(true);
 		Pause();
+		ShowBannerWaiting();
 	}
 
 	public static bool lifeSpent

@@ -581,7 +581,7 @@ public class JumpEnemy : BaseEnemy {
 						// This is the velocity gained after falling for the DEATH animation's
 						// length, so DEATH_LOOP continues the fall in a straight line at that
 						// speed.
-						_startDeathVelocity = CONST.GRAVITY * animLength[(int) JUMP_ENEMY_ANIM.DEATH];
+						_startDeathVelocity = CONST.GRAVITY * animLength[(int) JUMP_ENEMY_ANIM.DEATH_START];
 					}
 
 					break;
@@ -707,7 +707,7 @@ public class JumpEnemy : BaseEnemy {
 	protected virtual void StartSpecialEnd()
 	{
 		_phase = JUMP_ENEMY_PHASE.SPECIAL_END;
-		PlayAnim((int) JUMP_ENEMY_ANIM.SPC_END, _time);
+		PlayAnim((int) JUMP_ENEMY_ANIM.SPECIAL_END, _time);
 	}
 
 	protected virtual void ChangeTarget(int target)
@@ -724,7 +724,7 @@ public class JumpEnemy : BaseEnemy {
 		base.StartAttack();
 
 		_phase = JUMP_ENEMY_PHASE.ATTACK_START;
-		PlayAnim((int) JUMP_ENEMY_ANIM.ATTACK, _time);
+		PlayAnim((int) JUMP_ENEMY_ANIM.ATTACK_START, _time);
 	}
 
 	protected virtual void StartEscape()
@@ -781,7 +781,7 @@ public class JumpEnemy : BaseEnemy {
 			_startDeathVelocity = Vector3.zero;
 			_time               = 0;
 			_phase              = JUMP_ENEMY_PHASE.DEATH_START;
-			PlayAnim((int) JUMP_ENEMY_ANIM.DEATH, _time);
+			PlayAnim((int) JUMP_ENEMY_ANIM.DEATH_START, _time);
 		}
 	}
 

@@ -2,8 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System;
 using UnityEngine.UI;
-using Invert.StringEncryption;
-using Chinese;
 
 /// <summary>
 /// Main menu: sound toggle, shop badge, social login state and ad banner handling.
@@ -39,7 +37,7 @@ public class MainMenu : BaseMenu {
 		OnFBChangeState(Singleton<RequestsServer>.Instance.state);
         // Icon 0 is always hidden; of icons 1 and 2 only one stays, chosen by platform.
         socialIcons[0].SetActive(false);
-        if(MelriRo_Platform.current==PLATFORM.cafebazaar){
+        if(MelriRo_Platform.current==PLATFORM.AndroidAlternative){
             socialIcons[2].SetActive(false);
         }else{
             socialIcons[1].SetActive(false);

@@ -77,7 +77,7 @@ public class MelriRo_Progress {
     public static void Init() {
         Debug.Log( "Init progress" );
         if( _achievements == null ) {
-            if( MelriRo_Platform.current == PLATFORM.Apple ) {
+            if( MelriRo_Platform.current == PLATFORM.iOS ) {
                 // On Apple the ids are opaque strings rather than prefix names; entries must stay
                 // in the same order and count as the other branch so enum indices match on every
                 // platform.

@@ -12,7 +12,7 @@ public class MelriRo_Purchase : AM_Purchase {
     /// (false, -1), so callers get an answer in either case.
     /// </summary>
     public static void BuyItem( MelriRo_ITEM item, System.Action<bool,int> callback ) {
-        if( AM_Purchase.BuyItem((int)item, callback) != AM_BUY_ERROR.NONE ) {
+        if( AM_Purchase.BuyItem((int)item, callback) != AM_BUY_ERROR.OK ) {
             callback.Invoke( false, -1 );
         }
     }

@@ -1,0 +1,6 @@
+/// <summary>
+/// The achievements screen.
+/// </summary>
+public class AchievementsMenu : BaseMenu
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Boss kind named by the boss prefabs and the kill points.
+/// </summary>
+public class BossPlant : DefaultBoss
+{
+}

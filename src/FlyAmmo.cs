@@ -1,0 +1,6 @@
+/// <summary>
+/// Bomb of the flying enemies (Enemies.flyAmmoPrefab).
+/// </summary>
+public class FlyAmmo : PilotAmmoBase
+{
+}

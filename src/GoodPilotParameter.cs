@@ -1,0 +1,42 @@
+using System;
+
+/// <summary>
+/// Time ranges, in seconds, between the helper pilot's and the helper baron's appearances. A
+/// maximum time of 0 turns that helper off.
+/// </summary>
+[System.Serializable]
+public class GoodPilotParameter {
+	public float pilotMinTime;
+	public float pilotMaxTime;
+	public float baronMinTime;
+	public float baronMaxTime;
+
+	public GoodPilotParameter() : this(0, 0, 0, 0) {
+	}
+
+	public GoodPilotParameter(float pilotMinTime, float pilotMaxTime, float baronMinTime, float baronMaxTime) {
+		this.pilotMinTime = pilotMinTime;
+		this.pilotMaxTime = pilotMaxTime;
+		this.baronMinTime = baronMinTime;
+		this.baronMaxTime = baronMaxTime;
+	}
+
+	public GoodPilotParameter(string data) {
+		// Format is "pilotMinTime pilotMaxTime baronMinTime baronMaxTime"; anything after "/" is
+		// ignored and missing fields are 0.
+		var temp = data.Split("//".ToCharArray())[0].Split(" ".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
+		pilotMinTime = (temp.Length <= 0 ? 0 : float.Parse(temp[0]));
+		pilotMaxTime = (temp.Length <= 1 ? 0 : float.Parse(temp[1]));
+		baronMinTime = (temp.Length <= 2 ? 0 : float.Parse(temp[2]));
+		baronMaxTime = (temp.Length <= 3 ? 0 : float.Parse(temp[3]));
+	}
+
+	public override string ToString() {
+		string result = string.Empty;
+		result += pilotMinTime.ToString() + " ";
+		result += pilotMaxTime.ToString() + " ";
+		result += baronMinTime.ToString() + " ";
+		result += baronMaxTime;
+		return result;
+	}
+}

@@ -1,0 +1,22 @@
+using UnityEngine;
+
+/// <summary>
+/// Peas: fast light peas; its attack loop fires several from one round.
+/// </summary>
+public class Peas : BasePlant
+{
+	/// <summary>
+	/// Horizontal speed of the shot, world units per second.
+	/// </summary>
+	private const float SHOT_SPEED = 10f;
+
+	/// <summary>
+	/// Throws the ammo from the mouth so that it passes the aimed point.
+	/// </summary>
+	public override BaseAmmo MakeShot()
+	{
+		BaseAmmo ammo = base.MakeShot();
+		ammo.Throw(BaseAmmo.AimVelocity(mouth.position, _aimPosition, SHOT_SPEED));
+		return ammo;
+	}
+}

@@ -1,0 +1,22 @@
+using UnityEngine;
+
+/// <summary>
+/// Pepper: burning shots (its ammo prefab burns) on a medium curve.
+/// </summary>
+public class Pepper : BasePlant
+{
+	/// <summary>
+	/// Horizontal speed of the shot, world units per second.
+	/// </summary>
+	private const float SHOT_SPEED = 7f;
+
+	/// <summary>
+	/// Throws the ammo from the mouth so that it passes the aimed point.
+	/// </summary>
+	public override BaseAmmo MakeShot()
+	{
+		BaseAmmo ammo = base.MakeShot();
+		ammo.Throw(BaseAmmo.AimVelocity(mouth.position, _aimPosition, SHOT_SPEED));
+		return ammo;
+	}
+}

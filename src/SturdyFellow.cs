@@ -1,0 +1,6 @@
+/// <summary>
+/// Walker kind named by the enemy prefabs and the kill points.
+/// </summary>
+public class SturdyFellow : JumpEnemy
+{
+}

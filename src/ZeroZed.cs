@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Marks the child object that holds a character's AudioSource.
+/// </summary>
+public class ZeroZed : MonoBehaviour
+{
+}
