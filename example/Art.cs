@@ -1,0 +1,45 @@
+// The host's placeholder art and scene-building helpers: blank textures, sprites, sounds and clips
+// that are only a name (and a length), and short ways to make the objects a scene holds.
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Host {
+	public static class Art {
+		public static Texture2D Texture(string name) => new Texture2D(256, 256) { name = name };
+		public static Sprite Sprite(string name) => UnityEngine.Sprite.Create(Texture(name), new Rect(0, 0, 256, 256), new Vector2(0.5f, 0.5f));
+		public static Sprite[] Sprites(string name, int count) { var s = new Sprite[count]; for (int i = 0; i < count; i++) s[i] = Sprite(name + i); return s; }
+		public static AudioClip Sound(string name, float length = 1f) => AudioClip.Create(name, length);
+		public static AudioClip[] Sounds(string name, int count) { var s = new AudioClip[count]; for (int i = 0; i < count; i++) s[i] = Sound(name + i); return s; }
+		public static Material Material(string name) => new Material(Shader.Find("Unlit/Transparent")) { name = name };
+		public static Mesh Mesh(string name) => new Mesh { name = name };
+
+		/// <summary>An Animation with the named clips, each a name and a length (seconds).</summary>
+		public static Animation Anim(GameObject go, float length, params string[] clips) {
+			Animation anim = go.GetComponent<Animation>() ?? go.AddComponent<Animation>();
+			foreach (string clip in clips) anim.AddClip(AnimationClip.Create(clip, length), clip);
+			return anim;
+		}
+	}
+
+	public static class Make {
+		/// <summary>A GameObject under parent (or a root), active or not (inactive for prefabs).</summary>
+		public static GameObject Obj(string name, Transform parent = null, bool active = true) {
+			var go = new GameObject(name);
+			if (parent != null) go.transform.SetParent(parent, false);
+			go.SetActive(active);
+			return go;
+		}
+		public static T Obj<T>(string name, Transform parent = null, bool active = true) where T : Component => Obj(name, parent, active).AddComponent<T>();
+
+		/// <summary>A UI object with a RectTransform.</summary>
+		public static GameObject UI(string name, Transform parent, bool active = true) {
+			var go = new GameObject(name, typeof(RectTransform));
+			if (parent != null) go.transform.SetParent(parent, false);
+			go.SetActive(active);
+			return go;
+		}
+		public static T UI<T>(string name, Transform parent, bool active = true) where T : Component => UI(name, parent, active).AddComponent<T>();
+		public static Text Label(string name, Transform parent, string text = "") { Text t = UI<Text>(name, parent); t.text = text; return t; }
+	}
+}

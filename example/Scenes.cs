@@ -1,0 +1,62 @@
+// The host's scenes: each is built in code with the components and inspector fields that the
+// scripts use, then woken as Unity wakes a loaded scene.
+using System;
+using UnityEngine;
+
+namespace Host {
+	public static class Scenes {
+		/// <summary>Builds the named scene ("0" splash, "1" menus, "02_back_3" level) and wakes it; false for an unknown name.</summary>
+		public static bool Load(string name) {
+			switch (name) {
+				case "0":
+					Begin(name);
+					SplashScene.Build();
+					break;
+				case "1":
+					Begin(name);
+					MenuScene.Build();
+					break;
+				case "02_back_3":
+					Begin(name);
+					LevelScene.Build();
+					break;
+				case "04_intro":
+				case "05_final":
+					Begin(name);
+					Console.WriteLine("[host] scene " + name + " shown (a film with no scripts of its own)");
+					break;
+				default:
+					Console.WriteLine("[host] unknown scene " + name);
+					return false;
+			}
+			PlayerLoop.EndScene();
+			return true;
+		}
+
+		static void Begin(string name) {
+			Console.WriteLine("[host] loading scene " + name);
+			PlayerLoop.BeginScene(name);
+		}
+	}
+
+	public static class SplashScene {
+		/// <summary>The splash: LogoLoader on a quad with its renderer, the orthographic camera, logos, colours and the chamoline.</summary>
+		public static LogoLoader Build() {
+			Camera camera = Make.Obj<Camera>("Main Camera");
+			camera.tag = "MainCamera";
+			camera.orthographic = true;
+			camera.orthographicSize = 3.84f;
+			camera.transform.position = new Vector3(0, 0, -10);
+			GameObject chamoline = Make.Obj("chamoline", null, false);
+			GameObject logo = Make.Obj("Logo", null, false);
+			logo.AddComponent<MeshRenderer>().sharedMaterial = Art.Material("logo");
+			LogoLoader loader = logo.AddComponent<LogoLoader>();
+			loader.logos = new Texture[] { Art.Texture("logo_publisher"), Art.Texture("logo_studio") };
+			loader.colors = new[] { Color.white, Color.black };
+			loader.ortoCamera = camera;
+			loader.chamoline = chamoline;
+			logo.SetActive(true);
+			return loader;
+		}
+	}
+}
