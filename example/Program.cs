@@ -11,7 +11,7 @@ using UnityEngine.UI;
 namespace Host {
 	public static class Program {
 		const string Help = @"commands:
-  scene NAME            build and wake a scene: 0 splash, 1 menus, 02_back_3 level, 04_intro, 05_final
+  scene NAME            build and wake a scene (0 splash, 1 menus, 02_back_3 level, 04_intro, 05_final) and run its first frame
   frames N | seconds S  run the frame loop (60 frames a second)
   tap X Y               press and release the mouse at world point X Y
   press X Y | move X Y | release    mouse input in world units
@@ -49,7 +49,7 @@ namespace Host {
 			string rest = line.Length > words[0].Length ? line.Substring(words[0].Length).Trim() : "";
 			switch (words[0]) {
 				case "help": Console.WriteLine(Help); break;
-				case "scene": Scenes.Load(rest); break;
+				case "scene": if (Scenes.Load(rest)) Frames(1); break;
 				case "frames": Frames(int.Parse(rest)); break;
 				case "seconds": Frames((int)Math.Round(float.Parse(rest, System.Globalization.CultureInfo.InvariantCulture) / PlayerLoop.FrameTime)); break;
 				case "tap": Mouse(words, true); Frames(1); Input.SetMouseButton(0, false); Frames(1); break;

@@ -89,7 +89,7 @@ public class Bonuses : InputElementBase
 
 	public void Update()
 	{
-		if (GameLogic.isPause || GameLogic.isEnd || GameLogic.isStartingLevel)
+		if (GameLogic.isPause)
 		{
 			return;
 		}
@@ -100,6 +100,10 @@ public class Bonuses : InputElementBase
 			{
 				isReload = false;
 			}
+		}
+		if (GameLogic.isEnd)
+		{
+			return;
 		}
 		BonusChanses chanses = GameLogic.bonusChanses;
 		if (chanses == null || chanses.totalCount <= 0)

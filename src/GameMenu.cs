@@ -62,6 +62,7 @@ public class GameMenu : BaseMenu
 	private static GameMenu _this;
 	private float _hintTime;
 	private float _tempUpgradeTime;
+	private bool _pausedByMenu;
 	private int _points;
 	private int _coins;
 	private bool _newRecord;
@@ -101,13 +102,18 @@ public class GameMenu : BaseMenu
 				tempUpgradeMenu.gameObject.SetActive(false);
 			}
 		}
+		// The pause dialog closed by its back key resumes play as its button does.
+		if (_pausedByMenu && pauseMenu != null && !pauseMenu.gameObject.activeSelf)
+		{
+			Resume();
+		}
 		UpdatePowerups();
 	}
 
 	public override void ClickBackButton()
 	{
 		// Back in the level pauses it.
-		if (BaseMenu.activePopupMenu == null && BaseMenu.activeMenu == this)
+		if (BaseMenu.activePopupMenu == null && BaseMenu.activeMenu == this && !GameLogic.isPause)
 		{
 			Pause();
 		}
@@ -364,11 +370,13 @@ public class GameMenu : BaseMenu
 		if (pauseMenu != null)
 		{
 			pauseMenu.Open();
+			_pausedByMenu = true;
 		}
 	}
 
 	public void Resume()
 	{
+		_pausedByMenu = false;
 		Open();
 		GameLogic.UnPause();
 	}

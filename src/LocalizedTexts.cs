@@ -77,7 +77,7 @@ public static class LocalizedTexts {
 		Add(TEXT_ID.THANK_YOU, "Thank you!");
 		Add(TEXT_ID.THANK_YOU_TEXT, "Thank you for your support!");
 		Add(TEXT_ID.THANK_YOU_TEXT_BREAKED, "Thank you\nfor your support!");
-		Add(TEXT_ID.CREDITS_TEXT, "Zombie Harvest\nMelriRo");
+		Add(TEXT_ID.CREDITS_TEXT, "Credits\nMelriRo");
 		Add(TEXT_ID.OPEN, "Open");
 		Add(TEXT_ID.SECRET_DESCRIPTION, "A secret level!");
 		Add(TEXT_ID.SECRET_TEXT, "Shoot the boxes to find the loot.");

@@ -10,7 +10,7 @@ public static class MelriRo_Platform {
 	/// <summary>
 	/// Start of every product and achievement id, e.g. prefix + ".double".
 	/// </summary>
-	public static string prefix = "com.melriro.zombieharvest";
+	public static string prefix = "com.example.shelfdefence";
 
 	/// <summary>
 	/// Achievements and scores go to the platform's game service (Play Games here).
@@ -46,7 +46,7 @@ public static class MelriRo_Platform {
 	/// <summary>
 	/// Store page opened by the rate-us prompt; the prompt stays off while it is empty.
 	/// </summary>
-	public static string review_link = "market://details?id=com.melriro.zombieharvest";
+	public static string review_link = "market://details?id=com.example.shelfdefence";
 
 	/// <summary>
 	/// 1-based level numbers after which the rate-us prompt is offered, in increasing order.

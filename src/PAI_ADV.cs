@@ -80,6 +80,7 @@ public class PAI_ADV : MonoBehaviour {
 		Debug.Log("Vungle init");
 		Vungle.init ("YOUR_VUNGLE_APP_ID", "vungleTest", "vungleTest");
 		// Static handler on a static event; it stays subscribed after this object is gone.
+		Vungle.onAdEndedEvent -= VungleEnd;
 		Vungle.onAdEndedEvent += VungleEnd;
 
 	}

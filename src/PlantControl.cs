@@ -226,7 +226,7 @@ public class PlantControl : InputElementBase
 
 	/// <summary>
 	/// True when an annihilation would hit something: the level is being played and some enemy
-	/// can be hit.
+	/// other than the boss can be hit.
 	/// </summary>
 	public bool CanAnnihilation()
 	{
@@ -236,7 +236,7 @@ public class PlantControl : InputElementBase
 		}
 		foreach (BaseEnemy enemy in BaseEnemy.all)
 		{
-			if (enemy != null && enemy.CanCollide())
+			if (IsAnnihilationTarget(enemy))
 			{
 				return true;
 			}
@@ -245,8 +245,8 @@ public class PlantControl : InputElementBase
 	}
 
 	/// <summary>
-	/// Total annihilation: every enemy that can be hit burns. Bosses take the same damage through
-	/// their own ApplyDamage.
+	/// Total annihilation: every enemy that can be hit, the boss excepted, burns with a killing
+	/// blow (Enemies.DEATH_DAMAGE; carrots ignore it themselves).
 	/// </summary>
 	public void Annihilation()
 	{
@@ -257,11 +257,16 @@ public class PlantControl : InputElementBase
 		CameraDebug.Shake();
 		foreach (BaseEnemy enemy in new List<BaseEnemy>(BaseEnemy.all))
 		{
-			if (enemy != null && enemy.CanCollide())
+			if (IsAnnihilationTarget(enemy))
 			{
 				enemy.ApplyDamage(Enemies.DEATH_DAMAGE, true);
 			}
 		}
 		Debug.Log("Annihilation");
+	}
+
+	private static bool IsAnnihilationTarget(BaseEnemy enemy)
+	{
+		return enemy != null && !(enemy is DefaultBoss) && enemy.CanCollide();
 	}
 }

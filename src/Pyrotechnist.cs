@@ -13,11 +13,24 @@ public class Pyrotechnist : JumpEnemy
 	private const float ROCKET_CHANCE = 0.5f;
 
 	public PyrotechnistRocket rocketPrefab;
+	/// <summary>
+	/// The tap target on its back.
+	/// </summary>
+	public PyrotechnistWick wick;
 	public AudioClip specSound;
 
 	private int _rocketCount;
 	private bool _mustFire;
 	private Node _specialNode;
+
+	public override void Awake()
+	{
+		base.Awake();
+		if (wick != null)
+		{
+			wick.pyrotechnist = this;
+		}
+	}
 
 	/// <summary>
 	/// The next free cell gets a rocket whatever the chance.
