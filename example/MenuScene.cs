@@ -20,6 +20,8 @@ namespace Host {
 
 			Make.Obj<RequestsServer>("RequestsServer").defaultAvatar = Art.Texture("Avatar");
 			Make.Obj<PAI_ADV>("PAI_ADV");
+			Make.Obj<AdsSdk>("AdsSdk");
+			Make.Obj<MonetizationListener>("MonetizationListener");
 
 			GameObject root = Make.UI("Canvas", null);
 			root.AddComponent<Canvas>();

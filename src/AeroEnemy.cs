@@ -26,6 +26,8 @@ public class AeroEnemy : AeroBase
 				models[i].SetActive(i == _id);
 			}
 		}
+
+		Debug.Log("AeroEnemy " + (ENEMY_TYPE) ((int) ENEMY_TYPE.AERO_CUCUMBERS + _id) + " floats in");
 	}
 
 	protected override void PhaseUpdate()
@@ -52,6 +54,7 @@ public class AeroEnemy : AeroBase
 		bomb.transform.parent = parent;
 		bomb.transform.position = CacheTransform.position;
 		bomb.Fire(target);
+		Debug.Log("AeroEnemy drops a bomb on pile " + target);
 		PlaySound(ENEMY_SOUND.ATTACK);
 	}
 }

@@ -63,6 +63,7 @@ public class BirdEnemy : BaseEnemy
 			{
 				if (Fertilizer.CanAttack(_target))
 				{
+					Debug.Log(GetType().Name + " strikes pile " + _target);
 					Fertilizer.MakeDamage(_target);
 				}
 

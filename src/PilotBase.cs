@@ -4,7 +4,7 @@ using UnityEngine;
 /// <summary>
 /// Enemy plane: flies in from the right along the top row and off at the left, dropping
 /// paratroopers (infantry, Enemies.DescentEnemy) over columns 4 to 9 - DescentParameter.countPilot
-/// of them, countBaron for a red baron - and, with an ammo prefab, one shot at a fertilizer pile.
+/// of them, countBaron for a red baron - and, for a red baron, one shot at a fertilizer pile.
 /// Shot down, it falls out of the field.
 /// </summary>
 public class PilotBase : BaseEnemy
@@ -16,7 +16,10 @@ public class PilotBase : BaseEnemy
 	/// </summary>
 	private const int SLOT_COUNT = 6;
 
-	public PilotAmmoBase ammo;
+	/// <summary>
+	/// The red baron's shot.
+	/// </summary>
+	public RedBaronAmmo ammo;
 
 	/// <summary>
 	/// Cells per second.
@@ -94,7 +97,7 @@ public class PilotBase : BaseEnemy
 					_nextSlot--;
 				}
 
-				if (ammo != null && !_wasShot && x <= PathClass.XToCellCenterX(8))
+				if (GetType() == typeof(RedBaron) && ammo != null && !_wasShot && x <= PathClass.XToCellCenterX(8))
 				{
 					Shoot();
 				}
@@ -173,7 +176,7 @@ public class PilotBase : BaseEnemy
 			return;
 		}
 
-		PilotAmmoBase shot = Instantiate(ammo);
+		RedBaronAmmo shot = Instantiate(ammo);
 		shot.transform.parent = CacheTransform.parent;
 		shot.transform.position = CacheTransform.position;
 		shot.Fire(target);

@@ -1,36 +1,217 @@
-using System;
+// The shooting job and the enemy rules it rests on, played in the level scene the host builds,
+// each on a small level of its own.
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
-using Xunit.Abstractions;
 using Object = UnityEngine.Object;
 
 namespace Tests {
 	public class EnemiesTests : EngineTest {
-		readonly ITestOutputHelper _out;
-		public EnemiesTests(ITestOutputHelper o) { _out = o; }
-
 		const string Field = "SHELF_POSITIONS\n5 2 7\n5 4 7\n5 6 7\n";
+		const BindingFlags Any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
 
-		static GameLogic Play(string level) {
+		GameLogic _logic;
+
+		/// <summary>The level scene playing this level text (as level 1 of location 1), past the banner.</summary>
+		void Play(string level) {
+			// The splash names the statistics file before any level.
 			DataManager.Instance.path = Path.Combine(Application.persistentDataPath, "ApplicationStatistics.json");
 			GameLogic.SetLevelLocationNumber(0, 0);
 			Host.Scenes.Load("02_back_3");
 			Object.FindObjectOfType<AllLevels>().location1[0] = new TextAsset(level);
 			Frames(2);
 			Object.FindObjectOfType<BannerWaiting>().Continue();
-			return Object.FindObjectOfType<GameLogic>();
+			_logic = Object.FindObjectOfType<GameLogic>();
+		}
+
+		int Points => (int)typeof(GameLogic).GetField("_levelPoints", Any).GetValue(_logic);
+
+		static T Get<T>(object o, string field) {
+			for (var t = o.GetType(); t != null; t = t.BaseType) {
+				FieldInfo f = t.GetField(field, Any | BindingFlags.DeclaredOnly);
+				if (f != null) return (T)f.GetValue(o);
+			}
+			throw new System.MissingFieldException(field);
+		}
+
+		static void Set(object o, string field, object value) {
+			for (var t = o.GetType(); t != null; t = t.BaseType) {
+				FieldInfo f = t.GetField(field, Any | BindingFlags.DeclaredOnly);
+				if (f != null) { f.SetValue(o, value); return; }
+			}
+			throw new System.MissingFieldException(field);
+		}
+
+		/// <summary>The mouse at a world point, held or not, for one frame.</summary>
+		static void Mouse(Vector3 world, bool held) {
+			Input.mousePosition = Camera.main.WorldToScreenPoint(world);
+			Input.SetMouseButton(0, held);
+			Frames(1);
+		}
+
+		/// <summary>Touch the plant, drag to the target, let go.</summary>
+		static void Shoot(BasePlant plant, Vector3 target) {
+			Mouse(plant.transform.position + Vector3.up * 0.3f, true);
+			Mouse(target, true);
+			Mouse(target, false);
+		}
+
+		static Vector3 Centre(BaseEnemy e) { var b = e.GetCollider(); return 0.5f * (Vector3)(b.min + b.max); }
+
+		/// <summary>Runs until the enemy stands still (attacking the bags), at most 30 s.</summary>
+		static void UntilStanding(BaseEnemy e) {
+			Vector3 last = e.transform.position;
+			for (int i = 0; i < 60; i++) {
+				Seconds(0.5f);
+				if ((e.transform.position - last).sqrMagnitude < 1e-6f) return;
+				last = e.transform.position;
+			}
+			Assert.Fail("the enemy never stood still");
 		}
 
 		[Fact]
-		public void Diag() {
+		public void AimedShotsKillAWalkerAndScore() {
 			Play("PLANTS\nSUNFLOWER_AG\n" + Field + "ENEMY_APPEARANCE\nINFANTRY 1\n");
-			for (int i = 0; i < 40; i++) {
-				Seconds(0.5f);
-				foreach (var e in BaseEnemy.all) _out.WriteLine(i * 0.5f + " " + e.name + " " + e.transform.position + " h" + e.health);
+			Set(Prefabs.enemyPrefabs[(int)ENEMY_TYPE.INFANTRY], "_healthMax", 3f);
+			BasePlant plant = Object.FindObjectOfType<SunflowerAG>();
+			Seconds(1.5f);
+			BaseEnemy infantry = Assert.Single(BaseEnemy.all);
+			Assert.IsType<Infantry>(infantry);
+			UntilStanding(infantry);
+			int points = Points;
+			// 3 health, shots of 1: the third kills; each paid shot (-15) is refunded on its hit (+15), the kill gives 80.
+			for (int shot = 1; shot <= 3; shot++) {
+				Assert.Equal(4 - shot, infantry.health);
+				Shoot(plant, Centre(infantry));
+				Seconds(1.5f);
 			}
-			foreach (var ex in PlayerLoop.errors) _out.WriteLine(ex.ToString());
+			Assert.Equal(0, infantry.health);
+			Assert.False(infantry.CanCollide());
+			Assert.Equal(points + 80, Points);
+			Seconds(3);
+			Assert.False(infantry);
+			Assert.Empty(PlayerLoop.errors);
+		}
+
+		[Fact]
+		public void AfterTheLastRoundThePlantReloadsThenShootsAgain() {
+			Play("PLANTS\nSUNFLOWER_AG\n" + Field + "ENEMY_APPEARANCE\nWAVE 60\nINFANTRY 1\n");
+			BasePlant plant = Object.FindObjectOfType<SunflowerAG>();
+			Vector3 sky = new Vector3(3, 2, 0);
+			int points = Points;
+			for (int i = 0; i < plant.param.ammoCount; i++) { Shoot(plant, sky); Seconds(0.8f); }
+			Assert.Equal(points - 15 * plant.param.ammoCount, Points);
+			Assert.InRange(plant.phase, PLANT_PHASE.RELOAD_START, PLANT_PHASE.RELOAD_END);
+			Assert.True(plant.ammoInfo.reload.gameObject.activeSelf);
+			float fill = plant.ammoInfo.reload.fill;
+			// A touch during the reload only shows the bubble.
+			Shoot(plant, sky);
+			Assert.NotNull(Object.FindObjectOfType<BubleText>());
+			Seconds(0.3f);
+			Assert.Equal(points - 15 * plant.param.ammoCount, Points);
+			Assert.True(plant.ammoInfo.reload.fill < fill);
+			Seconds(2);
+			Assert.Equal(PLANT_PHASE.IDLE, plant.phase);
+			Assert.False(plant.ammoInfo.reload.gameObject.activeSelf);
+			Shoot(plant, sky);
+			Seconds(0.8f);
+			Assert.Equal(points - 15 * (plant.param.ammoCount + 1), Points);
+		}
+
+		[Fact]
+		public void AFrozenWalkerStandsThenWalksOn() {
+			Play("PLANTS\nSUNFLOWER_AG\n" + Field + "ENEMY_APPEARANCE\nINFANTRY 1\n");
+			Seconds(3);
+			BaseEnemy infantry = Assert.Single(BaseEnemy.all);
+			GameLogic.TakeBonus(BONUS_TYPE.FROZE);
+			// A freeze that comes during a jump waits for the landing.
+			Seconds(1.5f);
+			Vector3 frozen = infantry.transform.position;
+			Seconds(2);
+			Assert.Equal(frozen, infantry.transform.position);
+			Seconds(BaseEnemy.FREEZE_TIME);
+			Assert.True(infantry.transform.position.x < frozen.x - 0.2f);
+		}
+
+		[Fact]
+		public void TheCaptainShowsDamageStagesThenDiesAndTheLevelIsWon() {
+			Play("PLANTS\nSUNFLOWER_AG\n" + Field + "BOSS_TYPE\nDEFAULT\nENEMY_LOOP_APPEARANCE\nINFANTRY 100\n");
+			Captain captain = Object.FindObjectOfType<Captain>();
+			Assert.Equal(CONST.BOSS_HEALTH(BOSS_TYPE.DEFAULT), captain.healthMax);
+			Vector2[] uvs = { new Vector2(0.5f, 0), new Vector2(0, 0.5f), new Vector2(0.5f, 0.5f) };
+			float step = 0.26f * captain.healthMax;
+			for (int stage = 0; stage < 3; stage++) {
+				// An enemy of the boss's side reaching the back hurts it, like a shot.
+				Enemies.ApplyDamageBoss(step);
+				Assert.Equal(1 - (stage + 1) * 0.26f, Enemies.bossHealthPercent, 3);
+				Assert.Equal(uvs[stage], captain.smr.sharedMesh.uv[0]);
+				Seconds(1);
+			}
+			int points = Points;
+			Enemies.ApplyDamageBoss(step);
+			Assert.Equal(0, captain.health);
+			Assert.Equal(points + 4000, Points);
+			Assert.False(GameLogic.isEnd);
+			Seconds(1);
+			Assert.True(GameLogic.isEnd);
+			Assert.False(GameLogic.isLose);
+		}
+
+		[Fact]
+		public void TappingThePyrotechnistsWickBlowsItUp() {
+			Play("PLANTS\nSUNFLOWER_AG\n" + Field + "ENEMY_APPEARANCE\nPYROTECHNIST 1\n");
+			Seconds(3);
+			Pyrotechnist pyro = Object.FindObjectOfType<Pyrotechnist>();
+			Assert.True(pyro.WickEnabled());
+			int points = Points;
+			Vector3 wick = pyro.GetComponentInChildren<PyrotechnistWick>().transform.position;
+			Mouse(wick, true);
+			Mouse(wick, false);
+			Assert.Equal(0, pyro.health);
+			Assert.False(pyro.WickEnabled());
+			Assert.Equal(points + 50 + 268, Points);
+		}
+
+		[Fact]
+		public void KillingCarrotsSpendsTheBudgetAndLosesTheLevel() {
+			Play("PLANTS\nSUNFLOWER_AG\n" + Field + "CARROT_PARAMETER\n2\nENEMY_APPEARANCE\nCARROT 1\nCARROT 1\nCARROT 1\n");
+			Seconds(3);
+			Carrot[] carrots = Object.FindObjectsOfType<Carrot>();
+			Assert.Equal(3, carrots.Length);
+			int points = Points;
+			carrots[0].ApplyDamage(10);
+			Assert.Equal(points - 100, Points);
+			Assert.False(GameLogic.isEnd);
+			carrots[1].ApplyDamage(10);
+			Assert.True(GameLogic.isLose);
+		}
+
+		[Fact]
+		public void TheBombersBoxWalksToThePlantsAndGivesAGadget() {
+			Play("PLANTS\nTOMATO SUNFLOWER_AG PUMPKIN\n" + Field + "ENEMY_APPEARANCE\nCARROT_BOMBER_GADGET 1\nINFANTRY 100\n");
+			PlantControl plants = Object.FindObjectOfType<PlantControl>();
+			Seconds(6);
+			CarrotBox box = Assert.Single(CarrotBox.all);
+			for (int i = 0; i < 120 && box; i++) Seconds(0.5f);
+			Assert.False(box);
+			Assert.Equal(1, plants.plants.Sum(p => p.GetGadgetLevel()));
+			Assert.Single(CarrotBox.takenBox);
+		}
+
+		[Fact]
+		public void TheRedBaronDropsParatroopersThatLandAndWalk() {
+			Play("PLANTS\nSUNFLOWER_AG\n" + Field + "DESCENT_PARAMETER\n1 2\nENEMY_APPEARANCE\nRED_BARON 1\n");
+			Seconds(1.5f);
+			Assert.Single(Object.FindObjectsOfType<RedBaron>());
+			Seconds(12);
+			Infantry[] troopers = Object.FindObjectsOfType<Infantry>();
+			Assert.Equal(2, troopers.Length);
+			Assert.All(troopers, t => Assert.False(t.IsDescent()));
+			Vector3 x = troopers[0].transform.position;
+			Seconds(2);
+			Assert.NotEqual(x, troopers[0].transform.position);
 		}
 	}
 }
