@@ -125,12 +125,10 @@ namespace Host {
 			return System.Convert.ChangeType(s, type, System.Globalization.CultureInfo.InvariantCulture);
 		}
 
+		/// <summary>A type of the game's own (not of the stand-ins: a store answers unpaid whatever the host does).</summary>
 		public static Type FindType(string name) {
-			foreach (Assembly a in new[] { typeof(LogoLoader).Assembly, typeof(GameObject).Assembly }) {
-				Type t = a.GetType(name) ?? a.GetTypes().FirstOrDefault(x => x.Name == name);
-				if (t != null) return t;
-			}
-			return null;
+			Assembly game = typeof(LogoLoader).Assembly;
+			return game.GetType(name) ?? game.GetTypes().FirstOrDefault(x => x.Name == name);
 		}
 	}
 }

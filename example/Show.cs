@@ -13,6 +13,7 @@ namespace Host {
 				foreach (Text text in menu.GetComponentsInChildren<Text>())
 					if (text.GetComponentInParent<BaseMenu>() == menu && text.text.Length > 0) Console.WriteLine("  " + text.name + ": " + text.text.Replace("\n", " | "));
 			}
+			if (UnityEngine.Object.FindObjectsOfType<BannerWaiting>().Length > 0) Console.WriteLine("banner panel shown (Continue goes on)");
 			Console.WriteLine("coins: " + Upgrade.GetCoins() + ", lives: " + Upgrade.GetLifes());
 			foreach (GameLogic logic in UnityEngine.Object.FindObjectsOfType<GameLogic>())
 				Console.WriteLine("level phase: " + typeof(GameLogic).GetField("_phase", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(logic));

@@ -7,7 +7,7 @@ public class CarrotBomber : BaseEnemy
 
 	protected float _speed;
 	private bool _wasView;
-	protected BOMBER_PHASE _phase = BOMBER_PHASE.NO;//Переменная хранит историю о текущей фазе врага.
+	protected PILOT_PHASE _phase = PILOT_PHASE.NO;//Переменная хранит историю о текущей фазе врага.
 	private int d_num = -1;
 	private int _descentCount;
 	private Vector3 _startEscapePosition = Vector3.zero;
@@ -82,11 +82,11 @@ public class CarrotBomber : BaseEnemy
 	{
 		switch (_phase)
 		{
-			case BOMBER_PHASE.MOVE:
-			case BOMBER_PHASE.DESCENT:
+			case PILOT_PHASE.MOVE:
+			case PILOT_PHASE.DESCENT:
 				// Once the drop animation finishes, the bomber leaves if no drops remain,
 				// otherwise keeps flying.
-				if(_phase == BOMBER_PHASE.DESCENT && (_time > animLength[1]))
+				if(_phase == PILOT_PHASE.DESCENT && (_time > animLength[1]))
 				{
 					if (_descentCount <= 0)
 					{
@@ -122,8 +122,8 @@ public class CarrotBomber : BaseEnemy
 					}
 				}
 				break;
-			case BOMBER_PHASE.DEATH_START:
-			case BOMBER_PHASE.DEATH_LOOP:
+			case PILOT_PHASE.DEATH_START:
+			case PILOT_PHASE.DEATH_LOOP:
 				Vector3 oldPosD = transform.position;
 				// Fall is a parabola from the death point: backward drift plus gravity scaled by
 				// 0.125 of the cell height per second squared.
@@ -141,13 +141,13 @@ public class CarrotBomber : BaseEnemy
 					Destroy(gameObject);
 				}
 
-				if(_phase == BOMBER_PHASE.DEATH_START && (_time > animLength[2]))
+				if(_phase == PILOT_PHASE.DEATH_START && (_time > animLength[2]))
 				{
-					_phase = BOMBER_PHASE.DEATH_LOOP;
+					_phase = PILOT_PHASE.DEATH_LOOP;
 					PlayAnim(3);
 				}
 				break;
-			case BOMBER_PHASE.ESCAPE:
+			case PILOT_PHASE.ESCAPE:
 				Vector3 oldPos = transform.position;
 				// Escape curves upward because gravity is subtracted, and ends once above row -2.
 				transform.position = _startEscapePosition + _startEscapeVelocity * _time - CONST.GRAVITY * 0.05f * _time * _time * CONST.CELL_SIZE.y;
@@ -160,11 +160,11 @@ public class CarrotBomber : BaseEnemy
 
 	private void StartMove()
 	{
-		_phase = BOMBER_PHASE.MOVE;
+		_phase = PILOT_PHASE.MOVE;
 		_time = 0;
-		// Casting the phase to an int uses it as an animation index, so BOMBER_PHASE values must
+		// Casting the phase to an int uses it as an animation index, so PILOT_PHASE values must
 		// line up with _animName.
-		PlayAnim((int)BOMBER_PHASE.MOVE);
+		PlayAnim((int)PILOT_PHASE.MOVE);
 	}
 
 	private void StartDescent(int position)
@@ -174,7 +174,7 @@ public class CarrotBomber : BaseEnemy
 		(jumpEnemy as CarrotBox).boxType = boxType;
 		_time = 0;
 		PlayAnim(1);
-		_phase = BOMBER_PHASE.DESCENT;
+		_phase = PILOT_PHASE.DESCENT;
 		_descentCount--;
 	}
 
@@ -183,8 +183,8 @@ public class CarrotBomber : BaseEnemy
 		_startEscapePosition = transform.position;
 		_startEscapeVelocity = 1.5f * Vector3.right * _speed * CONST.CELL_SIZE.x;
 		_time = 0;
-		PlayAnim((int)BOMBER_PHASE.MOVE);
-		_phase = BOMBER_PHASE.ESCAPE;
+		PlayAnim((int)PILOT_PHASE.MOVE);
+		_phase = PILOT_PHASE.ESCAPE;
 	}
 
 	protected override void StartDeath(bool burn)
@@ -193,8 +193,8 @@ public class CarrotBomber : BaseEnemy
 		_startDeathPosition = transform.position;
 		_startDeathVelocity = -Vector3.right * _speed * CONST.CELL_SIZE.x;
 		_time = 0;
-		_phase = BOMBER_PHASE.DEATH_START;
-		PlayAnim((int)BOMBER_PHASE.DEATH_START);
+		_phase = PILOT_PHASE.DEATH_START;
+		PlayAnim((int)PILOT_PHASE.DEATH_START);
 	}
 
 	public override bool CanCollide()
@@ -205,7 +205,7 @@ public class CarrotBomber : BaseEnemy
 	public override Box _GetCollider()
 	{
 		// Relies on the enum order: every phase before DEATH_START is a flying phase.
-		if(_phase < BOMBER_PHASE.DEATH_START)
+		if(_phase < PILOT_PHASE.DEATH_START)
 			return new Box(new Vector2(transform.position.x - 0.6f * CONST.CELL_RADIUS, transform.position.y - 0.2f * CONST.CELL_RADIUS), new Vector2(transform.position.x + 0.6f * CONST.CELL_RADIUS, transform.position.y + 0.9f * CONST.CELL_RADIUS));
 		else
 			return new Box(new Vector2(transform.position.x - 0.6f * CONST.CELL_RADIUS, transform.position.y - 0.4f * CONST.CELL_RADIUS), new Vector2(transform.position.x + 0.2f * CONST.CELL_RADIUS, transform.position.y + 0.7f * CONST.CELL_RADIUS));
@@ -225,7 +225,7 @@ public class CarrotBomber : BaseEnemy
 
 	public override  bool Slowdown(float time)
 	{
-		return _phase < BOMBER_PHASE.DEATH_START && base.Slowdown(time);
+		return _phase < PILOT_PHASE.DEATH_START && base.Slowdown(time);
 	}
 
 	private void SaveDefaultValues()
@@ -250,7 +250,7 @@ public class CarrotBomber : BaseEnemy
 
 	public override void Poison(float time)
 	{
-		if(_phase < BOMBER_PHASE.DEATH_START)
+		if(_phase < PILOT_PHASE.DEATH_START)
 			base.Poison(time);
 	}
 
@@ -269,7 +269,7 @@ public class CarrotBomber : BaseEnemy
 		float value = base.GetCoef();
 		if (_slowdownTime > 0)
 		{
-			if (_phase == BOMBER_PHASE.MOVE || _phase == BOMBER_PHASE.DESCENT)
+			if (_phase == PILOT_PHASE.MOVE || _phase == PILOT_PHASE.DESCENT)
 				value = 0.5f;
 		}
 		return value;
