@@ -175,6 +175,32 @@ namespace Tests {
 		}
 
 		[Fact]
+		public void ShotParachuteBoxesAddTheirBoxPointsAndReachingTheTargetWins() {
+			Play("PLANTS\nSUNFLOWER_AG\n" + Field + "BOX_POINTS\n550\nENEMY_APPEARANCE\nBOX_PEPPER 4\nBOX_CUCUMBER 1\n");
+			BasePlant plant = Object.FindObjectOfType<SunflowerAG>();
+			float[] after = { CONST.PARASHUTE_BOX_POINTS[0], CONST.PARASHUTE_BOX_POINTS[0] + CONST.PARASHUTE_BOX_POINTS[1] };
+			for (int n = 0; n < 2; n++) {
+				for (int i = 0; i < 20 && !Object.FindObjectOfType<ParachuteBox>(); i++) Seconds(0.5f);
+				Seconds(0.5f);
+				ParachuteBox box = Assert.Single(Object.FindObjectsOfType<ParachuteBox>());
+				Assert.Equal(n, box.index);
+				Assert.NotNull(box.GetComponent<Parachute>());
+				// Aimed below the falling box, where it will be when the seed arrives.
+				for (int shot = 0; shot < 4 && box; shot++) {
+					Vector3 at = Centre(box);
+					Frames(1);
+					Vector3 fall = (Centre(box) - at) / PlayerLoop.FrameTime;
+					Shoot(plant, Centre(box) + fall * (0.3f + (at.x - plant.transform.position.x) / 8f));
+					Seconds(1);
+				}
+				Assert.False(box);
+				Assert.Equal(after[n], GameLogic.currentBoxPoints);
+				Assert.Equal(n == 1, GameLogic.isEnd);
+			}
+			Assert.False(GameLogic.isLose);
+		}
+
+		[Fact]
 		public void KillingCarrotsSpendsTheBudgetAndLosesTheLevel() {
 			Play("PLANTS\nSUNFLOWER_AG\n" + Field + "CARROT_PARAMETER\n2\nENEMY_APPEARANCE\nCARROT 1\nCARROT 1\nCARROT 1\n");
 			Seconds(3);
