@@ -76,6 +76,7 @@ namespace Host {
 		public static void Frames(int count) {
 			for (int i = 0; i < count; i++) {
 				PlayerLoop.RunFrame();
+				SplashScene.Watch();
 				LoadRequestedScene();
 				if (Application.quitRequested) return;
 			}

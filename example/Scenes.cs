@@ -58,5 +58,17 @@ namespace Host {
 			logo.SetActive(true);
 			return loader;
 		}
+
+		static Texture s_shownLogo;
+
+		/// <summary>Says which logo the splash shows when it changes (run after each frame).</summary>
+		public static void Watch() {
+			if (UnityEngine.SceneManagement.SceneManager.GetActiveScene().name != "0") return;
+			foreach (LogoLoader loader in UnityEngine.Object.FindObjectsOfType<LogoLoader>()) {
+				Texture logo = loader.GetComponent<Renderer>().material.mainTexture;
+				if (logo != s_shownLogo) Console.WriteLine("[host] splash shows " + logo.name);
+				s_shownLogo = logo;
+			}
+		}
 	}
 }

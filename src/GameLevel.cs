@@ -156,36 +156,4 @@ public class GameLevel {
 		mode = (FILE_MODE)Enum.Parse(typeof(FILE_MODE), word);
 		return mode != FILE_MODE.DEFAULT && mode != FILE_MODE.TOTAL;
 	}
-
-	/// <summary>
-	/// Writes the level in the layout FromString reads. Empty lists are left out.
-	/// </summary>
-	public override string ToString() {
-		string s = string.Empty;
-		if (plants.Length > 0) {
-			s += FILE_MODE.PLANTS + "\n" + string.Join(" ", Array.ConvertAll(plants, p => p.ToString())) + "\n";
-		}
-		s += FILE_MODE.BONUS_CHANCES + "\n" + bonusChanses + "\n";
-		if (shelfPositions.Length > 0) {
-			s += FILE_MODE.SHELF_POSITIONS + "\n" + string.Join("\n", Array.ConvertAll(shelfPositions, p => p.ToString())) + "\n";
-		}
-		if (shelfStuffs.Length > 0) {
-			s += FILE_MODE.SHELF_STUFF + "\n" + string.Join("\n", Array.ConvertAll(shelfStuffs, p => p.ToString())) + "\n";
-		}
-		s += FILE_MODE.DESCENT_PARAMETER + "\n" + descentParameter + "\n";
-		s += FILE_MODE.KAMIKAZE_PARAMETER + "\n" + kamikazeParameter + "\n";
-		s += FILE_MODE.GOOD_PILOT_PARAMETER + "\n" + goodPilotParameter + "\n";
-		s += FILE_MODE.CARROT_PARAMETER + "\n" + carrotKillCount + "\n";
-		if (enemyAppearances.Length > 0) {
-			s += FILE_MODE.ENEMY_APPEARANCE + "\n" + string.Join("\n", Array.ConvertAll(enemyAppearances, p => p.ToString())) + "\n";
-		}
-		if (enemyLoopAppearances.Length > 0) {
-			s += FILE_MODE.ENEMY_LOOP_APPEARANCE + "\n" + string.Join("\n", Array.ConvertAll(enemyLoopAppearances, p => p.ToString())) + "\n";
-		}
-		s += FILE_MODE.BOSS_TYPE + "\n" + bossType + " " + bossHealth + " " + bossSpeed + "\n";
-		s += FILE_MODE.FOG + "\n" + fog + "\n";
-		s += FILE_MODE.FROG + "\n" + frogParameter + "\n";
-		s += FILE_MODE.BOX_POINTS + "\n" + boxPoints + "\n";
-		return s;
-	}
 }

@@ -21,16 +21,7 @@ public class HotDealMenu : BaseMenu
 
 	public void Show(int index, BaseMenu back, Action callback)
 	{
-		Discount[] list = Discount.list;
-		if (index < 0 || index >= list.Length)
-		{
-			if (callback != null)
-			{
-				callback();
-			}
-			return;
-		}
-		_discount = list[index];
+		_discount = Discount.list[index];
 		_back = back;
 		_callback = callback;
 		caption.text = _discount.caption;

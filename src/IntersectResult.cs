@@ -1,19 +1,8 @@
-using UnityEngine;
-
 /// <summary>
-/// Answer of a collision test: whether the shapes meet, and where.
+/// Answer of a collision test: whether the shapes meet.
 /// </summary>
 public struct IntersectResult {
-	public static readonly IntersectResult noExist = new IntersectResult(false, Vector2.zero);
+	public static readonly IntersectResult noExist = new IntersectResult();
 
 	public bool isExist;
-	public Vector2 point;
-
-	public IntersectResult(bool isExist, Vector2 point) {
-		this.isExist = isExist;
-		this.point = point;
-	}
-
-	public IntersectResult(bool isExist) : this(isExist, Vector2.zero) {
-	}
 }

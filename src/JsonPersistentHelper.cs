@@ -8,28 +8,20 @@ public static class JsonPersistentHelper {
 	private static readonly JsonSerializerOptions _options = new JsonSerializerOptions { IncludeFields = true, WriteIndented = true };
 
 	/// <summary>
-	/// The object in the file, or a new T when the file is missing, empty or not readable JSON.
+	/// The object in the file, or a new T when the file is missing.
 	/// </summary>
 	public static T Load<T>(string path) where T : new() {
-		if (string.IsNullOrEmpty(path) || !File.Exists(path)) {
+		if (!File.Exists(path)) {
 			return new T();
 		}
-		try {
-			T result = JsonSerializer.Deserialize<T>(File.ReadAllText(path), _options);
-			return result == null ? new T() : result;
-		} catch (JsonException) {
-			return new T();
-		}
+		return JsonSerializer.Deserialize<T>(File.ReadAllText(path), _options);
 	}
 
 	/// <summary>
 	/// Writes the object to the file, making its folder if needed.
 	/// </summary>
 	public static void Save<T>(string path, T obj) {
-		string folder = Path.GetDirectoryName(Path.GetFullPath(path));
-		if (!string.IsNullOrEmpty(folder)) {
-			Directory.CreateDirectory(folder);
-		}
+		Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(path)));
 		File.WriteAllText(path, JsonSerializer.Serialize(obj, _options));
 	}
 }

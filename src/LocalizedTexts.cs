@@ -143,12 +143,6 @@ public static class LocalizedTexts {
 		Add(TEXT_ID.COMETOME, "Come to me!");
 		Add(TEXT_ID.GETHELP, "Get help!");
 		Add(TEXT_ID.SMASHTHEMALL, "Smash them all!");
-		// A text left out above reads as its id's name rather than as null.
-		for (int i = 0; i < values.Length; i++) {
-			if (values[i] == null) {
-				values[i] = new LocalizedText(((TEXT_ID)i).ToString());
-			}
-		}
 	}
 
 	private static void Add(TEXT_ID id, string english) {
@@ -156,12 +150,9 @@ public static class LocalizedTexts {
 	}
 
 	/// <summary>
-	/// The text in the current language; NO (or any id outside the table) gives an empty string.
+	/// The text in the current language.
 	/// </summary>
 	public static string GetValue(TEXT_ID id) {
-		if (id < 0 || (int)id >= values.Length) {
-			return string.Empty;
-		}
 		return values[(int)id].values[(int)Localization.language];
 	}
 }

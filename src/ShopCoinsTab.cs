@@ -2,8 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// A shop tab of one-line items (coin packs, double coins, restore, free coins): each slot shows
-/// its item's caption, line and price from ShopDesc. An item already had (double coins, the like,
-/// the follow) shows as done and can't be pressed.
+/// its item's caption, line and price from ShopDesc. The like and the follow, once had, show as
+/// done and can't be pressed.
 /// </summary>
 public class ShopCoinsTab : MonoBehaviour
 {
@@ -29,8 +29,6 @@ public class ShopCoinsTab : MonoBehaviour
 	{
 		switch (item)
 		{
-			case SHOP_ITEM.DOUBLE:
-				return Upgrade.doubleCoins;
 			case SHOP_ITEM.COINS_FACEBOOK:
 				return PlayerPrefs.HasKey("melriro_fb_like");
 			case SHOP_ITEM.COINS_TWITTER:

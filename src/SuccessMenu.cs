@@ -37,12 +37,7 @@ public class SuccessMenu : BaseMenu
 	{
 		this.caption.text = caption;
 		this.text.text = text;
-		bool hasIcon = type != SUCCESS_TYPE.UNKNOWN && (int)type < icons.Length && index >= 0 && index < icons[(int)type].list.Length;
-		icon.gameObject.SetActive(hasIcon);
-		if (hasIcon)
-		{
-			icon.sprite = icons[(int)type].list[index];
-		}
+		icon.sprite = icons[(int)type].list[index];
 		_callback = callback;
 		OpenWithBack(back);
 	}

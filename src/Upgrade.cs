@@ -128,10 +128,6 @@ public class Upgrade
 	public static int GetValue(UPGRADE_ENTITY entity)
 	{
 		int index = (int)entity;
-		if (index < 0 || index >= (int)UPGRADE_ENTITY.ALL)
-		{
-			return 0;
-		}
 		int value = PlayerPrefs.GetInt(KEY_VALUE + index, 0);
 		if (index < PLANT_LEVEL.Length && value <= 0 && !IsLevelReached(PLANT_LEVEL[index]))
 		{

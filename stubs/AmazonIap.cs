@@ -55,15 +55,11 @@ namespace com.amazon.device.iap.cpt {
 	}
 
 	public class ProductData {
-		public string Sku;
 		public string Price;
 	}
 
 	public class GetProductDataResponse {
-		public string RequestId;
 		public Dictionary<string, ProductData> ProductDataMap;
-		public List<string> UnavailableSkus;
-		public string Status;
 	}
 
 	public class GetUserDataResponse {
@@ -152,13 +148,9 @@ namespace com.amazon.device.iap.cpt {
 			RequestOutput output = new RequestOutput();
 			output.RequestId = NextId();
 			GetProductDataResponse response = new GetProductDataResponse();
-			response.RequestId = output.RequestId;
 			response.ProductDataMap = new Dictionary<string, ProductData>();
-			response.UnavailableSkus = new List<string>();
-			response.Status = "SUCCESSFUL";
 			foreach (string sku in skusInput.Skus) {
 				ProductData data = new ProductData();
-				data.Sku = sku;
 				data.Price = string.Empty;
 				response.ProductDataMap[sku] = data;
 			}

@@ -16,14 +16,8 @@ public class GooglePurchase {
 	public string signature;
 }
 
-public class GoogleSkuInfo {
-	public string productId;
-	public string price;
-}
-
 // Receives the store's answers and raises them as events on the frame after the request.
 public class GoogleIABManager : MonoBehaviour {
-	public static event Action<List<GooglePurchase>, List<GoogleSkuInfo>> queryInventorySucceededEvent;
 	public static event Action<string, string> purchaseCompleteAwaitingVerificationEvent;
 	public static event Action<GooglePurchase> purchaseSucceededEvent;
 	public static event Action<string> purchaseFailedEvent;
@@ -53,14 +47,6 @@ public class GoogleIABManager : MonoBehaviour {
 	// Answers still waiting when the listener object goes (the host's reset) are dropped with it.
 	private void OnDestroy() {
 		_answers.Clear();
-	}
-
-	internal static void AnswerInventory(List<GooglePurchase> purchases, List<GoogleSkuInfo> skus) {
-		Answer(() => {
-			if (queryInventorySucceededEvent != null) {
-				queryInventorySucceededEvent(purchases, skus);
-			}
-		});
 	}
 
 	internal static void AnswerPurchaseSucceeded(GooglePurchase purchase) {
@@ -108,19 +94,6 @@ public class GoogleIAB {
 
 	public static void init(string publicKey) {
 		Debug.Log("[GoogleIAB] init");
-	}
-
-	// Answers with a blank-priced entry for each asked product and no purchases.
-	public static void queryInventory(string[] skus) {
-		Debug.Log("[GoogleIAB] queryInventory " + string.Join(", ", skus));
-		List<GoogleSkuInfo> infos = new List<GoogleSkuInfo>();
-		foreach (string sku in skus) {
-			GoogleSkuInfo info = new GoogleSkuInfo();
-			info.productId = sku;
-			info.price = string.Empty;
-			infos.Add(info);
-		}
-		GoogleIABManager.AnswerInventory(new List<GooglePurchase>(), infos);
 	}
 
 	public static void purchaseProduct(string sku) {

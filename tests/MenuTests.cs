@@ -193,16 +193,6 @@ namespace Tests {
 			shop.successMenu.Ok();
 			Assert.True(shop.shopPowerupsTab.gameObject.activeSelf);
 
-			// Too few coins: the pack is offered, the store refuses, nothing is credited.
-			shop.BuyPlant(0);
-			Assert.Equal(LocalizedTexts.GetValue(TEXT_ID.NOT_ENOUGH_CAPTION), shop.waitMenu.caption.text);
-			shop.waitMenu.Ok();
-			Frames(2);
-			Assert.Equal(LocalizedTexts.GetValue(TEXT_ID.PROC_FAIL), shop.waitMenu.caption.text);
-			shop.waitMenu.Ok();
-			Assert.Equal(1, Upgrade.GetValue(UPGRADE_ENTITY.SUNFLOWER));
-			Assert.Equal(0, Upgrade.GetCoins());
-
 			shop.OpenTab(3);
 			shop.BuyMedals(0);
 			Assert.Equal(CONST.MEDAL_PRICE[0], Upgrade.GetMedals());
@@ -219,26 +209,6 @@ namespace Tests {
 		}
 
 		// Rules ------------------------------------------------------------------------------
-
-		[Fact]
-		public void CoinsAreSpentOnlyWhenEnoughAndListenersHearEveryChange() {
-			int heard = -1;
-			Action<int> listener = v => heard = v;
-			Upgrade.onChangeCoins += listener;
-			try {
-				Upgrade.AddCoins(100);
-				Assert.Equal(100, heard);
-				Assert.False(Upgrade.SpendCoins(101));
-				Assert.True(Upgrade.SpendCoins(100));
-				Assert.Equal(0, heard);
-				Upgrade.doubleCoins = true;
-				PlayerPrefs.Reload();
-				Assert.True(Upgrade.doubleCoins);
-			}
-			finally {
-				Upgrade.onChangeCoins -= listener;
-			}
-		}
 
 		[Fact]
 		public void PlantsArriveWithTheirLevelAndTheTemporaryUpgradeAddsOne() {

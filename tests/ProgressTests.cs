@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -98,8 +99,14 @@ namespace Tests {
 		public void ReviewPromptAtConfiguredLevelsLaterWaitsRateStops() {
 			Review_MelriRo.Leave(3);
 			Assert.Null(AMAlerts.openCallback);
-			// Level 5 (number 4) is the first configured level.
+			// Level 5 (number 4) is the first configured level; the RATE_US text's two parts are
+			// the prompt's title and message.
+			TextWriter console = Console.Out;
+			StringWriter log = new StringWriter();
+			Console.SetOut(log);
 			Review_MelriRo.Leave(4);
+			Console.SetOut(console);
+			Assert.Contains("[AMAlerts] Rate us: Do you enjoy the game? Please rate it!", log.ToString());
 			Assert.Equal(new[] { "Later", "Rate" }, AMAlerts.openButtons);
 			Assert.True(AMAlerts.Answer(0));
 			Review_MelriRo.Leave(4);

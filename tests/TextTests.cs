@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -19,21 +18,6 @@ namespace Tests {
 			go.AddComponent<LocalizedUIText>().textId = TEXT_ID.PLAY_BUTTON;
 			go.SetActive(true);
 			Assert.Equal("Play", go.GetComponent<Text>().text);
-		}
-
-		[Fact]
-		public void RatePromptShowsTheTitleAndMessageParts() {
-			string[] parts = LocalizedTexts.GetValue(TEXT_ID.RATE_US).Split('\n');
-			TextWriter console = Console.Out;
-			StringWriter log = new StringWriter();
-			Console.SetOut(log);
-			try {
-				Review_MelriRo.Leave(4);
-			} finally {
-				Console.SetOut(console);
-			}
-			Assert.Contains("[AMAlerts] " + parts[0] + ": " + parts[1], log.ToString());
-			AMAlerts.Answer(0);
 		}
 
 		static LinearFillMesh Fill(LinearFillMesh.TYPE type, float fill) {

@@ -94,8 +94,8 @@ namespace UnityEngine {
 		public bool Play(string stateName, PlayMode mode) {
 			AnimationState state = this[stateName];
 			if (state == null) { Debug.LogWarning("The animation state " + stateName + " could not be played because it couldn't be found!"); return false; }
-			foreach (AnimationState s in States) if (s != state && (mode == PlayMode.StopAll || s.layer == state.layer)) { s.enabled = false; s.weight = 0; }
-			if (!state.enabled) state.time = 0;
+			// The states it stops rewind, as Stop does; the played one keeps its time (set before Play, it starts there).
+			foreach (AnimationState s in States) if (s != state && (mode == PlayMode.StopAll || s.layer == state.layer)) { s.enabled = false; s.weight = 0; s.time = 0; }
 			state.enabled = true;
 			state.weight = 1;
 			return true;
