@@ -119,7 +119,7 @@ namespace com.amazon.device.iap.cpt {
 				response.Status = "FAILED";
 			}
 			Debug.Log("[AmazonIap] Purchase " + skuInput.Sku + ": " + response.Status);
-			IapAnswers.Add(() => {
+			StoreAnswers.Add(() => {
 				if (_purchaseListeners != null) {
 					_purchaseListeners(response);
 				}
@@ -136,7 +136,7 @@ namespace com.amazon.device.iap.cpt {
 			response.Status = "SUCCESSFUL";
 			response.HasMore = false;
 			Debug.Log("[AmazonIap] GetPurchaseUpdates reset=" + resetInput.Reset);
-			IapAnswers.Add(() => {
+			StoreAnswers.Add(() => {
 				if (_updatesListeners != null) {
 					_updatesListeners(response);
 				}
@@ -155,7 +155,7 @@ namespace com.amazon.device.iap.cpt {
 				response.ProductDataMap[sku] = data;
 			}
 			Debug.Log("[AmazonIap] GetProductData " + string.Join(", ", skusInput.Skus));
-			IapAnswers.Add(() => {
+			StoreAnswers.Add(() => {
 				if (_productDataListeners != null) {
 					_productDataListeners(response);
 				}
@@ -177,34 +177,6 @@ namespace com.amazon.device.iap.cpt {
 
 		public void AddGetProductDataResponseListener(Action<GetProductDataResponse> responseDelegate) {
 			_productDataListeners += responseDelegate;
-		}
-	}
-
-	// Hands the store's answers to the listeners on the frame after the request.
-	internal class IapAnswers : MonoBehaviour {
-		private static IapAnswers _instance;
-		private static List<Action> _answers = new List<Action>();
-
-		internal static void Add(Action answer) {
-			_answers.Add(answer);
-			if (_instance == null) {
-				GameObject go = new GameObject("AmazonIapV2Impl");
-				DontDestroyOnLoad(go);
-				_instance = go.AddComponent<IapAnswers>();
-			}
-		}
-
-		private void Update() {
-			List<Action> answers = new List<Action>(_answers);
-			_answers.Clear();
-			foreach (Action answer in answers) {
-				answer();
-			}
-		}
-
-		// Answers still waiting when the listener object goes (the host's reset) are dropped with it.
-		private void OnDestroy() {
-			_answers.Clear();
 		}
 	}
 }

@@ -1,5 +1,5 @@
 // Stand-in for the Google Play billing plug-in (GoogleIAB, GoogleIABManager, GooglePurchase): called members only;
-// answers unpaid unless a test sets GoogleIAB.answerPaid. Answers come, as from the store, on the next frame
+// answers unpaid unless a test sets GoogleIAB.answerPaid. Answers come, as from the store, on the next frame (StoreAnswers)
 // through GoogleIABManager's events.
 using System;
 using System.Collections.Generic;
@@ -17,40 +17,15 @@ public class GooglePurchase {
 }
 
 // Receives the store's answers and raises them as events on the frame after the request.
-public class GoogleIABManager : MonoBehaviour {
+public class GoogleIABManager {
 	public static event Action<string, string> purchaseCompleteAwaitingVerificationEvent;
 	public static event Action<GooglePurchase> purchaseSucceededEvent;
 	public static event Action<string> purchaseFailedEvent;
 	public static event Action<GooglePurchase> consumePurchaseSucceededEvent;
 	public static event Action<string> consumePurchaseFailedEvent;
 
-	private static GoogleIABManager _instance;
-	private static List<Action> _answers = new List<Action>();
-
-	private static void Answer(Action answer) {
-		_answers.Add(answer);
-		if (_instance == null) {
-			GameObject go = new GameObject("GoogleIABManager");
-			DontDestroyOnLoad(go);
-			_instance = go.AddComponent<GoogleIABManager>();
-		}
-	}
-
-	private void Update() {
-		List<Action> answers = new List<Action>(_answers);
-		_answers.Clear();
-		foreach (Action answer in answers) {
-			answer();
-		}
-	}
-
-	// Answers still waiting when the listener object goes (the host's reset) are dropped with it.
-	private void OnDestroy() {
-		_answers.Clear();
-	}
-
 	internal static void AnswerPurchaseSucceeded(GooglePurchase purchase) {
-		Answer(() => {
+		StoreAnswers.Add(() => {
 			if (purchaseCompleteAwaitingVerificationEvent != null) {
 				purchaseCompleteAwaitingVerificationEvent(purchase.originalJson, purchase.signature);
 			}
@@ -61,7 +36,7 @@ public class GoogleIABManager : MonoBehaviour {
 	}
 
 	internal static void AnswerPurchaseFailed(string error) {
-		Answer(() => {
+		StoreAnswers.Add(() => {
 			if (purchaseFailedEvent != null) {
 				purchaseFailedEvent(error);
 			}
@@ -69,7 +44,7 @@ public class GoogleIABManager : MonoBehaviour {
 	}
 
 	internal static void AnswerConsumeSucceeded(GooglePurchase purchase) {
-		Answer(() => {
+		StoreAnswers.Add(() => {
 			if (consumePurchaseSucceededEvent != null) {
 				consumePurchaseSucceededEvent(purchase);
 			}
@@ -77,7 +52,7 @@ public class GoogleIABManager : MonoBehaviour {
 	}
 
 	internal static void AnswerConsumeFailed(string error) {
-		Answer(() => {
+		StoreAnswers.Add(() => {
 			if (consumePurchaseFailedEvent != null) {
 				consumePurchaseFailedEvent(error);
 			}
