@@ -2,6 +2,7 @@
 // that are only a name (and a length), and short ways to make the objects a scene holds.
 using System;
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.UI;
 
 namespace Host {
@@ -41,5 +42,22 @@ namespace Host {
 		}
 		public static T UI<T>(string name, Transform parent, bool active = true) where T : Component => UI(name, parent, active).AddComponent<T>();
 		public static Text Label(string name, Transform parent, string text = "") { Text t = UI<Text>(name, parent); t.text = text; return t; }
+
+		/// <summary>A menu (popup or not) with the panel its pop-in scales.</summary>
+		public static T Menu<T>(string name, Transform parent, bool popup, bool active = true) where T : BaseMenu {
+			T menu = UI<T>(name, parent, active);
+			menu.popup = popup;
+			menu.popupScale = new[] { UI("Panel", menu.transform).transform };
+			return menu;
+		}
+
+		/// <summary>A button wired to action, with a label when text is given.</summary>
+		public static Button Button<T>(Transform parent, string name, string text, UnityAction action) where T : Button {
+			T button = UI<T>(name, parent);
+			button.targetGraphic = button.gameObject.AddComponent<Image>();
+			if (text != null) Label("Label", button.transform, text);
+			button.onClick.AddListener(action);
+			return button;
+		}
 	}
 }

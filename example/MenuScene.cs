@@ -30,22 +30,22 @@ namespace Host {
 			Transform canvas = root.transform;
 
 			// The children's order is MenuController's list: the main menu first.
-			MainMenu main = Menu<MainMenu>("MainMenu", canvas, false);
-			LevelSelectMenu map = Menu<LevelSelectMenu>("LevelSelectMenu", canvas, false);
-			ShopMenu shop = Menu<ShopMenu>("ShopMenu", canvas, false);
-			AchievementsMenu achievements = Menu<AchievementsMenu>("AchievementsMenu", canvas, false);
-			BaseMenu info = Menu<BaseMenu>("InfoMenu", canvas, false);
-			BaseMenu loading = Menu<BaseMenu>("LoadingMenu", canvas, false);
-			ExitMenu exit = Menu<ExitMenu>("ExitMenu", canvas, true);
+			MainMenu main = Make.Menu<MainMenu>("MainMenu", canvas, false);
+			LevelSelectMenu map = Make.Menu<LevelSelectMenu>("LevelSelectMenu", canvas, false);
+			ShopMenu shop = Make.Menu<ShopMenu>("ShopMenu", canvas, false);
+			AchievementsMenu achievements = Make.Menu<AchievementsMenu>("AchievementsMenu", canvas, false);
+			BaseMenu info = Make.Menu<BaseMenu>("InfoMenu", canvas, false);
+			BaseMenu loading = Make.Menu<BaseMenu>("LoadingMenu", canvas, false);
+			ExitMenu exit = Make.Menu<ExitMenu>("ExitMenu", canvas, true);
 			WaitMenu wait = Wait("WaitMenu", canvas, "", "");
 			WaitMenu health = Wait("HealthMenu", canvas, LocalizedTexts.GetValue(TEXT_ID.BUY_LIFE_CAPTION), LocalizedTexts.GetValue(TEXT_ID.BUY_LIFE_TEXT));
 			WaitMenu openLocation = Wait("OpenLocationWindow", canvas, "", "");
-			SuccessMenu success = Menu<SuccessMenu>("SuccessMenu", canvas, true);
-			BriefingMenu briefing = Menu<BriefingMenu>("BriefingWindow", canvas, true);
-			HotDealMenu hotDeal = Menu<HotDealMenu>("HotDealMenu", canvas, true);
+			SuccessMenu success = Make.Menu<SuccessMenu>("SuccessMenu", canvas, true);
+			BriefingMenu briefing = Make.Menu<BriefingMenu>("BriefingWindow", canvas, true);
+			HotDealMenu hotDeal = Make.Menu<HotDealMenu>("HotDealMenu", canvas, true);
 
 			BannerWaiting banner = Make.UI<BannerWaiting>("BannerWaiting", canvas, false);
-			Button(banner.transform, "Continue", LocalizedTexts.GetValue(TEXT_ID.CONTINUE_GAME), banner.Continue);
+			Make.Button<ButtonOnlyLeft>(banner.transform, "Continue", LocalizedTexts.GetValue(TEXT_ID.CONTINUE_GAME), banner.Continue);
 
 			// Main menu ----------------------------------------------------------------------
 			main.loadingMenu = loading;
@@ -57,16 +57,16 @@ namespace Host {
 			main.waitMenu = wait;
 			main.bannerWaiting = banner;
 			Transform mp = Panel(main);
-			Button(mp, "Play", LocalizedTexts.GetValue(TEXT_ID.PLAY_BUTTON), main.Play);
+			Make.Button<ButtonOnlyLeft>(mp, "Play", LocalizedTexts.GetValue(TEXT_ID.PLAY_BUTTON), main.Play);
 			main.toggleSoundButton = Make.UI<Toggle>("Sound", mp);
 			main.toggleSoundButton.onValueChanged.AddListener(main.ToggleSound);
-			Button shopButton = Button(mp, "Shop", LocalizedTexts.GetValue(TEXT_ID.SHOP_HEADER), main.OpenShop);
+			Button shopButton = Make.Button<ButtonOnlyLeft>(mp, "Shop", LocalizedTexts.GetValue(TEXT_ID.SHOP_HEADER), main.OpenShop);
 			main.shopCount = Badge(shopButton.transform, "ShopCount");
-			Button(mp, "Achievements", LocalizedTexts.GetValue(TEXT_ID.ACHIEV_HEADER), main.OpenSocial);
-			Button(mp, "Info", null, main.OpenInfo);
-			main.moreGameButton = Button(mp, "MoreGames", null, main.OpenMoreGame).gameObject;
-			main.exitButton = Button(mp, "Exit", null, main.ExitPrompt).gameObject;
-			Button(mp, "PromoCode", null, main.EnterPromoCode);
+			Make.Button<ButtonOnlyLeft>(mp, "Achievements", LocalizedTexts.GetValue(TEXT_ID.ACHIEV_HEADER), main.OpenSocial);
+			Make.Button<ButtonOnlyLeft>(mp, "Info", null, main.OpenInfo);
+			main.moreGameButton = Make.Button<ButtonOnlyLeft>(mp, "MoreGames", null, main.OpenMoreGame).gameObject;
+			main.exitButton = Make.Button<ButtonOnlyLeft>(mp, "Exit", null, main.ExitPrompt).gameObject;
+			Make.Button<ButtonOnlyLeft>(mp, "PromoCode", null, main.EnterPromoCode);
 			main.fbButton = Make.UI<ButtonOnlyLeft>("Facebook", mp);
 			main.fbButton.onClick.AddListener(main.FacebookLoginLogout);
 			main.avatar = Make.UI<RawImage>("Avatar", mp, false);
@@ -82,8 +82,8 @@ namespace Host {
 			Transform ep = Panel(exit);
 			Make.Label("Caption", ep, LocalizedTexts.GetValue(TEXT_ID.POPUP_EXIT_HEADER));
 			Make.Label("Text", ep, LocalizedTexts.GetValue(TEXT_ID.POPUP_EXIT_TEXT));
-			Button(ep, "Quit", null, exit.Quit);
-			Button(ep, "Back", null, exit.ClickBackButton);
+			Make.Button<ButtonOnlyLeft>(ep, "Quit", null, exit.Quit);
+			Make.Button<ButtonOnlyLeft>(ep, "Back", null, exit.ClickBackButton);
 
 			// Dialogs -------------------------------------------------------------------------
 			Transform sp = Panel(success);
@@ -93,7 +93,7 @@ namespace Host {
 			success.icons = new SuccessMenu.IconList[4];
 			string[] iconNames = { "plant", "powerup", "coins", "medals" };
 			for (int i = 0; i < 4; i++) success.icons[i] = new SuccessMenu.IconList { list = Art.Sprites("success_" + iconNames[i], 9) };
-			Button(sp, "Ok", null, success.Ok);
+			Make.Button<ButtonOnlyLeft>(sp, "Ok", null, success.Ok);
 
 			Transform bp = Panel(briefing);
 			briefing.caption = Make.Label("Caption", bp);
@@ -102,7 +102,7 @@ namespace Host {
 			briefing.loadingMenu = loading;
 			briefing.levelSelectMenu = map;
 			briefing.backMenu = map;
-			Button(bp, "Start", LocalizedTexts.GetValue(TEXT_ID.PLAY_BUTTON), briefing.StartLevel);
+			Make.Button<ButtonOnlyLeft>(bp, "Start", LocalizedTexts.GetValue(TEXT_ID.PLAY_BUTTON), briefing.StartLevel);
 
 			Transform hp = Panel(hotDeal);
 			Make.Label("Header", hp, LocalizedTexts.GetValue(TEXT_ID.HOT_DEALS_CAPTION));
@@ -111,8 +111,8 @@ namespace Host {
 			hotDeal.price = Make.Label("Price", hp);
 			hotDeal.timer = Make.Label("Timer", hp);
 			hotDeal.waitMenu = wait;
-			Button(hp, "Buy", LocalizedTexts.GetValue(TEXT_ID.BUY_BUTTON), hotDeal.Buy);
-			Button(hp, "Close", null, hotDeal.Close);
+			Make.Button<ButtonOnlyLeft>(hp, "Buy", LocalizedTexts.GetValue(TEXT_ID.BUY_BUTTON), hotDeal.Buy);
+			Make.Button<ButtonOnlyLeft>(hp, "Close", null, hotDeal.Close);
 
 			BuildMap(map, main, shop, briefing, health, wait, openLocation, hotDeal);
 			BuildShop(shop, wait, success);
@@ -128,17 +128,17 @@ namespace Host {
 			map.hotDealMenu = hotDeal;
 			Transform panel = Panel(map);
 			map.coins = Make.Label("Coins", panel);
-			Button shopButton = Button(panel, "Shop", LocalizedTexts.GetValue(TEXT_ID.SHOP_HEADER), () => map.OpenShop(0));
+			Button shopButton = Make.Button<ButtonOnlyLeft>(panel, "Shop", LocalizedTexts.GetValue(TEXT_ID.SHOP_HEADER), () => map.OpenShop(0));
 			map.shopCount = Badge(shopButton.transform, "ShopCount");
-			Button(panel, "Lifes", null, map.ShowLifes);
-			Button(panel, "Back", null, map.ClickBackButton);
+			Make.Button<ButtonOnlyLeft>(panel, "Lifes", null, map.ShowLifes);
+			Make.Button<ButtonOnlyLeft>(panel, "Back", null, map.ClickBackButton);
 			map.lockInput = Make.UI("LockInput", panel, false);
 
 			// Two discount buttons, each an icon under its button.
 			map.buttonIcons = new Image[2];
 			for (int i = 0; i < 2; i++) {
 				int index = i;
-				Button deal = Button(panel, "HotDeal" + i, null, () => map.OpenHotDeal(index));
+				Button deal = Make.Button<ButtonOnlyLeft>(panel, "HotDeal" + i, null, () => map.OpenHotDeal(index));
 				map.buttonIcons[i] = Make.UI<Image>("Icon", deal.transform);
 			}
 			map.buttonIconSprites = Art.Sprites("discount_", 7);
@@ -216,7 +216,7 @@ namespace Host {
 				ll.dark.material = Art.Material("location_dark_" + i);
 				ll.baloon = Make.UI("Baloon", lockRoot).GetComponent<RectTransform>();
 				ll.starLabels = Make.Label("Stars", ll.baloon);
-				ll.unlockButton = Button(ll.baloon, "Unlock", LocalizedTexts.GetValue(TEXT_ID.OPEN), () => map.OpenLocation(location)).gameObject;
+				ll.unlockButton = Make.Button<ButtonOnlyLeft>(ll.baloon, "Unlock", LocalizedTexts.GetValue(TEXT_ID.OPEN), () => map.OpenLocation(location)).gameObject;
 				map.locationLocks[i] = ll;
 				// Location 0 is open from the start: its lock is never shown.
 				if (i == 0) lockRoot.gameObject.SetActive(false);
@@ -227,7 +227,7 @@ namespace Host {
 
 			// The lives dialog: its own caption and text, refill (OK) and cancel.
 			Transform hp = health.transform.GetChild(0);
-			Button(hp, "Refill", "2 medals", health.Ok);
+			Make.Button<ButtonOnlyLeft>(hp, "Refill", "2 medals", health.Ok);
 			health.okButton.SetActive(false);
 
 			Transform op = openLocation.transform.GetChild(0);
@@ -239,7 +239,7 @@ namespace Host {
 			shop.successMenu = success;
 			Transform panel = Panel(shop);
 			shop.coins = Make.Label("Coins", panel);
-			Button(panel, "Back", null, shop.ClickBackButton);
+			Make.Button<ButtonOnlyLeft>(panel, "Back", null, shop.ClickBackButton);
 			shop.hint = Make.Label("Hint", panel, LocalizedTexts.GetValue(TEXT_ID.HINT_5)).gameObject;
 			shop.hint.SetActive(false);
 
@@ -340,41 +340,24 @@ namespace Host {
 			for (int i = 0; i < 2; i++) Foldable(sales.slots[i], i);
 			shop.shopSalesTab = sales;
 
-			Button(panel, "ResetProgress", null, shop.ResetProgress);
+			Make.Button<ButtonOnlyLeft>(panel, "ResetProgress", null, shop.ResetProgress);
 		}
 
 		// Helpers ------------------------------------------------------------------------------
 
 		/// <summary>A menu with its panel, the panel popping in for a popup.</summary>
-		static T Menu<T>(string name, Transform parent, bool popup) where T : BaseMenu {
-			T menu = Make.UI<T>(name, parent);
-			menu.popup = popup;
-			GameObject panel = Make.UI("Panel", menu.transform);
-			menu.popupScale = new[] { panel.transform };
-			return menu;
-		}
-
 		static Transform Panel(BaseMenu menu) => menu.popupScale[0];
 
 		/// <summary>A WaitMenu with its caption, text, waiting sign, OK and Cancel.</summary>
 		static WaitMenu Wait(string name, Transform parent, string caption, string text) {
-			WaitMenu wait = Menu<WaitMenu>(name, parent, true);
+			WaitMenu wait = Make.Menu<WaitMenu>(name, parent, true);
 			Transform panel = Panel(wait);
 			wait.caption = Make.Label("Caption", panel, caption);
 			wait.text = Make.Label("Text", panel, text);
 			wait.waiting = Make.UI("Waiting", panel);
-			wait.okButton = Button(panel, "Ok", "OK", wait.Ok).gameObject;
-			wait.cancelButton = Button(panel, "Cancel", LocalizedTexts.GetValue(TEXT_ID.CANCEL), wait.Cancel).gameObject;
+			wait.okButton = Make.Button<ButtonOnlyLeft>(panel, "Ok", "OK", wait.Ok).gameObject;
+			wait.cancelButton = Make.Button<ButtonOnlyLeft>(panel, "Cancel", LocalizedTexts.GetValue(TEXT_ID.CANCEL), wait.Cancel).gameObject;
 			return wait;
-		}
-
-		/// <summary>A button wired to action, with a label when text is given.</summary>
-		static Button Button(Transform parent, string name, string text, UnityAction action) {
-			ButtonOnlyLeft button = Make.UI<ButtonOnlyLeft>(name, parent);
-			button.targetGraphic = button.gameObject.AddComponent<Image>();
-			if (text != null) Make.Label("Label", button.transform, text);
-			button.onClick.AddListener(action);
-			return button;
 		}
 
 		/// <summary>A count badge: the label under its own object, which the menus hide at 0.</summary>
