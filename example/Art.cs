@@ -33,6 +33,16 @@ namespace Host {
 		}
 		public static T Obj<T>(string name, Transform parent = null, bool active = true) where T : Component => Obj(name, parent, active).AddComponent<T>();
 
+		/// <summary>The main camera: orthographic, of that size, looking at the field from z = -10.</summary>
+		public static Camera Camera(float orthographicSize) {
+			Camera camera = Obj<Camera>("Main Camera");
+			camera.tag = "MainCamera";
+			camera.orthographic = true;
+			camera.orthographicSize = orthographicSize;
+			camera.transform.position = new Vector3(0, 0, -10);
+			return camera;
+		}
+
 		/// <summary>A UI object with a RectTransform.</summary>
 		public static GameObject UI(string name, Transform parent, bool active = true) {
 			var go = new GameObject(name, typeof(RectTransform));

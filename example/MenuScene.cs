@@ -12,11 +12,7 @@ namespace Host {
 		const int LevelCount = 90;
 
 		public static void Build() {
-			Camera camera = Make.Obj<Camera>("Main Camera");
-			camera.tag = "MainCamera";
-			camera.orthographic = true;
-			camera.orthographicSize = 3.84f;
-			camera.transform.position = new Vector3(0, 0, -10);
+			Make.Camera(3.84f);
 
 			Make.Obj<RequestsServer>("RequestsServer").defaultAvatar = Art.Texture("Avatar");
 			Make.Obj<PAI_ADV>("PAI_ADV");

@@ -42,11 +42,7 @@ namespace Host {
 	public static class SplashScene {
 		/// <summary>The splash: LogoLoader on a quad with its renderer, the orthographic camera, logos, colours and the chamoline.</summary>
 		public static LogoLoader Build() {
-			Camera camera = Make.Obj<Camera>("Main Camera");
-			camera.tag = "MainCamera";
-			camera.orthographic = true;
-			camera.orthographicSize = 3.84f;
-			camera.transform.position = new Vector3(0, 0, -10);
+			Camera camera = Make.Camera(3.84f);
 			GameObject chamoline = Make.Obj("chamoline", null, false);
 			GameObject logo = Make.Obj("Logo", null, false);
 			logo.AddComponent<MeshRenderer>().sharedMaterial = Art.Material("logo");
