@@ -79,7 +79,8 @@ public class PAI_ADV : MonoBehaviour {
         
 		Debug.Log("Vungle init");
 		Vungle.init ("YOUR_VUNGLE_APP_ID", "vungleTest", "vungleTest");
-		// Static handler on a static event; it stays subscribed after this object is gone.
+		// Static handler on a static event: it stays subscribed after this object is gone, so it is
+		// taken off first and each load leaves it subscribed once.
 		Vungle.onAdEndedEvent -= VungleEnd;
 		Vungle.onAdEndedEvent += VungleEnd;
 
