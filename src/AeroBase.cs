@@ -17,7 +17,6 @@ public class AeroBase : BaseEnemy
 	protected float _speed = 0.5f;
 
 	private bool _wasView;
-	protected bool _dead;
 	private Vector3 _startDeathPosition;
 
 	protected override string[] animName
@@ -49,7 +48,7 @@ public class AeroBase : BaseEnemy
 
 	protected override void PhaseUpdate()
 	{
-		if (_dead)
+		if (_deathStarted)
 		{
 			CacheTransform.position = _startDeathPosition + 0.5f * CONST.GRAVITY * _time * _time;
 			if (CacheTransform.position.y <= PathClass.YToCellCenterY(9))
@@ -77,7 +76,6 @@ public class AeroBase : BaseEnemy
 	protected override void StartDeath(bool burn)
 	{
 		base.StartDeath(burn);
-		_dead = true;
 		_time = 0;
 		_startDeathPosition = CacheTransform.position;
 		PlayAnim(1);
@@ -85,7 +83,7 @@ public class AeroBase : BaseEnemy
 
 	protected override float GetCoef()
 	{
-		if (_dead)
+		if (_deathStarted)
 		{
 			return 1;
 		}
@@ -106,7 +104,7 @@ public class AeroBase : BaseEnemy
 
 	public override bool CanCollide()
 	{
-		return base.CanCollide() && !_dead;
+		return base.CanCollide() && !_deathStarted;
 	}
 
 	public override bool CanEat()

@@ -33,7 +33,7 @@ public class AeroEnemy : AeroBase
 	protected override void PhaseUpdate()
 	{
 		base.PhaseUpdate();
-		if (_id == WITH_BOMBS && !_bombDropped && !_dead && this && CacheTransform.position.x <= PathClass.XToCellCenterX(BOMB_COLUMN))
+		if (_id == WITH_BOMBS && !_bombDropped && !_deathStarted && this && CacheTransform.position.x <= PathClass.XToCellCenterX(BOMB_COLUMN))
 		{
 			_bombDropped = true;
 			DropBomb();

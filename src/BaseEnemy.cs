@@ -50,7 +50,7 @@ public abstract class BaseEnemy : MonoBehaviour
 	private float _poisonTime;
 
 	private bool _stateChanged;
-	private bool _deathStarted;
+	protected bool _deathStarted;
 	private bool _paused;
 
 	protected ZeroZed _audio;

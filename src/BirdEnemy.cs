@@ -18,7 +18,6 @@ public class BirdEnemy : BaseEnemy
 	private int _target;
 	private bool _escape;
 	private bool _wasView;
-	private bool _dead;
 	private Vector3 _startDeathPosition;
 
 	protected override string[] animName
@@ -45,7 +44,7 @@ public class BirdEnemy : BaseEnemy
 
 	protected override void PhaseUpdate()
 	{
-		if (_dead)
+		if (_deathStarted)
 		{
 			// Free fall from where it was hit.
 			CacheTransform.position = _startDeathPosition + 0.5f * CONST.GRAVITY * _time * _time;
@@ -115,7 +114,6 @@ public class BirdEnemy : BaseEnemy
 	protected override void StartDeath(bool burn)
 	{
 		base.StartDeath(burn);
-		_dead = true;
 		_time = 0;
 		_startDeathPosition = CacheTransform.position;
 		PlayAnim(3);
@@ -137,7 +135,7 @@ public class BirdEnemy : BaseEnemy
 	/// </summary>
 	protected override float GetCoef()
 	{
-		if (_dead)
+		if (_deathStarted)
 		{
 			return 1;
 		}
