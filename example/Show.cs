@@ -29,7 +29,7 @@ namespace Host {
 					+ ", points " + typeof(GameLogic).GetField("_levelPoints", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(logic) + ", bags " + Fertilizer.GetCount()
 					+ ", picked coins " + typeof(GameLogic).GetField("_coinsCoins", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(logic));
 				foreach (BasePlant plant in logic.plants.plants)
-					if (plant) Console.WriteLine("  plant " + plant.name + " at " + Pos(plant.transform.position) + ", " + plant.phase + Ammo(plant.ammoInfo));
+					if (plant) Console.WriteLine("  plant " + plant.name + " at " + Pos(plant.transform.position) + ", " + plant.phase + ", upgrade " + typeof(BasePlant).GetField("_upgradeValue", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(plant) + Ammo(plant.ammoInfo));
 				foreach (BaseEnemy enemy in BaseEnemy.all)
 					if (enemy) Console.WriteLine("  enemy " + enemy.GetType().Name + " at " + Pos(enemy.transform.position) + ", health " + enemy.health.ToString("0.#") + Effects(enemy));
 			}
