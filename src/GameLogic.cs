@@ -344,6 +344,7 @@ public class GameLogic : MonoBehaviour
 	public static void StartLevel()
 	{
 		_this._phase = GAME_PHASE.PLAY;
+		_this.plants.SetInfo();
 		_this.gameMenu.Open();
 		_this.wasShowFirstEnemy = false;
 		_this.wasShowFirstEnemyNumber = 0;

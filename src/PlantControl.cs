@@ -148,6 +148,17 @@ public class PlantControl : InputElementBase
 	}
 
 	/// <summary>
+	/// Play starts: every plant's ammo bar shows its full clip.
+	/// </summary>
+	public void SetInfo()
+	{
+		foreach (BasePlant plant in _plants)
+		{
+			plant.SetInfo();
+		}
+	}
+
+	/// <summary>
 	/// The plants celebrate; each live bag was worth fertilizerCoins.
 	/// </summary>
 	public void Victory(int fertilizerCoins)
