@@ -45,7 +45,7 @@ public class ShopDesc {
 		Add(SHOP_ITEM.COINS_70, "Chest of coins\n" + CONST.PRICE_COINS[3] + " coins", "$4.99");
 		Add(SHOP_ITEM.COINS_200, "Mountain of coins\n" + CONST.PRICE_COINS[4] + " coins", "$9.99");
 		Add(SHOP_ITEM.UPGRADE_ALL, "Manure\nEvery plant gets both upgrades.\nAll plants at the top level.\nThe best deal for a gardener.", CONST.PRICE_PLANT[7].ToString());
-		Add(SHOP_ITEM.ADD_DAMAGE, "Pistol\nEvery plant hits harder.\nMore damage with every shot.\nReloads quicker too.", CONST.PRICE_PLANT[15].ToString());
+		Add(SHOP_ITEM.ADD_DAMAGE, "Pistol\nEvery plant reloads quicker.\nFewer reload rounds after every clip.\nBack in the fight sooner.", CONST.PRICE_PLANT[15].ToString());
 		Add(SHOP_ITEM.COINS_FREE, "Free coins\nWatch a video and get 100 coins.", LocalizedTexts.GetValue(TEXT_ID.FREE));
 		Add(SHOP_ITEM.COINS_FACEBOOK, "Like us\nGet coins for a like.", LocalizedTexts.GetValue(TEXT_ID.FREE));
 		Add(SHOP_ITEM.COINS_TWITTER, "Follow us\nGet coins for following us.", LocalizedTexts.GetValue(TEXT_ID.FREE));
