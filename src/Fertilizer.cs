@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// The fertilizer bags the walkers attack: two piles (targets 0 and 1, beside the end nodes of
+/// The fertilizer bags the walkers attack: two piles (targets 0 and 1, on the end nodes of
 /// PathClass.END_ROWS) of BAGS_IN_PILE bags each, bags[target * BAGS_IN_PILE + i]. Each bag
 /// takes BAG_HEALTH hits; the top live bag of a pile is hit first. The level is lost when the
 /// last bag goes. The static API reaches the scene's instance.
@@ -12,10 +12,10 @@ public class Fertilizer : MonoBehaviour
 	public const int BAGS_IN_PILE = 3;
 	public const int BAG_HEALTH = 3;
 	/// <summary>
-	/// The piles stand in this column of their rows (PathClass.END_ROWS), each bag a quarter cell
-	/// above the one under it.
+	/// The piles stand in this column of their rows (PathClass.END_ROWS), the walkers' end
+	/// column, each bag a quarter cell above the one under it.
 	/// </summary>
-	public const int BAG_COLUMN = 2;
+	public const int BAG_COLUMN = PathClass.END_COLUMN;
 
 	/// <summary>
 	/// The bag objects, PILE_COUNT * BAGS_IN_PILE, each pile from the bottom bag up.

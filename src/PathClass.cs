@@ -10,10 +10,12 @@ public static class PathClass
 {
 	/// <summary>
 	/// Rows of the two fertilizer piles (targets 0 and 1) and of the top plant (2); the walkers'
-	/// end nodes stand in END_COLUMN of these rows.
+	/// end nodes stand in END_COLUMN of these rows, the last cells of the two entry shelves that
+	/// Node.Analyze adds at the left (a kamikaze's last jump is toward column 2, a rocket explodes
+	/// at the piles in cells (2, 4) and (2, 6)).
 	/// </summary>
 	public static readonly int[] END_ROWS = { 4, 6, 2 };
-	public const int END_COLUMN = 3;
+	public const int END_COLUMN = 2;
 
 	/// <summary>
 	/// The entry column right of the field: a one-cell shelf there is each front start node.
