@@ -21,10 +21,11 @@ public class PlantControl : InputElementBase
 	public BasePlant[] plantPrefabs = new BasePlant[(int)PLANT_TYPE.TOTAL];
 
 	/// <summary>
-	/// The plants stand in PLANT_COLUMN, on the row of their FINAL_SHELF_POSITION: the top row's
-	/// end and the rows of the two fertilizer piles.
+	/// The plants stand in PLANT_COLUMN, just left of the piles, on the row of their
+	/// FINAL_SHELF_POSITION: the top row's end and the rows of the two fertilizer piles. So the
+	/// walkers at a pile are within a cell of the plant of its row (the pumpkin's stomp).
 	/// </summary>
-	public const int PLANT_COLUMN = 0;
+	public const int PLANT_COLUMN = 1;
 	public static readonly int[] PLANT_ROWS = { PathClass.END_ROWS[2], PathClass.END_ROWS[0], PathClass.END_ROWS[1] };
 
 	private readonly List<BasePlant> _plants = new List<BasePlant>();

@@ -85,7 +85,7 @@ namespace Tests {
 			for (int shot = 1; shot <= 3; shot++) {
 				Assert.Equal(4 - shot, infantry.health);
 				Shoot(plant, Centre(infantry));
-				Seconds(1.5f);
+				Seconds(1);
 			}
 			Assert.Equal(0, infantry.health);
 			Assert.False(infantry.CanCollide());
