@@ -11,9 +11,11 @@ using UnityEngine;
 public class PlantControl : InputElementBase
 {
 	/// <summary>
-	/// Damage the earthquake deals to every walker.
+	/// The rock the earthquake drops on every walker, and its downward speed (the rock's size
+	/// comes from it; 8 is its model's size).
 	/// </summary>
-	public const float EARTHQUAKE_DAMAGE = 5f;
+	public RockAmmo rockPrefab;
+	public const float ROCK_SPEED = 8f;
 
 	/// <summary>
 	/// One prefab per PLANT_TYPE value (NONE and ERROR empty).
@@ -213,8 +215,8 @@ public class PlantControl : InputElementBase
 	}
 
 	/// <summary>
-	/// The earthquake bonus used: the field shakes, the plants' shots go off and every walker is
-	/// hurt. The earthquake is spent.
+	/// The earthquake bonus used: the field shakes, the plants' shots go off and a rock falls from
+	/// above the field onto every walker (its hit, splash and slowdown). The earthquake is spent.
 	/// </summary>
 	public void Earthquake()
 	{
@@ -226,11 +228,14 @@ public class PlantControl : InputElementBase
 		GameLogic.SetEnableEarthQuake(false);
 		CameraDebug.Shake();
 		Quake();
-		foreach (JumpEnemy enemy in new List<JumpEnemy>(JumpEnemy.all))
+		foreach (JumpEnemy enemy in JumpEnemy.all)
 		{
 			if (enemy != null && enemy.CanCollide())
 			{
-				enemy.ApplyDamage(EARTHQUAKE_DAMAGE);
+				RockAmmo rock = Instantiate(rockPrefab);
+				rock.transform.position = new Vector3(enemy.transform.position.x, PathClass.YToCellCenterY(-1), enemy.transform.position.z);
+				rock.transform.parent = transform;
+				rock.Throw(new Vector2(0, -ROCK_SPEED));
 			}
 		}
 		Debug.Log("Earthquake");

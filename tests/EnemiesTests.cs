@@ -96,9 +96,16 @@ namespace Tests {
 		}
 
 		[Fact]
-		public void AfterTheLastRoundThePlantReloadsThenShootsAgain() {
+		public void AnUpgradedPlantStartsWithAFullClipAndReloadsAfterTheLastRound() {
+			// The sunflower's first upgrade, bought in the shop.
+			Upgrade.SetValue(UPGRADE_ENTITY.SUNFLOWER, 1);
 			Play("PLANTS\nSUNFLOWER_AG\n" + Field + "ENEMY_APPEARANCE\nWAVE 60\nINFANTRY 1\n");
 			BasePlant plant = Object.FindObjectOfType<SunflowerAG>();
+			Frames(1);
+			Assert.NotEqual(Vector3.zero, plant.upgrade[0].localScale);
+			Assert.Equal(Vector3.zero, plant.upgrade[1].localScale);
+			// Before the first shot the ammo bar shows the full clip.
+			Assert.Equal(plant.param.ammoCount, plant.ammoInfo.GetComponentsInChildren<Renderer>().Count(r => r.sharedMaterial == plant.ammoInfo.bulletMaterials[1]));
 			Vector3 sky = new Vector3(3, 2, 0);
 			int points = Points;
 			for (int i = 0; i < plant.param.ammoCount; i++) { Shoot(plant, sky); Seconds(0.8f); }
@@ -118,6 +125,47 @@ namespace Tests {
 			Shoot(plant, sky);
 			Seconds(0.8f);
 			Assert.Equal(points - 15 * (plant.param.ammoCount + 1), Points);
+		}
+
+		[Fact]
+		public void ThePumpkinStompsTheWalkerAtItsPile() {
+			// Only the bottom shelf leads in, so the walker goes to the bottom pile, beside the pumpkin.
+			Play("PLANTS\nTOMATO SUNFLOWER_AG PUMPKIN\nSHELF_POSITIONS\n5 6 7\nENEMY_APPEARANCE\nINFANTRY 1\n");
+			Set(Prefabs.enemyPrefabs[(int)ENEMY_TYPE.INFANTRY], "_healthMax", 3f);
+			BasePlant pumpkin = Object.FindObjectOfType<Pumpkin>();
+			Seconds(1.5f);
+			BaseEnemy infantry = Assert.Single(BaseEnemy.all);
+			UntilStanding(infantry);
+			for (int stomp = 1; stomp <= 3; stomp++) {
+				Shoot(pumpkin, pumpkin.transform.position + Vector3.right);
+				Seconds(1);
+				Assert.Equal(3 - stomp, infantry.health);
+			}
+			Assert.False(infantry.CanCollide());
+		}
+
+		[Fact]
+		public void TheEarthquakeDropsARockOnEachWalkerThatSplashesTheOther() {
+			// Two heavies walk the one shelf to the same pile and stand there together.
+			Play("PLANTS\nSUNFLOWER_AG\nSHELF_POSITIONS\n5 6 7\nENEMY_APPEARANCE\nHEAVY_INFANTRY 1\nHEAVY_INFANTRY 0.5\n");
+			Set(Prefabs.enemyPrefabs[(int)ENEMY_TYPE.HEAVY_INFANTRY], "_healthMax", 20f);
+			Seconds(2);
+			BaseEnemy[] heavies = BaseEnemy.all.ToArray();
+			Assert.Equal(2, heavies.Length);
+			foreach (BaseEnemy heavy in heavies) UntilStanding(heavy);
+
+			GameMenu menu = Object.FindObjectOfType<GameMenu>();
+			Assert.False(menu.earthQuakeButton.gameObject.activeSelf);
+			GameLogic.TakeBonus(BONUS_TYPE.EARTHQUAKE);
+			Assert.True(menu.earthQuakeButton.gameObject.activeSelf);
+			menu.earthQuakeButton.onClick.Invoke();
+			Assert.False(Bonuses.canShake);
+			Assert.False(menu.earthQuakeButton.gameObject.activeSelf);
+			Assert.Equal(2, Object.FindObjectsOfType<RockAmmo>().Length);
+			Seconds(1);
+			// Each took its own rock (5) and the other's splash (5).
+			Assert.All(heavies, heavy => Assert.Equal(10, heavy.health));
+			Assert.Empty(Object.FindObjectsOfType<RockAmmo>());
 		}
 
 		[Fact]
