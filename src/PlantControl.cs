@@ -15,7 +15,7 @@ public class PlantControl : InputElementBase
 	/// comes from it; 8 is its model's size).
 	/// </summary>
 	public RockAmmo rockPrefab;
-	public const float ROCK_SPEED = 8f;
+	private const float ROCK_SPEED = 8f;
 
 	/// <summary>
 	/// One prefab per PLANT_TYPE value (NONE and ERROR empty).
