@@ -52,6 +52,8 @@ namespace Host {
 		}
 		public static T UI<T>(string name, Transform parent, bool active = true) where T : Component => UI(name, parent, active).AddComponent<T>();
 		public static Text Label(string name, Transform parent, string text = "") { Text t = UI<Text>(name, parent); t.text = text; return t; }
+		/// <summary>A fixed label: its LocalizedUIText writes the text of textId when it wakes.</summary>
+		public static Text Label(string name, Transform parent, TEXT_ID textId) { Text t = Label(name, parent); t.gameObject.AddComponent<LocalizedUIText>().textId = textId; return t; }
 
 		/// <summary>A menu (popup or not) with the panel its pop-in scales.</summary>
 		public static T Menu<T>(string name, Transform parent, bool popup, bool active = true) where T : BaseMenu {
@@ -67,6 +69,12 @@ namespace Host {
 			button.targetGraphic = button.gameObject.AddComponent<Image>();
 			if (text != null) Label("Label", button.transform, text);
 			button.onClick.AddListener(action);
+			return button;
+		}
+		/// <summary>A button wired to action, with a fixed label of textId.</summary>
+		public static Button Button<T>(Transform parent, string name, TEXT_ID textId, UnityAction action) where T : Button {
+			Button button = Button<T>(parent, name, null, action);
+			Label("Label", button.transform, textId);
 			return button;
 		}
 	}

@@ -33,15 +33,15 @@ namespace Host {
 			BaseMenu info = Make.Menu<BaseMenu>("InfoMenu", canvas, false);
 			BaseMenu loading = Make.Menu<BaseMenu>("LoadingMenu", canvas, false);
 			ExitMenu exit = Make.Menu<ExitMenu>("ExitMenu", canvas, true);
-			WaitMenu wait = Wait("WaitMenu", canvas, "", "");
-			WaitMenu health = Wait("HealthMenu", canvas, LocalizedTexts.GetValue(TEXT_ID.BUY_LIFE_CAPTION), LocalizedTexts.GetValue(TEXT_ID.BUY_LIFE_TEXT));
-			WaitMenu openLocation = Wait("OpenLocationWindow", canvas, "", "");
+			WaitMenu wait = Wait("WaitMenu", canvas);
+			WaitMenu health = Wait("HealthMenu", canvas, TEXT_ID.BUY_LIFE_CAPTION, TEXT_ID.BUY_LIFE_TEXT);
+			WaitMenu openLocation = Wait("OpenLocationWindow", canvas);
 			SuccessMenu success = Make.Menu<SuccessMenu>("SuccessMenu", canvas, true);
 			BriefingMenu briefing = Make.Menu<BriefingMenu>("BriefingWindow", canvas, true);
 			HotDealMenu hotDeal = Make.Menu<HotDealMenu>("HotDealMenu", canvas, true);
 
 			BannerWaiting banner = Make.UI<BannerWaiting>("BannerWaiting", canvas, false);
-			Make.Button<ButtonOnlyLeft>(banner.transform, "Continue", LocalizedTexts.GetValue(TEXT_ID.CONTINUE_GAME), banner.Continue);
+			Make.Button<ButtonOnlyLeft>(banner.transform, "Continue", TEXT_ID.CONTINUE_GAME, banner.Continue);
 
 			// Main menu ----------------------------------------------------------------------
 			main.loadingMenu = loading;
@@ -53,12 +53,12 @@ namespace Host {
 			main.waitMenu = wait;
 			main.bannerWaiting = banner;
 			Transform mp = Panel(main);
-			Make.Button<ButtonOnlyLeft>(mp, "Play", LocalizedTexts.GetValue(TEXT_ID.PLAY_BUTTON), main.Play);
+			Make.Button<ButtonOnlyLeft>(mp, "Play", TEXT_ID.PLAY_BUTTON, main.Play);
 			main.toggleSoundButton = Make.UI<Toggle>("Sound", mp);
 			main.toggleSoundButton.onValueChanged.AddListener(main.ToggleSound);
-			Button shopButton = Make.Button<ButtonOnlyLeft>(mp, "Shop", LocalizedTexts.GetValue(TEXT_ID.SHOP_HEADER), main.OpenShop);
+			Button shopButton = Make.Button<ButtonOnlyLeft>(mp, "Shop", TEXT_ID.SHOP_HEADER, main.OpenShop);
 			main.shopCount = Badge(shopButton.transform, "ShopCount");
-			Make.Button<ButtonOnlyLeft>(mp, "Achievements", LocalizedTexts.GetValue(TEXT_ID.ACHIEV_HEADER), main.OpenSocial);
+			Make.Button<ButtonOnlyLeft>(mp, "Achievements", TEXT_ID.ACHIEV_HEADER, main.OpenSocial);
 			Make.Button<ButtonOnlyLeft>(mp, "Info", null, main.OpenInfo);
 			main.moreGameButton = Make.Button<ButtonOnlyLeft>(mp, "MoreGames", null, main.OpenMoreGame).gameObject;
 			main.exitButton = Make.Button<ButtonOnlyLeft>(mp, "Exit", null, main.ExitPrompt).gameObject;
@@ -71,13 +71,13 @@ namespace Host {
 
 			// Plain menus ---------------------------------------------------------------------
 			achievements.backMenu = main;
-			Make.Label("Caption", Panel(achievements), LocalizedTexts.GetValue(TEXT_ID.ACHIEV_HEADER));
+			Make.Label("Caption", Panel(achievements), TEXT_ID.ACHIEV_HEADER);
 			info.backMenu = main;
-			Make.Label("Credits", Panel(info), LocalizedTexts.GetValue(TEXT_ID.CREDITS_TEXT));
-			Make.Label("Caption", Panel(loading), LocalizedTexts.GetValue(TEXT_ID.LOADING));
+			Make.Label("Credits", Panel(info), TEXT_ID.CREDITS_TEXT);
+			Make.Label("Caption", Panel(loading), TEXT_ID.LOADING);
 			Transform ep = Panel(exit);
-			Make.Label("Caption", ep, LocalizedTexts.GetValue(TEXT_ID.POPUP_EXIT_HEADER));
-			Make.Label("Text", ep, LocalizedTexts.GetValue(TEXT_ID.POPUP_EXIT_TEXT));
+			Make.Label("Caption", ep, TEXT_ID.POPUP_EXIT_HEADER);
+			Make.Label("Text", ep, TEXT_ID.POPUP_EXIT_TEXT);
 			Make.Button<ButtonOnlyLeft>(ep, "Quit", null, exit.Quit);
 			Make.Button<ButtonOnlyLeft>(ep, "Back", null, exit.ClickBackButton);
 
@@ -98,16 +98,16 @@ namespace Host {
 			briefing.loadingMenu = loading;
 			briefing.levelSelectMenu = map;
 			briefing.backMenu = map;
-			Make.Button<ButtonOnlyLeft>(bp, "Start", LocalizedTexts.GetValue(TEXT_ID.PLAY_BUTTON), briefing.StartLevel);
+			Make.Button<ButtonOnlyLeft>(bp, "Start", TEXT_ID.PLAY_BUTTON, briefing.StartLevel);
 
 			Transform hp = Panel(hotDeal);
-			Make.Label("Header", hp, LocalizedTexts.GetValue(TEXT_ID.HOT_DEALS_CAPTION));
+			Make.Label("Header", hp, TEXT_ID.HOT_DEALS_CAPTION);
 			hotDeal.caption = Make.Label("Caption", hp);
 			hotDeal.includes = Make.Label("Includes", hp);
 			hotDeal.price = Make.Label("Price", hp);
 			hotDeal.timer = Make.Label("Timer", hp);
 			hotDeal.waitMenu = wait;
-			Make.Button<ButtonOnlyLeft>(hp, "Buy", LocalizedTexts.GetValue(TEXT_ID.BUY_BUTTON), hotDeal.Buy);
+			Make.Button<ButtonOnlyLeft>(hp, "Buy", TEXT_ID.BUY_BUTTON, hotDeal.Buy);
 			Make.Button<ButtonOnlyLeft>(hp, "Close", null, hotDeal.Close);
 
 			BuildMap(map, main, shop, briefing, health, wait, openLocation, hotDeal);
@@ -124,7 +124,7 @@ namespace Host {
 			map.hotDealMenu = hotDeal;
 			Transform panel = Panel(map);
 			map.coins = Make.Label("Coins", panel);
-			Button shopButton = Make.Button<ButtonOnlyLeft>(panel, "Shop", LocalizedTexts.GetValue(TEXT_ID.SHOP_HEADER), () => map.OpenShop(0));
+			Button shopButton = Make.Button<ButtonOnlyLeft>(panel, "Shop", TEXT_ID.SHOP_HEADER, () => map.OpenShop(0));
 			map.shopCount = Badge(shopButton.transform, "ShopCount");
 			Make.Button<ButtonOnlyLeft>(panel, "Lifes", null, map.ShowLifes);
 			Make.Button<ButtonOnlyLeft>(panel, "Back", null, map.ClickBackButton);
@@ -212,7 +212,7 @@ namespace Host {
 				ll.dark.material = Art.Material("location_dark_" + i);
 				ll.baloon = Make.UI("Baloon", lockRoot).GetComponent<RectTransform>();
 				ll.starLabels = Make.Label("Stars", ll.baloon);
-				ll.unlockButton = Make.Button<ButtonOnlyLeft>(ll.baloon, "Unlock", LocalizedTexts.GetValue(TEXT_ID.OPEN), () => map.OpenLocation(location)).gameObject;
+				ll.unlockButton = Make.Button<ButtonOnlyLeft>(ll.baloon, "Unlock", TEXT_ID.OPEN, () => map.OpenLocation(location)).gameObject;
 				map.locationLocks[i] = ll;
 				// Location 0 is open from the start: its lock is never shown.
 				if (i == 0) lockRoot.gameObject.SetActive(false);
@@ -227,7 +227,9 @@ namespace Host {
 			health.okButton.SetActive(false);
 
 			Transform op = openLocation.transform.GetChild(0);
-			Make.Label("Label", op, LocalizedTexts.GetValue(TEXT_ID.OPEN_LOCATION_LABEL) + " " + LocalizedTexts.GetValue(TEXT_ID.OPEN_LOCATION_OR) + " " + CONST.PRICE_SPEC[8]);
+			Make.Label("Label", op, TEXT_ID.OPEN_LOCATION_LABEL);
+			Make.Label("Or", op, TEXT_ID.OPEN_LOCATION_OR);
+			Make.Label("Price", op, CONST.PRICE_SPEC[8].ToString());
 		}
 
 		static void BuildShop(ShopMenu shop, WaitMenu wait, SuccessMenu success) {
@@ -236,7 +238,7 @@ namespace Host {
 			Transform panel = Panel(shop);
 			shop.coins = Make.Label("Coins", panel);
 			Make.Button<ButtonOnlyLeft>(panel, "Back", null, shop.ClickBackButton);
-			shop.hint = Make.Label("Hint", panel, LocalizedTexts.GetValue(TEXT_ID.HINT_5)).gameObject;
+			shop.hint = Make.Label("Hint", panel, TEXT_ID.HINT_5).gameObject;
 			shop.hint.SetActive(false);
 
 			// Tab buttons: 0 plants, 1 powerups, 2 coins, 3 medals, 4 free coins, 5 sales.
@@ -344,15 +346,15 @@ namespace Host {
 		/// <summary>A menu with its panel, the panel popping in for a popup.</summary>
 		static Transform Panel(BaseMenu menu) => menu.popupScale[0];
 
-		/// <summary>A WaitMenu with its caption, text, waiting sign, OK and Cancel.</summary>
-		static WaitMenu Wait(string name, Transform parent, string caption, string text) {
+		/// <summary>A WaitMenu with its caption, text (fixed ones for a dialog of its own), waiting sign, OK and Cancel.</summary>
+		static WaitMenu Wait(string name, Transform parent, TEXT_ID caption = TEXT_ID.NO, TEXT_ID text = TEXT_ID.NO) {
 			WaitMenu wait = Make.Menu<WaitMenu>(name, parent, true);
 			Transform panel = Panel(wait);
 			wait.caption = Make.Label("Caption", panel, caption);
 			wait.text = Make.Label("Text", panel, text);
 			wait.waiting = Make.UI("Waiting", panel);
 			wait.okButton = Make.Button<ButtonOnlyLeft>(panel, "Ok", "OK", wait.Ok).gameObject;
-			wait.cancelButton = Make.Button<ButtonOnlyLeft>(panel, "Cancel", LocalizedTexts.GetValue(TEXT_ID.CANCEL), wait.Cancel).gameObject;
+			wait.cancelButton = Make.Button<ButtonOnlyLeft>(panel, "Cancel", TEXT_ID.CANCEL, wait.Cancel).gameObject;
 			return wait;
 		}
 
