@@ -21,6 +21,7 @@ namespace Host {
 
 			GameObject root = Make.UI("Canvas", null);
 			root.AddComponent<Canvas>();
+			root.AddComponent<CanvasScalerAM>();
 			root.AddComponent<AudioSource>().clip = Art.Sound("click", 0.1f);
 			root.AddComponent<MenuController>();
 			Transform canvas = root.transform;
@@ -352,7 +353,7 @@ namespace Host {
 			Transform panel = Panel(wait);
 			wait.caption = Make.Label("Caption", panel, caption);
 			wait.text = Make.Label("Text", panel, text);
-			wait.waiting = Make.UI("Waiting", panel);
+			wait.waiting = Make.UI<Rotate>("Waiting", panel).gameObject;
 			wait.okButton = Make.Button<ButtonOnlyLeft>(panel, "Ok", "OK", wait.Ok).gameObject;
 			wait.cancelButton = Make.Button<ButtonOnlyLeft>(panel, "Cancel", TEXT_ID.CANCEL, wait.Cancel).gameObject;
 			return wait;
