@@ -72,7 +72,21 @@ namespace Host {
 
 			// Plain menus ---------------------------------------------------------------------
 			achievements.backMenu = main;
-			Make.Label("Caption", Panel(achievements), TEXT_ID.ACHIEV_HEADER);
+			achievements.waitMenu = wait;
+			Transform ap = Panel(achievements);
+			Make.Label("Caption", ap, TEXT_ID.ACHIEV_HEADER);
+			// A fixed row per achievement: its icon, progress and a post button per network.
+			achievements.rows = new AchievementsMenu.Row[Enum.GetValues(typeof(ACHIEVEMENT)).Length];
+			for (int i = 0; i < achievements.rows.Length; i++) {
+				int index = i;
+				Transform row = Make.UI(((ACHIEVEMENT)i).ToString(), ap).transform;
+				achievements.rows[i] = new AchievementsMenu.Row {
+					icon = Make.UI<RawImage>("Icon", row),
+					progress = Make.Label("Progress", row),
+					facebookButton = Make.Button<ButtonOnlyLeft>(row, "Facebook", null, () => achievements.PostFacebook(index)).gameObject,
+					twitterButton = Make.Button<ButtonOnlyLeft>(row, "Twitter", null, () => achievements.PostTwitter(index)).gameObject,
+				};
+			}
 			info.backMenu = main;
 			Make.Label("Credits", Panel(info), TEXT_ID.CREDITS_TEXT);
 			Make.Label("Caption", Panel(loading), TEXT_ID.LOADING);

@@ -11,6 +11,7 @@ namespace Host {
 			Console.WriteLine("scene: " + UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
 			foreach (BaseMenu menu in UnityEngine.Object.FindObjectsOfType<BaseMenu>()) {
 				Console.WriteLine("menu " + menu.name + ":");
+				if (menu is AchievementsMenu achievements) { Rows(achievements); continue; }
 				foreach (Text text in menu.GetComponentsInChildren<Text>())
 					if (text.GetComponentInParent<BaseMenu>() == menu && text.text.Length > 0) Console.WriteLine("  " + text.name + ": " + text.text.Replace("\n", " | "));
 			}
@@ -35,6 +36,12 @@ namespace Host {
 			}
 			foreach (LogoLoader logo in UnityEngine.Object.FindObjectsOfType<LogoLoader>())
 				Console.WriteLine("splash: logo " + logo.GetComponent<Renderer>().material.mainTexture?.name + ", alpha " + logo.GetComponent<Renderer>().material.color.a.ToString("F2"));
+		}
+
+		/// <summary>The achievements screen's rows: icon, progress and the post buttons shown.</summary>
+		static void Rows(AchievementsMenu achievements) {
+			foreach (AchievementsMenu.Row row in achievements.rows)
+				Console.WriteLine("  " + row.progress.transform.parent.name + ", icon " + row.icon.texture.name + ": " + row.progress.text + (row.facebookButton.activeSelf ? ", post to Facebook" : "") + (row.twitterButton.activeSelf ? ", post to Twitter" : ""));
 		}
 
 		/// <summary>A plant's ammo bar: full bullets of those shown, and the reload circle's fill while it shows.</summary>

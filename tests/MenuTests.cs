@@ -67,6 +67,31 @@ namespace Tests {
 		}
 
 		[Fact]
+		public void AchievementsScreenShowsEachRowAndPostingOfflineSaysSoAndMarksNothing() {
+			MainMenu main = Scene();
+			MelriRo_Progress.Reset();
+			MelriRo_Progress.UnlockAchievement(ACHIEVEMENT.CAPTAIN);
+			MelriRo_Progress.newAchievements.Clear();
+			main.OpenSocial();
+			AchievementsMenu screen = main.achievementsMenu;
+			Assert.Same(screen, BaseMenu.activeMenu);
+			Assert.Equal("boec", screen.rows[0].icon.texture.name);
+			Assert.Equal("100%", screen.rows[0].progress.text);
+			Assert.True(screen.rows[0].facebookButton.activeSelf && screen.rows[0].twitterButton.activeSelf);
+			Assert.Equal("polkovodec", screen.rows[31].icon.texture.name);
+			Assert.Equal("0%", screen.rows[31].progress.text);
+			Assert.False(screen.rows[31].facebookButton.activeSelf || screen.rows[31].twitterButton.activeSelf);
+
+			screen.PostTwitter(0);
+			Assert.Same(screen.waitMenu, BaseMenu.activePopupMenu);
+			Assert.Equal(LocalizedTexts.GetValue(TEXT_ID.FB_NO_INTERNET_MASSAGE), screen.waitMenu.text.text);
+			screen.waitMenu.Ok();
+			Assert.Same(screen, BaseMenu.activeMenu);
+			Assert.False(MelriRo_Progress.WasPostedTwitter(ACHIEVEMENT.CAPTAIN));
+			Assert.Empty(PlayerLoop.errors);
+		}
+
+		[Fact]
 		public void PromoCodeLeftEmptyShowsTheErrorAndItsOkClosesTheWaitDialog() {
 			MainMenu main = Scene();
 			main.EnterPromoCode();
