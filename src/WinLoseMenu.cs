@@ -63,11 +63,12 @@ public class WinLoseMenu : BaseMenu
 	}
 
 	/// <summary>
-	/// Back to the map.
+	/// Back to the map; the rate prompt comes after the configured levels.
 	/// </summary>
 	public void Continue()
 	{
 		SetActive(false);
+		Review_MelriRo.Leave(GameLogic.levelLocationNumber);
 		MenuController.startMenuIndex = mapMenuIndex;
 		SceneManager.LoadSceneAsync(1);
 	}
