@@ -74,6 +74,14 @@ public class WinLoseMenu : BaseMenu
 	}
 
 	/// <summary>
+	/// Back goes on to the map as Continue does.
+	/// </summary>
+	public override void ClickBackButton()
+	{
+		Continue();
+	}
+
+	/// <summary>
 	/// The same level again; with no life left the map opens instead (lives are refilled there).
 	/// </summary>
 	public void Restart()
