@@ -69,6 +69,8 @@ namespace Host {
 				case "seed": UnityEngine.Random.InitState(int.Parse(rest)); break;
 				default: Console.WriteLine("[host] unknown command; try help"); break;
 			}
+			// The game quit (Application.Quit): the host quits as the OS does.
+			if (Application.quitRequested) PlayerLoop.Quit();
 			return !Application.quitRequested;
 		}
 

@@ -1,4 +1,4 @@
-// Stand-in for the Cytaren ad SDK (banners, native ads, privacy page, quit dialog): called members only; logs what it is asked.
+// Stand-in for the Cytaren ad SDK (banners, native ads, privacy page, quit dialog): called members only; logs what it is asked, and its quit quits the application.
 using UnityEngine;
 
 public enum AdSdkType {
@@ -49,6 +49,7 @@ public class CytarenSdk {
 
 	public void OnQuitGame() {
 		Debug.Log("[CytarenSdk] OnQuitGame");
+		Application.Quit();
 	}
 
 	public static void JumpLeisureSubject() {

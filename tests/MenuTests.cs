@@ -92,6 +92,31 @@ namespace Tests {
 		}
 
 		[Fact]
+		public void WithoutAdsEscapeOpensTheExitPromptItsBackReturnsAndQuitQuitsTheHost() {
+			CytarenSdk.IsNoAds = true;
+			try {
+				MainMenu main = Scene();
+				Input.PressKey(KeyCode.Escape);
+				Frames(1);
+				Assert.Same(main.exitMenu, BaseMenu.activePopupMenu);
+				Input.PressKey(KeyCode.Escape);
+				Frames(1);
+				Assert.True(BaseMenu.activePopupMenu == null);
+				Assert.Same(main, BaseMenu.activeMenu);
+
+				// Quit quits the host as the OS does: the prefs are written and it ends.
+				main.ExitPrompt();
+				PlayerPrefs.SetInt("unsaved", 1);
+				Assert.False(Host.Program.Run("click ExitMenu.Quit"));
+				PlayerPrefs.Reload();
+				Assert.Equal(1, PlayerPrefs.GetInt("unsaved"));
+			}
+			finally {
+				CytarenSdk.IsNoAds = false;
+			}
+		}
+
+		[Fact]
 		public void PromoCodeLeftEmptyShowsTheErrorAndItsOkClosesTheWaitDialog() {
 			MainMenu main = Scene();
 			main.EnterPromoCode();
