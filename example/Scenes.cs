@@ -5,7 +5,7 @@ using UnityEngine;
 
 namespace Host {
 	public static class Scenes {
-		/// <summary>Builds the named scene ("0" splash, "1" menus, "02_back_3" level) and wakes it; false for an unknown name.</summary>
+		/// <summary>Builds the named scene ("0" splash, "1" menus, "02_back_3" level, the films "04_intro" and "05_final" that then load the menus) and wakes it; false for an unknown name.</summary>
 		public static bool Load(string name) {
 			switch (name) {
 				case "0":
@@ -24,6 +24,8 @@ namespace Host {
 				case "05_final":
 					Begin(name);
 					Console.WriteLine("[host] scene " + name + " shown (a film with no scripts of its own)");
+					// The film ends by loading the menus.
+					UnityEngine.SceneManagement.SceneManager.LoadSceneAsync(1);
 					break;
 				default:
 					Console.WriteLine("[host] unknown scene " + name);
