@@ -104,12 +104,13 @@ namespace Tests {
 				Assert.True(BaseMenu.activePopupMenu == null);
 				Assert.Same(main, BaseMenu.activeMenu);
 
-				// Quit quits the host as the OS does: the prefs are written and it ends.
+				// Quit quits the host as the OS does: the reminders are set, the prefs are written and it ends.
 				main.ExitPrompt();
 				PlayerPrefs.SetInt("unsaved", 1);
 				Assert.False(Host.Program.Run("click ExitMenu.Quit"));
 				PlayerPrefs.Reload();
 				Assert.Equal(1, PlayerPrefs.GetInt("unsaved"));
+				Assert.True(PlayerPrefs.HasKey("NotifyId"));
 			}
 			finally {
 				CytarenSdk.IsNoAds = false;

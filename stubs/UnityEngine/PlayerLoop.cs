@@ -105,7 +105,9 @@ namespace UnityEngine {
 		/// <summary>Destroys every object, the kept ones too, and starts time and input anew (between tests).</summary>
 		public static void Reset() {
 			s_loading = false;
-			foreach (GameObject root in SceneRegistry.roots.ToArray()) Object.DestroyImmediate(root);
+			// What a behaviour's OnDestroy makes during the teardown (a singleton's Instance) goes too.
+			while (SceneRegistry.roots.Exists(root => root))
+				foreach (GameObject root in SceneRegistry.roots.ToArray()) Object.DestroyImmediate(root);
 			SceneRegistry.roots.Clear();
 			s_behaviours.Clear();
 			Animation.s_all.Clear();
