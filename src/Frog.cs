@@ -102,7 +102,7 @@ public class Frog : MonoBehaviour
 		_time += Time.deltaTime;
 		_lifeTime += Time.deltaTime;
 
-		if (_phase >= FROG_PHASE.IDLE_1 && _phase <= FROG_PHASE.IDLE_3)
+		if (_phase >= FROG_PHASE.IDLE_1 && _phase <= FROG_PHASE.IDLE_3 && _eaten < MAX_EAT)
 		{
 			BaseEnemy prey = FindPrey();
 			if (prey != null)

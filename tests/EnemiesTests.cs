@@ -184,6 +184,19 @@ namespace Tests {
 		}
 
 		[Fact]
+		public void AFrogEatsTwoWalkersThenJumpsAway() {
+			Play("PLANTS\nSUNFLOWER_AG\n" + Field + "FROG\n1 1 1\nENEMY_APPEARANCE\n" + string.Concat(Enumerable.Repeat("INFANTRY 1\n", 40)));
+			Fertilizer.SetUntouchable(100);
+			Frog frog = null;
+			for (int i = 0; i < 20 && !frog; i++) { Seconds(0.5f); frog = Object.FindObjectOfType<Frog>(); }
+			int points = Points;
+			for (int i = 0; i < 60 && frog; i++) Seconds(0.5f);
+			Assert.False(frog);
+			// Nothing else kills: the frog's meals are 80 points each.
+			Assert.Equal(points + 2 * 80, Points);
+		}
+
+		[Fact]
 		public void TheCaptainShowsDamageStagesThenDiesAndTheLevelIsWon() {
 			Play("PLANTS\nSUNFLOWER_AG\n" + Field + "BOSS_TYPE\nDEFAULT\nENEMY_LOOP_APPEARANCE\nINFANTRY 100\n");
 			Captain captain = Object.FindObjectOfType<Captain>();
