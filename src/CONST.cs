@@ -122,7 +122,7 @@ public static class CONST {
 		new int[0],             // TOMATO
 		new int[0],             // CORN
 		new int[] { 39, 49 },   // ZOMBOPOLEON
-		new int[] { 64 },       // DYSON
+		new int[] { 64, 69 },   // DYSON
 		new int[] { 74, 84 },   // KING
 		new int[0],             // PUMPKIN
 		new int[0],             // CUCUMBER

@@ -151,6 +151,11 @@ namespace Tests {
 			Assert.Equal("02_back_3", PlayerLoop.TakeSceneRequest());
 			Assert.Equal(2, GameLogic.levelLocationNumber);
 			Assert.Empty(PlayerLoop.errors);
+
+			// Past the Dyson's first level (location 3, level 5) its marker waits on level 10.
+			for (int i = 2; i <= 64; i++) Win(i, 100);
+			map.Setup();
+			Assert.Equal(map.buttons[69].GetComponent<RectTransform>().anchorMax, map.bossAvatars[3].anchorMax);
 		}
 
 		[Fact]
