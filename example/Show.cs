@@ -1,6 +1,7 @@
 // The host's `show`: the active menus with the text of their labels, and the player's state.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
@@ -27,7 +28,7 @@ namespace Host {
 			Console.WriteLine("coins: " + Upgrade.GetCoins() + ", lives: " + Upgrade.GetLifes());
 			foreach (GameLogic logic in UnityEngine.Object.FindObjectsOfType<GameLogic>()) {
 				Console.WriteLine("level phase: " + typeof(GameLogic).GetField("_phase", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(logic)
-					+ ", points " + typeof(GameLogic).GetField("_levelPoints", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(logic) + ", bags " + Fertilizer.GetCount()
+					+ ", points " + typeof(GameLogic).GetField("_levelPoints", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(logic) + ", bags " + Fertilizer.GetCount() + " (hits left " + string.Join(" ", Enumerable.Range(0, Fertilizer.PILE_COUNT * Fertilizer.BAGS_IN_PILE).Select(Fertilizer.GetHealth)) + ")"
 					+ ", picked coins " + typeof(GameLogic).GetField("_coinsCoins", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(logic));
 				foreach (BasePlant plant in logic.plants.plants)
 					if (plant) Console.WriteLine("  plant " + plant.name + " at " + Pos(plant.transform.position) + ", " + plant.phase + ", upgrade " + typeof(BasePlant).GetField("_upgradeValue", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(plant) + Ammo(plant.ammoInfo));
