@@ -29,7 +29,19 @@ public class KamikazeWick : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The wick catches fire at once: the fizz is heard and it burns from now on.
+	/// A kamikaze gone before its wick caught fire ends the kamikaze hint of the level.
+	/// </summary>
+	public void OnDestroy()
+	{
+		if (!_fired)
+		{
+			GameLogic.KamikazeHint(true);
+		}
+	}
+
+	/// <summary>
+	/// The wick catches fire at once: the fizz is heard and it burns from now on. The first
+	/// kamikaze coming on shows the kamikaze hint on the levels that teach it.
 	/// </summary>
 	public void _MustFire()
 	{
@@ -39,6 +51,7 @@ public class KamikazeWick : MonoBehaviour
 		}
 
 		_fired = true;
+		GameLogic.KamikazeHint();
 		_disableTime = 0;
 		kamikaze.FireWick();
 		if (sparks != null)

@@ -14,13 +14,13 @@ namespace Tests {
 
 		GameLogic _logic;
 
-		/// <summary>The level scene playing this level text (as level 1 of location 1), past the banner.</summary>
-		void Play(string level) {
+		/// <summary>The level scene playing this level text (as level number of location 1, the first unless given), past the banner.</summary>
+		void Play(string level, int number = 0) {
 			// The splash names the statistics file before any level.
 			DataManager.Instance.path = Path.Combine(Application.persistentDataPath, "ApplicationStatistics.json");
-			GameLogic.SetLevelLocationNumber(0, 0);
+			GameLogic.SetLevelLocationNumber(number, 0);
 			Host.Scenes.Load("02_back_3");
-			Object.FindObjectOfType<AllLevels>().location1[0] = new TextAsset(level);
+			Object.FindObjectOfType<AllLevels>().location1[number] = new TextAsset(level);
 			Frames(2);
 			Object.FindObjectOfType<BannerWaiting>().Continue();
 			_logic = Object.FindObjectOfType<GameLogic>();
@@ -181,6 +181,20 @@ namespace Tests {
 			Assert.Equal(frozen, infantry.transform.position);
 			Seconds(BaseEnemy.FREEZE_TIME);
 			Assert.True(infantry.transform.position.x < frozen.x - 0.2f);
+		}
+
+		[Fact]
+		public void AKamikazeAtTheBagsBlowsUpAndCostsABagAndItsHintShows() {
+			// Level 12 of location 1 teaches the kamikaze (hint 5); its wick here outlasts the walk.
+			Play("PLANTS\nSUNFLOWER_AG\n" + Field + "KAMIKAZE_PARAMETER\n0.7 60 60\nENEMY_APPEARANCE\nKAMIKAZE 1\n", 11);
+			// The top bag of each pile has one hit left.
+			for (int i = 0; i < 2 * (Fertilizer.BAG_HEALTH - 1); i++) Fertilizer.MakeDamage(i % 2);
+			Seconds(1.5f);
+			Kamikaze kamikaze = Assert.Single(Object.FindObjectsOfType<Kamikaze>());
+			Assert.True(Object.FindObjectOfType<GameMenu>().hints[5].activeSelf);
+			for (int i = 0; i < 60 && kamikaze; i++) Seconds(0.5f);
+			Assert.False(kamikaze);
+			Assert.Equal(Fertilizer.PILE_COUNT * Fertilizer.BAGS_IN_PILE - 1, Fertilizer.GetCount());
 		}
 
 		[Fact]
