@@ -1,6 +1,6 @@
 /// <summary>
-/// Walker kind named by the enemy prefabs and the kill points.
+/// The stronger gravedigger (more health on its prefab); it throws plates as the gravedigger does.
 /// </summary>
-public class SeniorGravedigger : JumpEnemy
+public class SeniorGravedigger : Gravedigger
 {
 }

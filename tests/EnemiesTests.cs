@@ -184,6 +184,32 @@ namespace Tests {
 		}
 
 		[Fact]
+		public void GravediggersThrowPlatesThatStayUntilShotAndDoNotHoldUpTheEnd() {
+			Play("PLANTS\nSUNFLOWER_AG\n" + Field + "ENEMY_APPEARANCE\nGRAVEDIGGER 1\nGRAVEDIGGER 25\nINFANTRY 1\n");
+			BasePlant plant = Object.FindObjectOfType<SunflowerAG>();
+			// Each throws one plate as it comes into the field; a plate in flight cannot be hit yet.
+			for (int i = 0; i < 20 && (PlateEnemy.GetCount() < 2 || !PlateEnemy.all.All(p => p.CanCollide())); i++) Seconds(0.5f);
+			Assert.Equal(2, PlateEnemy.GetCount());
+			Assert.All(PlateEnemy.all, p => Assert.Contains(p, BaseEnemy.all));
+			foreach (Gravedigger g in Object.FindObjectsOfType<Gravedigger>()) g.ApplyDamage(10);
+			Seconds(3);
+			Vector3 stay = PlateEnemy.all[1].transform.position;
+			int points = Points;
+			PlateEnemy plate = PlateEnemy.all[0];
+			Shoot(plant, Centre(plate));
+			Seconds(2);
+			Assert.False(plate);
+			Assert.Equal(points + 50, Points);
+			// The last walker killed wins the level though a plate still stands.
+			for (int i = 0; i < 60 && !Object.FindObjectOfType<Infantry>(); i++) Seconds(0.5f);
+			Object.FindObjectOfType<Infantry>().ApplyDamage(10);
+			Seconds(3);
+			Assert.True(GameLogic.isEnd);
+			Assert.False(GameLogic.isLose);
+			Assert.Equal(stay, Assert.Single(PlateEnemy.all).transform.position);
+		}
+
+		[Fact]
 		public void AKamikazeAtTheBagsBlowsUpAndCostsABagAndItsHintShows() {
 			// Level 12 of location 1 teaches the kamikaze (hint 5); its wick here outlasts the walk.
 			Play("PLANTS\nSUNFLOWER_AG\n" + Field + "KAMIKAZE_PARAMETER\n0.7 60 60\nENEMY_APPEARANCE\nKAMIKAZE 1\n", 11);
