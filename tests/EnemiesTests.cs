@@ -237,7 +237,7 @@ namespace Tests {
 		}
 
 		[Fact]
-		public void TheCaptainShowsDamageStagesThenDiesAndTheLevelIsWon() {
+		public void TheCaptainShowsDamageStagesThenDiesAndTheLevelIsWonAndTheDysonWalksToTheBags() {
 			Play("PLANTS\nSUNFLOWER_AG\n" + Field + "BOSS_TYPE\nDEFAULT\nENEMY_LOOP_APPEARANCE\nINFANTRY 100\n");
 			Captain captain = Object.FindObjectOfType<Captain>();
 			Assert.Equal(CONST.BOSS_HEALTH(BOSS_TYPE.DEFAULT), captain.healthMax);
@@ -258,6 +258,22 @@ namespace Tests {
 			Seconds(1);
 			Assert.True(GameLogic.isEnd);
 			Assert.False(GameLogic.isLose);
+
+			// The Dyson (health 20, 2 cells a second) comes on after the script and walks to the
+			// bags; it is no DefaultBoss, so the back's hits miss it. At the bags the level is lost
+			// with no extra life offered.
+			Play("PLANTS\nSUNFLOWER_AG\n" + Field + "BOSS_TYPE\nDYSON 20 2\nENEMY_APPEARANCE\nWAVE 1\n");
+			Seconds(1.5f);
+			Dyson dyson = Assert.Single(Object.FindObjectsOfType<Dyson>());
+			Assert.Equal(20, dyson.healthMax);
+			float x = dyson.transform.position.x;
+			Enemies.ApplyDamageBoss(step);
+			Seconds(1);
+			Assert.Equal(x - 2 * CONST.CELL_SIZE.x, dyson.transform.position.x, 2);
+			Assert.Equal(20, dyson.health);
+			for (int i = 0; i < 20 && !GameLogic.isEnd; i++) Seconds(0.5f);
+			Assert.True(GameLogic.isLose);
+			Assert.Equal(Fertilizer.PILE_COUNT * Fertilizer.BAGS_IN_PILE, Fertilizer.GetCount());
 		}
 
 		[Fact]
