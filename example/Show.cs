@@ -21,6 +21,8 @@ namespace Host {
 				for (int i = 0; i < map.buttons.Length; i++) {
 					if (map.buttons[i].starCount >= 0) levels += " " + (i + 1) + ":" + new string('*', map.buttons[i].starCount);
 					if (map.buttons[i].GetComponent<RectTransform>().anchorMax == map.myAvatar.GetComponent<RectTransform>().anchorMax) levels += "(avatar)";
+					// The boss markers in LevelSelectMenu's order: Boss0 captain, 1 Dracula, 2 Zombopoleon, 3 Dyson, 4 king.
+					foreach (RectTransform boss in map.bossAvatars) if (boss.gameObject.activeSelf && boss.anchorMax == map.buttons[i].GetComponent<RectTransform>().anchorMax) levels += "(" + boss.name + " on " + (i + 1) + ")";
 				}
 				Console.WriteLine("map levels (number:stars):" + levels);
 			}
