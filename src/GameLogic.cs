@@ -546,7 +546,9 @@ public class GameLogic : MonoBehaviour
 		_this.GetComponent<AudioSource>().clip = _this.musics[win ? 1 : 2];
 		_this.GetComponent<AudioSource>().loop = false;
 		_this.GetComponent<AudioSource>().Play();
-		if (win)
+		// Negative locations, such as the intro, have no coin tables: they end through the fade
+		// below whether won or lost.
+		if (win && locationNumber >= 0)
 		{
 			// needMove is true only for a first clear with points, judged before
 			// MelriRo_Progress.AddPoints records this result below; moving that call earlier would
@@ -556,9 +558,7 @@ public class GameLogic : MonoBehaviour
 				Discount.Add(win, locationNumber);
 			coins += _this._levelCoins;
 			// Coin tables are indexed by the packed level number, so they must cover every
-			// location * 30 + level reached here; negative locations never reach this branch
-			// because GameOver only wins for them through the same path, so a win in the intro
-			// would index below zero.
+			// location * 30 + level reached here.
 			int fertilizerCoins = (LevelSelectMenu.needMove ? CONST.COINS_FERTILIZER : CONST.COINS_FERTILIZER_ANOTHER)[locationNumber * 30 + levelNumber];
 			coins += Fertilizer.GetCount() * fertilizerCoins + (LevelSelectMenu.needMove ? CONST.COINS_LEVEL : CONST.COINS_LEVEL_ANOTHER)[locationNumber * 30 + levelNumber];
 
@@ -612,18 +612,18 @@ public class GameLogic : MonoBehaviour
 		Debug.Log("You " + (win ? "win" : "lose") + "!");
 		// A life is taken once per level: either here on a loss before FREE_ROUND_TIME, or in
 		// Update once the round runs past it. A win after the life was already spent by time gives
-		// it back; an early win never spends it.
+		// it back; an early win never spends it. Negative locations never spend or give back one.
 		if (!_this._lifeSpent)
 		{
 			_this._lifeSpent = true;
-			if (!win)
+			if (!win && locationNumber >= 0)
 			{
 				Upgrade.SpendLife();
 			}
 
 			Debug.Log("SpendLife");
 		}
-		else if (win)
+		else if (win && locationNumber >= 0)
 		{
 			Upgrade.UnSpendLife(1, false);
 			Debug.Log("UnSpendLife");
