@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 /// <summary>
 /// Bonus drops of a level: how many bonuses it holds in all (totalCount) and the weight of each
@@ -27,7 +28,7 @@ public class BonusChanses {
 		totalCount = (temp.Length <= 0 ? 0 : int.Parse(temp[0]));
 		chanses = new float[Enum.GetValues(typeof(BONUS_TYPE)).Length];
 		for (int i = 0; i < chanses.Length; i++) {
-			chanses[i] = (temp.Length <= i + 1 ? 0 : float.Parse(temp[i + 1]));
+			chanses[i] = (temp.Length <= i + 1 ? 0 : float.Parse(temp[i + 1], CultureInfo.InvariantCulture));
 		}
 	}
 
@@ -53,7 +54,7 @@ public class BonusChanses {
 	public override string ToString() {
 		string result = totalCount.ToString();
 		for (int i = 0; i < chanses.Length; i++) {
-			result += " " + chanses[i].ToString();
+			result += " " + chanses[i].ToString(CultureInfo.InvariantCulture);
 		}
 		return result;
 	}

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using TorreNorExtensions;
 
@@ -556,7 +557,8 @@ public class EnemyAppearance {
 
 	public EnemyAppearance(string data) {
 		// Format is "TYPE delta bossHealth waitForDeath speedScale", with anything after "//"
-		// ignored. Split("//") splits on every '/'. float.Parse follows the current culture.
+		// ignored. Split("//") splits on every '/'. Numbers are read with the invariant culture's
+		// '.' decimal point, as ToString writes them.
 		string[] p = data.Split("//".ToCharArray())[0].Split(" ".ToCharArray());
 		if (p.Length > 0) {
 			enemyType = p[0].EnumParse<ENEMY_TYPE>();
@@ -564,12 +566,12 @@ public class EnemyAppearance {
 			enemyType = ENEMY_TYPE.UNKNOWN;
 		}
 		if (p.Length > 1) {
-			deltaTime = float.Parse(p[1]);
+			deltaTime = float.Parse(p[1], CultureInfo.InvariantCulture);
 		} else {
 			deltaTime = 0;
 		}
         if (p.Length > 2) {
-			bossHealth = float.Parse(p[2]);
+			bossHealth = float.Parse(p[2], CultureInfo.InvariantCulture);
 		} else {
 			bossHealth = 0;
 		}
@@ -580,7 +582,7 @@ public class EnemyAppearance {
 			waitForDeath = false;
 		}
 		if (p.Length > 4) {
-			speedScale = float.Parse(p[4]);
+			speedScale = float.Parse(p[4], CultureInfo.InvariantCulture);
 		} else {
 			speedScale = 1;
 		}
@@ -592,10 +594,10 @@ public class EnemyAppearance {
 	public override string ToString() {
 		string s = string.Empty;
 		s += enemyType.ToString() + " ";
-		s += deltaTime.ToString() + " ";
-		s += bossHealth.ToString() + " ";
+		s += deltaTime.ToString(CultureInfo.InvariantCulture) + " ";
+		s += bossHealth.ToString(CultureInfo.InvariantCulture) + " ";
 		s += waitForDeath.ToString() + " ";
-		s += speedScale.ToString();
+		s += speedScale.ToString(CultureInfo.InvariantCulture);
 		return s;
 	}
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 /// <summary>
 /// Frogs of a level: at most frogCount at once, one more every frogMinTime to frogMaxTime
@@ -24,15 +25,15 @@ public class FrogParameter {
 		// fields are 0.
 		var temp = data.Split("//".ToCharArray())[0].Split(" ".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
 		frogCount = (temp.Length <= 0 ? 0 : int.Parse(temp[0]));
-		frogMinTime = (temp.Length <= 1 ? 0 : float.Parse(temp[1]));
-		frogMaxTime = (temp.Length <= 2 ? 0 : float.Parse(temp[2]));
+		frogMinTime = (temp.Length <= 1 ? 0 : float.Parse(temp[1], CultureInfo.InvariantCulture));
+		frogMaxTime = (temp.Length <= 2 ? 0 : float.Parse(temp[2], CultureInfo.InvariantCulture));
 	}
 
 	public override string ToString() {
 		string result = string.Empty;
 		result += frogCount.ToString() + " ";
-		result += frogMinTime.ToString() + " ";
-		result += frogMaxTime;
+		result += frogMinTime.ToString(CultureInfo.InvariantCulture) + " ";
+		result += frogMaxTime.ToString(CultureInfo.InvariantCulture);
 		return result;
 	}
 }

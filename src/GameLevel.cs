@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using TorreNorExtensions;
 
 /// <summary>
@@ -121,18 +122,18 @@ public class GameLevel {
 					break;
 				case FILE_MODE.BOSS_TYPE:
 					bossType = words[0].EnumParse<BOSS_TYPE>();
-					bossHealth = (words.Length <= 1 ? 0 : float.Parse(words[1]));
-					bossSpeed = (words.Length <= 2 ? 0 : float.Parse(words[2]));
+					bossHealth = (words.Length <= 1 ? 0 : float.Parse(words[1], CultureInfo.InvariantCulture));
+					bossSpeed = (words.Length <= 2 ? 0 : float.Parse(words[2], CultureInfo.InvariantCulture));
 					break;
 				case FILE_MODE.FOG:
 					float fogValue;
-					fog = float.TryParse(words[0], out fogValue) ? fogValue != 0 : bool.Parse(words[0]);
+					fog = float.TryParse(words[0], NumberStyles.Float, CultureInfo.InvariantCulture, out fogValue) ? fogValue != 0 : bool.Parse(words[0]);
 					break;
 				case FILE_MODE.FROG:
 					frogParameter = new FrogParameter(line);
 					break;
 				case FILE_MODE.BOX_POINTS:
-					boxPoints = float.Parse(words[0]);
+					boxPoints = float.Parse(words[0], CultureInfo.InvariantCulture);
 					break;
 			}
 		}

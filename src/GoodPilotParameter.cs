@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 /// <summary>
 /// Time ranges, in seconds, between the helper pilot's and the helper baron's appearances. A
@@ -25,18 +26,18 @@ public class GoodPilotParameter {
 		// Format is "pilotMinTime pilotMaxTime baronMinTime baronMaxTime"; anything after "/" is
 		// ignored and missing fields are 0.
 		var temp = data.Split("//".ToCharArray())[0].Split(" ".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
-		pilotMinTime = (temp.Length <= 0 ? 0 : float.Parse(temp[0]));
-		pilotMaxTime = (temp.Length <= 1 ? 0 : float.Parse(temp[1]));
-		baronMinTime = (temp.Length <= 2 ? 0 : float.Parse(temp[2]));
-		baronMaxTime = (temp.Length <= 3 ? 0 : float.Parse(temp[3]));
+		pilotMinTime = (temp.Length <= 0 ? 0 : float.Parse(temp[0], CultureInfo.InvariantCulture));
+		pilotMaxTime = (temp.Length <= 1 ? 0 : float.Parse(temp[1], CultureInfo.InvariantCulture));
+		baronMinTime = (temp.Length <= 2 ? 0 : float.Parse(temp[2], CultureInfo.InvariantCulture));
+		baronMaxTime = (temp.Length <= 3 ? 0 : float.Parse(temp[3], CultureInfo.InvariantCulture));
 	}
 
 	public override string ToString() {
 		string result = string.Empty;
-		result += pilotMinTime.ToString() + " ";
-		result += pilotMaxTime.ToString() + " ";
-		result += baronMinTime.ToString() + " ";
-		result += baronMaxTime;
+		result += pilotMinTime.ToString(CultureInfo.InvariantCulture) + " ";
+		result += pilotMaxTime.ToString(CultureInfo.InvariantCulture) + " ";
+		result += baronMinTime.ToString(CultureInfo.InvariantCulture) + " ";
+		result += baronMaxTime.ToString(CultureInfo.InvariantCulture);
 		return result;
 	}
 }

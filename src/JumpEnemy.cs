@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 
@@ -1054,21 +1055,21 @@ public  class KamikazeParameter
 	{
 		// Split on a char array splits at each single '/', so anything after the first slash is
 		// treated as a comment. Fields are separated by spaces, and missing fields fall back to
-		// the default constructor's values. float.Parse uses the current culture and throws on
-		// text it can't read.
+		// the default constructor's values. float.Parse uses the invariant culture (a '.' decimal
+		// point) and throws on text it can't read.
 		var temp = data.Split("//".ToCharArray())[0].Split(" ".ToCharArray());
-		moveSpeed   = (temp.Length <= 0 ? 0.7f : float.Parse(temp[0]));
-		wickTimeMin = (temp.Length <= 1 ? 5 : float.Parse(temp[1]));
-		wickTimeMax = (temp.Length <= 2 ? 20 : float.Parse(temp[2]));
+		moveSpeed   = (temp.Length <= 0 ? 0.7f : float.Parse(temp[0], CultureInfo.InvariantCulture));
+		wickTimeMin = (temp.Length <= 1 ? 5 : float.Parse(temp[1], CultureInfo.InvariantCulture));
+		wickTimeMax = (temp.Length <= 2 ? 20 : float.Parse(temp[2], CultureInfo.InvariantCulture));
 	}
 
 	public override string ToString()
 	{
 		// Writes the fields space-separated in the same order the string constructor reads them.
 		string result = string.Empty;
-		result += moveSpeed.ToString()   + " ";
-		result += wickTimeMin.ToString() + " ";
-		result += wickTimeMax;
+		result += moveSpeed.ToString(CultureInfo.InvariantCulture)   + " ";
+		result += wickTimeMin.ToString(CultureInfo.InvariantCulture) + " ";
+		result += wickTimeMax.ToString(CultureInfo.InvariantCulture);
 		return result;
 	}
 }
