@@ -68,5 +68,5 @@ public class Localization
         }
     }
 
-    private static LANGUAGE _language = LANGUAGE.CHINESE_2;
+    private static LANGUAGE _language = LANGUAGE.UNKNOWN;
 }

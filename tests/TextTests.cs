@@ -7,6 +7,8 @@ namespace Tests {
 	public class TextTests : EngineTest {
 		[Fact]
 		public void EveryTextIsSetAndLabelsTakeTheirsOnAwake() {
+			// The language follows the device's (English here).
+			Assert.Equal(LANGUAGE.ENGLISH, Localization.language);
 			foreach (TEXT_ID id in Enum.GetValues(typeof(TEXT_ID))) {
 				if (id >= 0 && id != TEXT_ID.ALL) {
 					Assert.False(string.IsNullOrEmpty(LocalizedTexts.GetValue(id)), id.ToString());
