@@ -232,11 +232,11 @@ public class AdsSdk : MonoBehaviour
 
 	public static void ShowFullScreen(Action<bool> callback, bool force = false)
 	{
-		UnityEngine.Debug.Log("AdsSdk >> ShowFullScreen " + (Instance.sdk == null) + " " + (_callback != null) + " " + (Application.platform != RuntimePlatform.Android));
+		UnityEngine.Debug.Log("AdsSdk >> ShowFullScreen " + (Instance == null || Instance.sdk == null) + " " + (_callback != null) + " " + (Application.platform != RuntimePlatform.Android));
 
-		// Only one request may wait at a time. A second request, or any call off Android, gets
-		// false at once.
-		if (Instance.sdk == null || _callback != null || Application.platform != RuntimePlatform.Android) {
+		// Only one request may wait at a time. A second request, any call off Android, or one with
+		// no instance (no place id set) gets false at once.
+		if (Instance == null || Instance.sdk == null || _callback != null || Application.platform != RuntimePlatform.Android) {
 			callback(false);
 
 			return;

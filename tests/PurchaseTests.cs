@@ -68,6 +68,10 @@ namespace Tests {
 
 		[Fact]
 		public void FullscreenAdAnswersFalseOffAndroidAndNativeMessagesBecomeEvents() {
+			// With no instance yet (as when no place id is set) the answer is false too.
+			bool? answer = null;
+			AdsSdk.ShowFullScreen(r => answer = r);
+			Assert.False(answer);
 			AdsSdk ads = new GameObject("AdsSdk").AddComponent<AdsSdk>();
 			Frames(1);
 			bool? shown = null;
