@@ -67,7 +67,7 @@ public class ShopMenu : CurrencyMenu
 			hint.SetActive( GameLogic.levelLocationNumber == 4 && Upgrade.GetValue(UPGRADE_ENTITY.SUNFLOWER) < 1 &&
 				GameLogic.isEnd && !GameLogic.isLose );
 		}
-		else
+		if ( value )
 		{
 			if ( Upgrade.GetShopEnabledPlantCount( Upgrade.GetCoins() ) > 0 )
 				OpenTab(0);
