@@ -525,8 +525,8 @@ public class BasePlant : MonoBehaviour
 		{
 			if(blend)
 			{
-				// The crossfade lasts one eighth of the clip's play time (length × speed).
-				this.anim.CrossFade(XUtility.GetAnim(this.anim, BasePlant._animName[(int)this._phase]).name, XUtility.GetAnim(this.anim, BasePlant._animName[(int)this._phase]).speed * XUtility.GetAnim(this.anim, BasePlant._animName[(int)this._phase]).length * 0.125f);
+				// The crossfade lasts one eighth of the clip's play time (length / speed).
+				this.anim.CrossFade(XUtility.GetAnim(this.anim, BasePlant._animName[(int)this._phase]).name, XUtility.GetAnim(this.anim, BasePlant._animName[(int)this._phase]).length / XUtility.GetAnim(this.anim, BasePlant._animName[(int)this._phase]).speed * 0.125f);
 			}
 			else
 			{
@@ -635,9 +635,9 @@ public class BasePlant : MonoBehaviour
 			this.param.reloadLoopCount -= CONST.PEPPER_SECRET_SAVING_CHARGE_COUNT[this._gadgetLevel - 1];
 		}
 		this._ammoCount = this.param.ammoCount;
-		// A negative value, seen as huge, or a reload loop count of zero, is forced to 1 after
-		// gadget reductions. Loop counts above 128 are treated as out of range.
-		if(this.param.reloadLoopCount > 128 || this.param.reloadLoopCount == 0)
+		// A negative or zero reload loop count is forced to 1 after gadget reductions. Loop counts
+		// above 128 are treated as out of range.
+		if(this.param.reloadLoopCount > 128 || this.param.reloadLoopCount <= 0)
 		{
 			this.param.reloadLoopCount = 1;
 		}
@@ -662,6 +662,7 @@ public class BasePlant : MonoBehaviour
 	// Token: 0x06000CD5 RID: 3285 RVA: 0x000C2A6F File Offset: 0x000C0E6F
 	public virtual void OnDestroy()
 	{
+		CameraDebug.onPostRenderCallback = (CameraDebug.DeferredResultDelegate)Delegate.Remove(CameraDebug.onPostRenderCallback, new CameraDebug.DeferredResultDelegate(this.ShowAim));
 	}
 
 	// Token: 0x06000CD6 RID: 3286 RVA: 0x000C2A74 File Offset: 0x000C0E74
