@@ -48,7 +48,7 @@ public class CarrotBomber : BaseEnemy
 			// Re-rolls until an unused slot above 3 is found, so drops only happen at slots 4 or
 			// 5; with _descentCount above 2 this loop would never end.
 			do {
-				descentPositionNumber = (int)(Random.value * 6);
+				descentPositionNumber = (int)(Random.value * 6) % 6;
 			} while(descentPosition[descentPositionNumber] || descentPositionNumber <= 3);
 			descentPosition[descentPositionNumber] = true;
 		}

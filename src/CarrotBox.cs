@@ -78,8 +78,8 @@ public class CarrotBox : JumpEnemy
 		animLength[2] = 0.6666667f;
 		XUtility.GetAnim(anim, _animName[2]).speed = XUtility.GetAnim(anim, _animName[2]).length / animLength[2];
 		animLength[6] = 0.6666667f;
-		// Speed is taken from clip 2's length, with the same 0.667 s target as clip 2.
-		XUtility.GetAnim(anim, _animName[6]).speed = XUtility.GetAnim(anim, _animName[2]).length / animLength[6];
+		// Clip 6 plays in the same 0.667 s as clip 2.
+		XUtility.GetAnim(anim, _animName[6]).speed = XUtility.GetAnim(anim, _animName[6]).length / animLength[6];
 		_back = true;
 		foreach (GameObject glow in glows)
 			glow.SetActive (false);

@@ -15,9 +15,8 @@ public class PyrotechnistWick : InputElementBase
 		{
 			return false;
 		}
-		// The squared distance is compared with an unsquared radius term, so the hit area scales
-		// with the square root of the cell radius.
-		return (new Vector2(base.transform.position.x, base.transform.position.y) - position).sqrMagnitude <= 0.4f * CONST.CELL_RADIUS;
+		// A tap hits within 0.4 of the cell radius; the squared distance meets the squared radius.
+		return (new Vector2(base.transform.position.x, base.transform.position.y) - position).sqrMagnitude <= 0.4f * CONST.CELL_RADIUS * 0.4f * CONST.CELL_RADIUS;
 	}
 
 	public override InputElementBase Press(Vector2 position)
