@@ -865,10 +865,11 @@ public class LevelSelectMenu : CurrencyMenu
 
         #region SiblingIndexation
 
-        // Reverses the child order so earlier children draw on top.
-        for (int i = 0; i < friendAvatars[0].rectTransform.parent.childCount; i++)
+        // Puts the avatars in reverse order so earlier ones draw on top; each run gives the same
+        // order.
+        for (int i = 0; i < friendAvatars.Length; i++)
         {
-            friendAvatars[0].rectTransform.parent.GetChild(0).SetSiblingIndex(friendAvatars[0].rectTransform.parent.childCount - 1 - i);
+            friendAvatars[i].rectTransform.SetAsFirstSibling();
         }
 
         #endregion

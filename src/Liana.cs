@@ -18,9 +18,8 @@ public class Liana : MonoBehaviour {
             return;
         }
 
-        // Zero doubles as "not captured yet", so an object that really starts at the origin
-        // re-captures its start position every frame.
-        if (_startPosition == Vector3.zero)
+        // The start position is captured on the first unpaused frame, before any time has run.
+        if (_time == 0)
         {
             _startPosition = transform.position;
         }

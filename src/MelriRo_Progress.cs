@@ -449,7 +449,7 @@ public class MelriRo_Progress {
             }
         }
         // FLURRY LOCATION PASSED
-        if( currentPoints > 0 && GameLogic.levelNumber == 29 && !string.IsNullOrEmpty(MelriRo_Platform.flurry_key) ) {
+        if( currentPoints <= 0 && GameLogic.levelNumber == 29 && !string.IsNullOrEmpty(MelriRo_Platform.flurry_key) ) {
             FlurryBinding.LogEvent( "Game_win_location_" + (GameLogic.locationNumber + 1), true );
         }
         PlayerPrefs.Save();

@@ -3,12 +3,11 @@ using UnityEngine;
 public class Rotate : MonoBehaviour
 {
 	/// <summary>
-	/// Static time and phase, so every Rotate instance steps together, and each instance advances
-	/// the shared timer.
+	/// Each instance keeps its own time and phase, so every one steps at its own speed.
 	/// </summary>
-	private static float _time;
+	private float _time;
 
-	private static int phase;
+	private int phase;
 
 	public float speed = 1f;
 
