@@ -2,10 +2,6 @@ using System;
 using UnityEngine;
 
 public class AdFinishedEventArgs : EventArgs {
-	public AdFinishedEventArgs()
-	{
-	}
-
 	public bool WasCallToActionClicked { get; set;}
 	public bool IsCompletedView  { get; set;}
 	public double TimeWatched    { get; set;}

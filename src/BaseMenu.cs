@@ -2,10 +2,8 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-// Token: 0x02000283 RID: 643
 public class BaseMenu : MonoBehaviour
 {
-	// Token: 0x060013AC RID: 5036 RVA: 0x00137EC0 File Offset: 0x001362C0
 	public static void CloseOpened()
 	{
 		// Non-popup and popup menus are tracked separately, so both slots are closed. Each
@@ -20,14 +18,11 @@ public class BaseMenu : MonoBehaviour
 		}
 	}
 
-	// Token: 0x060013AD RID: 5037 RVA: 0x00137EF0 File Offset: 0x001362F0
 	public void ClickButton()
 	{
 		MenuController.Click();
 	}
 
-	// Token: 0x17000392 RID: 914
-	// (get) Token: 0x060013AE RID: 5038 RVA: 0x00137EF7 File Offset: 0x001362F7
 	public static BaseMenu activeMenu
 	{
 		get
@@ -36,8 +31,6 @@ public class BaseMenu : MonoBehaviour
             }
 	}
 
-	// Token: 0x17000393 RID: 915
-	// (get) Token: 0x060013AF RID: 5039 RVA: 0x00137EFE File Offset: 0x001362FE
 	public static BaseMenu activePopupMenu
 	{
 		get
@@ -46,7 +39,6 @@ public class BaseMenu : MonoBehaviour
 		}
 	}
 
-	// Token: 0x060013B0 RID: 5040 RVA: 0x00137F05 File Offset: 0x00136305
 	public virtual void OpenWithBack(BaseMenu backMenu)
 	{
 		this._backMenu = backMenu;
@@ -63,7 +55,6 @@ public class BaseMenu : MonoBehaviour
 		this.ClickButton();
 	}
 
-	// Token: 0x060013B1 RID: 5041 RVA: 0x00137F40 File Offset: 0x00136340
 	public void Open()
 	{
 		// Only a full-screen menu closes what is open. A popup stacks over the current menu and
@@ -81,7 +72,6 @@ public class BaseMenu : MonoBehaviour
 		this.ClickButton();
 	}
 
-	// Token: 0x060013B2 RID: 5042 RVA: 0x00137FB4 File Offset: 0x001363B4
 	public virtual void ClickBackButton()
 	{
 		// Back only acts for the topmost menu: the active popup, or the active menu when no popup
@@ -118,7 +108,6 @@ public class BaseMenu : MonoBehaviour
 		}
 	}
 
-	// Token: 0x060013B3 RID: 5043 RVA: 0x001380F4 File Offset: 0x001364F4
 	public virtual void SetActive(bool value)
 	{
 		// The GameObject is toggled before the static slots change, so the menu that is replaced
@@ -162,7 +151,6 @@ public class BaseMenu : MonoBehaviour
 		}
 	}
 
-	// Token: 0x060013B4 RID: 5044 RVA: 0x001381CC File Offset: 0x001365CC
 	public virtual void Update()
 	{
 		if(Input.GetKeyDown(KeyCode.Escape))
@@ -196,13 +184,11 @@ public class BaseMenu : MonoBehaviour
 		}
 	}
 
-	// Token: 0x060013B5 RID: 5045 RVA: 0x001382F8 File Offset: 0x001366F8
 	public virtual void Awake()
 	{
 		BaseMenu.Init();
 	}
 
-	// Token: 0x060013B6 RID: 5046 RVA: 0x00138304 File Offset: 0x00136704
 	public static void Init()
 	{
 		// This runs once per process, even though every menu's Awake calls it. It also keeps the
@@ -266,7 +252,6 @@ public class BaseMenu : MonoBehaviour
 		}
 	}
 
-	// Token: 0x060013B7 RID: 5047 RVA: 0x00138698 File Offset: 0x00136A98
 	private static void OnProductPricesReceived(string[] itemPrice)
 	{
 		BaseMenu.itemPrice = itemPrice;
@@ -339,35 +324,26 @@ public class BaseMenu : MonoBehaviour
 		}
 	}
 
-	// Token: 0x06001F32 RID: 7986
 	protected static BaseMenu _activeMenu;
-	// Token: 0x06001F33 RID: 7987
 	protected static BaseMenu _activePopupMenu;
-	// Token: 0x06001F34 RID: 7988
 	protected static Vector2 _dimentions;
 
     public static float ratio;
 
     public static float pixelSize;
 
-    // Token: 0x06001F37 RID: 7991
     private static bool _inited;
 
     public static string[] itemPrice;
 
     [Header("Timescale и пауза")]
-    // Token: 0x04001BFF RID: 7167
     public bool popup;
 
-    // Token: 0x04001C00 RID: 7168
     protected BaseMenu _backMenu;
 
-    // Token: 0x04001C01 RID: 7169
     public BaseMenu backMenu;
 
-    // Token: 0x04001C02 RID: 7170
     private float _popupTime;
 
-    // Token: 0x04001C03 RID: 7171
     public Transform[] popupScale;
 }

@@ -2,16 +2,8 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-// Token: 0x020001D8 RID: 472
 public class BasePlant : MonoBehaviour
 {
-	// Token: 0x06000CBC RID: 3260 RVA: 0x000C05D9 File Offset: 0x000BE9D9
-	public BasePlant()
-	{
-	}
-
-	// Token: 0x170002A9 RID: 681
-	// (get) Token: 0x06000CBE RID: 3262 RVA: 0x000C061E File Offset: 0x000BEA1E
 	public PLANT_PHASE phase
 	{
 		get
@@ -20,7 +12,6 @@ public class BasePlant : MonoBehaviour
 		}
 	}
 
-	// Token: 0x06000CBF RID: 3263 RVA: 0x000C0628 File Offset: 0x000BEA28
 	public virtual void Init()
 	{
 		// Each of the 10 phase slots takes its length from the clip with the same index in
@@ -51,7 +42,6 @@ public class BasePlant : MonoBehaviour
 		this.NextPhase();
 	}
 
-	// Token: 0x06000CC0 RID: 3264 RVA: 0x000C0770 File Offset: 0x000BEC70
 	public void Start()
 	{
 		if(Upgrade.IsAddDamage())
@@ -91,13 +81,11 @@ public class BasePlant : MonoBehaviour
 		}
 	}
 
-	// Token: 0x06000CC1 RID: 3265 RVA: 0x000C086D File Offset: 0x000BEC6D
 	public virtual void AfterUpgrade()
 	{
 		this._upgradeValue = Upgrade.GetValue(this.upgradeEntity);
 	}
 
-	// Token: 0x06000CC2 RID: 3266 RVA: 0x000C0880 File Offset: 0x000BEC80
 	public virtual bool HitTest(Vector2 position)
 	{
 		if(this._phase == PLANT_PHASE.VICTORY)
@@ -108,7 +96,6 @@ public class BasePlant : MonoBehaviour
 		return this._hitRect.Contains(point);
 	}
 
-	// Token: 0x06000CC3 RID: 3267 RVA: 0x000C08E0 File Offset: 0x000BECE0
 	public virtual void Aim(Vector2 position)
 	{
 		if(this._phase == PLANT_PHASE.VICTORY)
@@ -137,7 +124,6 @@ public class BasePlant : MonoBehaviour
 		}
 	}
 
-	// Token: 0x06000CC4 RID: 3268 RVA: 0x000C09B4 File Offset: 0x000BEDB4
 	public virtual void Shot()
 	{
 		if(this._phase == PLANT_PHASE.VICTORY)
@@ -171,13 +157,11 @@ public class BasePlant : MonoBehaviour
 		}
 	}
 
-	// Token: 0x06000CC5 RID: 3269 RVA: 0x000C0A8E File Offset: 0x000BEE8E
 	public virtual void Shot(bool quake)
 	{
 		this.Shot();
 	}
 
-	// Token: 0x06000CC6 RID: 3270 RVA: 0x000C0A98 File Offset: 0x000BEE98
 	public BaseAmmo MakeShot(bool spendPoints)
 	{
 		if(spendPoints)
@@ -213,7 +197,6 @@ public class BasePlant : MonoBehaviour
 		return this.MakeShot();
 	}
 
-	// Token: 0x06000CC7 RID: 3271 RVA: 0x000C0BF0 File Offset: 0x000BEFF0
 	public virtual BaseAmmo MakeShot()
 	{
 		BaseAmmo baseAmmo = UnityEngine.Object.Instantiate<BaseAmmo>(this.ammo);
@@ -269,7 +252,6 @@ public class BasePlant : MonoBehaviour
 		return baseAmmo;
 	}
 
-	// Token: 0x06000CC8 RID: 3272 RVA: 0x000C0DE8 File Offset: 0x000BF1E8
 	public void ImpactAmmo(int wave)
 	{
 		// Only the first hit of a wave scores. Later hits from the same wave, such as extra loop
@@ -305,12 +287,10 @@ public class BasePlant : MonoBehaviour
 		}
 	}
 
-	// Token: 0x06000CC9 RID: 3273 RVA: 0x000C0F39 File Offset: 0x000BF339
 	protected virtual void RotateHead()
 	{
 	}
 
-	// Token: 0x06000CCA RID: 3274 RVA: 0x000C0F3C File Offset: 0x000BF33C
 	public virtual void LateUpdate()
 	{
 		if(this.upgrade != null && this.upgrade.Length > 0)
@@ -350,7 +330,6 @@ public class BasePlant : MonoBehaviour
 		this.UpdatePhase();
 	}
 
-	// Token: 0x06000CCB RID: 3275 RVA: 0x000C20D0 File Offset: 0x000C04D0
 	protected virtual void UpdatePhase()
 	{
 		this._time += Time.deltaTime;
@@ -374,7 +353,6 @@ public class BasePlant : MonoBehaviour
 		this.UpdateReload();
 	}
 
-	// Token: 0x06000CCC RID: 3276 RVA: 0x000C2164 File Offset: 0x000C0564
 	protected void UpdateReload()
 	{
 		// num is the whole reload time: start, plus loopCount loops, plus end. The bar shows the
@@ -407,13 +385,11 @@ public class BasePlant : MonoBehaviour
 		}
 	}
 
-	// Token: 0x06000CCD RID: 3277 RVA: 0x000C230C File Offset: 0x000C070C
 	private void NextPhase()
 	{
 		this.NextPhase(false);
 	}
 
-	// Token: 0x06000CCE RID: 3278 RVA: 0x000C2318 File Offset: 0x000C0718
 	protected virtual void NextPhase(bool blend)
 	{
 		switch(this._phase)
@@ -536,7 +512,6 @@ public class BasePlant : MonoBehaviour
 		}
 	}
 
-	// Token: 0x06000CCF RID: 3279 RVA: 0x000C2619 File Offset: 0x000C0A19
 	public virtual void StartReload()
 	{
 		this._phase = PLANT_PHASE.RELOAD_START;
@@ -545,7 +520,6 @@ public class BasePlant : MonoBehaviour
 		this.PlaySound(this.relSound);
 	}
 
-	// Token: 0x06000CD0 RID: 3280 RVA: 0x000C2657 File Offset: 0x000C0A57
 	public virtual void ShowAim()
 	{
 		if(this._phase != PLANT_PHASE.AIM_LOOP)
@@ -554,7 +528,6 @@ public class BasePlant : MonoBehaviour
 		}
 	}
 
-	// Token: 0x06000CD1 RID: 3281 RVA: 0x000C2660 File Offset: 0x000C0A60
 	public virtual void SetInfo()
 	{
 		if(this.ammoInfo)
@@ -563,7 +536,6 @@ public class BasePlant : MonoBehaviour
 		}
 	}
 
-	// Token: 0x06000CD2 RID: 3282 RVA: 0x000C2688 File Offset: 0x000C0A88
 	public virtual void Awake()
 	{
 		// CHARACTER_SIZE_MULTIPLIER is set in BaseMenu.Init, so a menu must wake before plants are
@@ -577,7 +549,6 @@ public class BasePlant : MonoBehaviour
 		}
 	}
 
-	// Token: 0x06000CD3 RID: 3283 RVA: 0x000C26FC File Offset: 0x000C0AFC
 	public void TakeGadget()
 	{
 		// Gadget levels stop at 3, and each level picks gadgets[level - 1], so three prefabs are
@@ -653,19 +624,16 @@ public class BasePlant : MonoBehaviour
 		}
 	}
 
-	// Token: 0x06000CD4 RID: 3284 RVA: 0x000C2A67 File Offset: 0x000C0E67
 	public int GetGadgetLevel()
 	{
 		return this._gadgetLevel;
 	}
 
-	// Token: 0x06000CD5 RID: 3285 RVA: 0x000C2A6F File Offset: 0x000C0E6F
 	public virtual void OnDestroy()
 	{
 		CameraDebug.onPostRenderCallback = (CameraDebug.DeferredResultDelegate)Delegate.Remove(CameraDebug.onPostRenderCallback, new CameraDebug.DeferredResultDelegate(this.ShowAim));
 	}
 
-	// Token: 0x06000CD6 RID: 3286 RVA: 0x000C2A74 File Offset: 0x000C0E74
 	protected virtual void InitParameters()
 	{
 		// Subclasses call this to replace the default hit rectangle with a smaller one, measured
@@ -673,12 +641,10 @@ public class BasePlant : MonoBehaviour
 		this._hitRect = new Rect(-CONST.CELL_RADIUS * 1f, -CONST.CELL_RADIUS * 0.5f, CONST.CELL_RADIUS * 1.5f, CONST.CELL_RADIUS * 1.5f);
 	}
 
-	// Token: 0x06000CD7 RID: 3287 RVA: 0x000C2AC4 File Offset: 0x000C0EC4
 	public virtual void ShowTraectory()
 	{
 	}
 
-	// Token: 0x06000CD8 RID: 3288 RVA: 0x000C2AC8 File Offset: 0x000C0EC8
 	public virtual void Victory()
 	{
 		this._phase = PLANT_PHASE.VICTORY;
@@ -693,7 +659,6 @@ public class BasePlant : MonoBehaviour
 		}
 	}
 
-	// Token: 0x06000CD9 RID: 3289 RVA: 0x000C2B40 File Offset: 0x000C0F40
 	private void AddAudio()
 	{
 		GameObject gameObject = new GameObject("Sound");
@@ -705,7 +670,6 @@ public class BasePlant : MonoBehaviour
 		audioSource.rolloffMode = AudioRolloffMode.Linear;
 	}
 
-	// Token: 0x06000CDA RID: 3290 RVA: 0x000C2B9C File Offset: 0x000C0F9C
 	protected void PlaySound(AudioClip clip)
 	{
 		if(this._audio == null)
@@ -719,103 +683,70 @@ public class BasePlant : MonoBehaviour
 		}
 	}
 
-	// Token: 0x04000F6E RID: 3950
 	public const float SIZE = 0.8f;
 
-	// Token: 0x04000F6F RID: 3951
 	public Transform[] upgrade;
 
-	// Token: 0x04000F70 RID: 3952
 	protected PLANT_PHASE _phase = PLANT_PHASE.NO;
 
-	// Token: 0x04000F71 RID: 3953
 	protected Rect _hitRect = new Rect(-CONST.CELL_RADIUS * 1.5f, -CONST.CELL_RADIUS * 0.75f, CONST.CELL_RADIUS * 2.25f, CONST.CELL_RADIUS * 2f);
 
-	// Token: 0x04000F72 RID: 3954
 	public PlantParameter param;
 
-	// Token: 0x04000F73 RID: 3955
 	public Animation anim;
 
-	// Token: 0x04000F74 RID: 3956
 	protected int _attackLoopCount;
 
-	// Token: 0x04000F75 RID: 3957
 	private int _reloadLoopCount;
 
-	// Token: 0x04000F76 RID: 3958
 	protected Vector2 _aimPosition = Vector2.zero;
 
-	// Token: 0x04000F77 RID: 3959
 	protected bool _mustShot;
 
-	// Token: 0x04000F78 RID: 3960
 	protected bool _canBuble = true;
 
-	// Token: 0x04000F79 RID: 3961
 	protected BubleText _buble;
 
-	// Token: 0x04000F7A RID: 3962
 	private List<int> _waves = new List<int>();
 
-	// Token: 0x04000F7B RID: 3963
 	protected int _wave;
 
-	// Token: 0x04000F7C RID: 3964
 	protected float _time;
 
-	// Token: 0x04000F7D RID: 3965
 	protected int _upgradeValue;
 
-	// Token: 0x04000F7E RID: 3966
 	public UPGRADE_ENTITY upgradeEntity = UPGRADE_ENTITY.FERTILIZER;
 
-	// Token: 0x04000F7F RID: 3967
 	public AudioClip relSound;
 
-	// Token: 0x04000F80 RID: 3968
 	public GameObject glow;
 
-	// Token: 0x04000F81 RID: 3969
 	private int _gadgetLevel;
 
-	// Token: 0x04000F82 RID: 3970
 	public BaseAmmo ammo;
 
-	// Token: 0x04000F83 RID: 3971
 	public AmmoInfo ammoInfo;
 
-	// Token: 0x04000F84 RID: 3972
 	public Transform mouth;
 
-	// Token: 0x04000F85 RID: 3973
 	public Transform head_;
 
-	// Token: 0x04000F86 RID: 3974
 	protected float _chargeTime;
 
-	// Token: 0x04000F87 RID: 3975
 	protected float _maxChargeTime;
 
-	// Token: 0x04000F88 RID: 3976
 	protected int _ammoCount;
 
-	// Token: 0x04000F89 RID: 3977
 	protected int _maxAmmoCount;
 
-	// Token: 0x04000F8A RID: 3978
 	protected Material mat;
 
-	// Token: 0x04000F8B RID: 3979
 	public AudioClip deathSound;
 
-	// Token: 0x04000F8C RID: 3980
 	public AudioClip attackSound;
 
-	// Token: 0x04000F8D RID: 3981
 	protected ZeroZed _audio;
 
-	// Token: 0x04000F8E RID: 3982
 	protected static readonly string[] _animName = new string[]
 	{
 		"idle",
@@ -830,9 +761,7 @@ public class BasePlant : MonoBehaviour
 		"victory"
 	};
 
-	// Token: 0x04000F8F RID: 3983
 	private float _currentAnimPos = -1f;
 
-	// Token: 0x04000F90 RID: 3984
 	public GameObject[] gadgets;
 }

@@ -6,10 +6,6 @@ using UnityEngine;
 /// </summary>
 public class Localization
 {
-    public Localization()
-    {
-    }
-
     public static LANGUAGE language
     {
         get

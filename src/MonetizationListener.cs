@@ -22,10 +22,6 @@ public class MonetizationListener : MonoBehaviour
     /// </summary>
     private static MonetizationListener instance;
 
-    public MonetizationListener()
-    {
-    }
-
     /// <summary>
     /// On Awake creates or destroys unique object. 
     /// </summary>
