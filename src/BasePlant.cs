@@ -24,14 +24,14 @@ public class BasePlant : MonoBehaviour
 				// The attack and attack-loop clips are sped up or slowed down to last exactly
 				// attackLoopPeriod. For example, a 0.5 s clip with a 0.25 s period plays at speed
 				// 2.
-				if(i == 4 || i == 3)
+				if(i == (int)PLANT_PHASE.ATTACK_LOOP || i == (int)PLANT_PHASE.ATTACK)
 				{
 					this.param.phaseLength[i] = this.param.attackLoopPeriod;
 					XUtility.GetAnim(this.anim, BasePlant._animName[i]).speed = XUtility.GetAnim(this.anim, BasePlant._animName[i]).length / (float)this.param.phaseLength[i];
 				}
 				else
 				{
-					this.param.phaseLength[i] = (double)XUtility.GetAnim(this.anim, BasePlant._animName[i]).length;
+					this.param.phaseLength[i] = XUtility.GetAnim(this.anim, BasePlant._animName[i]).length;
 				}
 			}
 		}
@@ -46,38 +46,38 @@ public class BasePlant : MonoBehaviour
 	{
 		if(Upgrade.IsAddDamage())
 		{
-			int num = 0;
+			int reloadReduction = 0;
 			if(base.GetType() == typeof(SunflowerAG))
 			{
-				num = 2;
+				reloadReduction = 2;
 			}
 			else if(base.GetType() == typeof(Tomato))
 			{
-				num = 4;
+				reloadReduction = 4;
 			}
 			else if(base.GetType() == typeof(Corn))
 			{
-				num = 4;
+				reloadReduction = 4;
 			}
 			else if(base.GetType() == typeof(Peas))
 			{
-				num = 2;
+				reloadReduction = 2;
 			}
 			else if(base.GetType() == typeof(Cucumber))
 			{
-				num = 4;
+				reloadReduction = 4;
 			}
 			else if(base.GetType() == typeof(Pumpkin))
 			{
-				num = 4;
+				reloadReduction = 4;
 			}
 			else if(base.GetType() == typeof(Pepper))
 			{
-				num = 4;
+				reloadReduction = 4;
 			}
 			// The reload loop count never goes below 1 after the damage upgrade. Pumpkin is
 			// reduced too, unlike in the point-scoring methods.
-			this.param.reloadLoopCount = Mathf.Max(1, this.param.reloadLoopCount - num);
+			this.param.reloadLoopCount = Mathf.Max(1, this.param.reloadLoopCount - reloadReduction);
 		}
 	}
 
@@ -111,12 +111,12 @@ public class BasePlant : MonoBehaviour
 				this._time = 0f;
 				this.NextPhase(true);
 			}
-			Vector2 vector = new Vector2(base.transform.position.x, base.transform.position.y + CONST.CELL_RADIUS);
+			Vector2 head = new Vector2(base.transform.position.x, base.transform.position.y + CONST.CELL_RADIUS);
 			// A target is taken only if it is at least 1.2 cell radii to the right of the head and
 			// at least 2 radii away. Otherwise the previous _aimPosition is kept.
-			if(position.x - vector.x >= CONST.CELL_RADIUS * 1.2f)
+			if(position.x - head.x >= CONST.CELL_RADIUS * 1.2f)
 			{
-				if((position - vector).sqrMagnitude >= 4f * CONST.CELL_RADIUS * CONST.CELL_RADIUS)
+				if((position - head).sqrMagnitude >= 4f * CONST.CELL_RADIUS * CONST.CELL_RADIUS)
 				{
 					this._aimPosition = position;
 				}
@@ -211,40 +211,33 @@ public class BasePlant : MonoBehaviour
 		{
 			if(base.GetType() == typeof(SunflowerAG))
 			{
-				BaseAmmo baseAmmo2 = baseAmmo;
 				// The per-level damage tables are indexed by _gadgetLevel - 1. TakeGadget limits
 				// the level to 1..3, so each table needs at least three entries.
-				baseAmmo2._damage += CONST.SUNFLOWER_SECRET_ADD_DAMAGE[this._gadgetLevel - 1];
+				baseAmmo._damage += CONST.SUNFLOWER_SECRET_ADD_DAMAGE[this._gadgetLevel - 1];
 			}
 			else if(base.GetType() == typeof(Tomato))
 			{
-				BaseAmmo baseAmmo3 = baseAmmo;
-				baseAmmo3._damage += CONST.TOMATO_SECRET_ADD_DAMAGE[this._gadgetLevel - 1];
+				baseAmmo._damage += CONST.TOMATO_SECRET_ADD_DAMAGE[this._gadgetLevel - 1];
 			}
 			else if(base.GetType() == typeof(Corn))
 			{
-				BaseAmmo baseAmmo4 = baseAmmo;
-				baseAmmo4._damage += CONST.CORN_SECRET_ADD_DAMAGE[this._gadgetLevel - 1];
+				baseAmmo._damage += CONST.CORN_SECRET_ADD_DAMAGE[this._gadgetLevel - 1];
 			}
 			else if(base.GetType() == typeof(Peas))
 			{
-				BaseAmmo baseAmmo5 = baseAmmo;
-				baseAmmo5._damage += CONST.PEAS_SECRET_ADD_DAMAGE[this._gadgetLevel - 1];
+				baseAmmo._damage += CONST.PEAS_SECRET_ADD_DAMAGE[this._gadgetLevel - 1];
 			}
 			else if(base.GetType() == typeof(Cucumber))
 			{
-				BaseAmmo baseAmmo6 = baseAmmo;
-				baseAmmo6._damage += CONST.CUCUMBER_SECRET_ADD_DAMAGE[this._gadgetLevel - 1];
+				baseAmmo._damage += CONST.CUCUMBER_SECRET_ADD_DAMAGE[this._gadgetLevel - 1];
 			}
 			else if(base.GetType() == typeof(Pumpkin))
 			{
-				BaseAmmo baseAmmo7 = baseAmmo;
-				baseAmmo7._damage += CONST.PUMPKIN_SECRET_ADD_DAMAGE[this._gadgetLevel - 1];
+				baseAmmo._damage += CONST.PUMPKIN_SECRET_ADD_DAMAGE[this._gadgetLevel - 1];
 			}
 			else if(base.GetType() == typeof(Pepper))
 			{
-				BaseAmmo baseAmmo8 = baseAmmo;
-				baseAmmo8._damage += CONST.PEPPER_SECRET_ADD_DAMAGE[this._gadgetLevel - 1];
+				baseAmmo._damage += CONST.PEPPER_SECRET_ADD_DAMAGE[this._gadgetLevel - 1];
 			}
 		}
 		baseAmmo.wave = this._wave;
@@ -337,7 +330,7 @@ public class BasePlant : MonoBehaviour
 		// jitter does not build up. Idle is routed through NO so that NextPhase increments it back
 		// to IDLE, which loops idle. An aim loop with no queued shot goes back to AIM_START, so
 		// the aim loop repeats.
-		if((double)this._time >= this.param.phaseLength[(int)this._phase])
+		if(this._time >= this.param.phaseLength[(int)this._phase])
 		{
 			this._time = this._time - (float)this.param.phaseLength[(int)this._phase];
 			if(this._phase == PLANT_PHASE.IDLE)
@@ -355,31 +348,31 @@ public class BasePlant : MonoBehaviour
 
 	protected void UpdateReload()
 	{
-		// num is the whole reload time: start, plus loopCount loops, plus end. The bar shows the
+		// reloadTime is the whole reload time: start, plus loopCount loops, plus end. The bar shows the
 		// remaining fraction. For example, start 0.5, 2 loops of 1, end 0.5 gives 3 s. Halfway
 		// through the start phase the bar is at 1 - 0.5·(0.5/3) ≈ 0.92.
-		float num = (float)this.param.phaseLength[6];
-		num += (float)((double)this.param.reloadLoopCount * this.param.phaseLength[7]);
-		num += (float)this.param.phaseLength[8];
-		float num2 = (float)(this.param.phaseLength[(int)this._phase] - (double)this._time) / (float)this.param.phaseLength[(int)this._phase];
+		float reloadTime = (float)this.param.phaseLength[(int)PLANT_PHASE.RELOAD_START];
+		reloadTime += (float)(this.param.reloadLoopCount * this.param.phaseLength[(int)PLANT_PHASE.RELOAD_LOOP]);
+		reloadTime += (float)this.param.phaseLength[(int)PLANT_PHASE.RELOAD_END];
+		float phaseLeft = (float)(this.param.phaseLength[(int)this._phase] - this._time) / (float)this.param.phaseLength[(int)this._phase];
 		switch(this._phase)
 		{
 		case PLANT_PHASE.RELOAD_START:
 			if(this.ammoInfo != null)
 			{
-				this.ammoInfo.Reload(1f - (1f - num2) * ((float)this.param.phaseLength[6] / num));
+				this.ammoInfo.Reload(1f - (1f - phaseLeft) * ((float)this.param.phaseLength[(int)PLANT_PHASE.RELOAD_START] / reloadTime));
 			}
 			break;
 		case PLANT_PHASE.RELOAD_LOOP:
 			if(this.ammoInfo != null)
 			{
-				this.ammoInfo.Reload(((float)this.param.phaseLength[8] + (float)(this._reloadLoopCount - 1) * (float)this.param.phaseLength[7] + num2 * (float)this.param.phaseLength[7]) / num);
+				this.ammoInfo.Reload(((float)this.param.phaseLength[(int)PLANT_PHASE.RELOAD_END] + (float)(this._reloadLoopCount - 1) * (float)this.param.phaseLength[(int)PLANT_PHASE.RELOAD_LOOP] + phaseLeft * (float)this.param.phaseLength[(int)PLANT_PHASE.RELOAD_LOOP]) / reloadTime);
 			}
 			break;
 		case PLANT_PHASE.RELOAD_END:
 			if(this.ammoInfo != null)
 			{
-				this.ammoInfo.Reload(num2 * (float)this.param.phaseLength[8] / num);
+				this.ammoInfo.Reload(phaseLeft * (float)this.param.phaseLength[(int)PLANT_PHASE.RELOAD_END] / reloadTime);
 			}
 			break;
 		}
@@ -562,7 +555,7 @@ public class BasePlant : MonoBehaviour
 		this.glow = null;
 		if(this.glow == null)
 		{
-			this.glow = (GameObject)UnityEngine.Object.Instantiate(this.gadgets[this._gadgetLevel - 1]);
+			this.glow = UnityEngine.Object.Instantiate(this.gadgets[this._gadgetLevel - 1]);
 			this.glow.transform.parent = base.transform;
 			this.glow.transform.localPosition = new Vector3(0f, -0.2f, 0.2f);
 			if(base.GetType() == typeof(Pumpkin))
@@ -661,11 +654,11 @@ public class BasePlant : MonoBehaviour
 
 	private void AddAudio()
 	{
-		GameObject gameObject = new GameObject("Sound");
-		gameObject.transform.parent = base.transform;
-		gameObject.transform.localPosition = Vector3.zero;
-		this._audio = gameObject.AddComponent<ZeroZed>();
-		AudioSource audioSource = gameObject.AddComponent<AudioSource>();
+		GameObject soundObject = new GameObject("Sound");
+		soundObject.transform.parent = base.transform;
+		soundObject.transform.localPosition = Vector3.zero;
+		this._audio = soundObject.AddComponent<ZeroZed>();
+		AudioSource audioSource = soundObject.AddComponent<AudioSource>();
 		audioSource.maxDistance = 20f;
 		audioSource.rolloffMode = AudioRolloffMode.Linear;
 	}
@@ -678,8 +671,8 @@ public class BasePlant : MonoBehaviour
 		}
 		if(clip != null)
 		{
-			((Component)this._audio).GetComponent<AudioSource>().clip = clip;
-			((Component)this._audio).GetComponent<AudioSource>().Play();
+			this._audio.GetComponent<AudioSource>().clip = clip;
+			this._audio.GetComponent<AudioSource>().Play();
 		}
 	}
 

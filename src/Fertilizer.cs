@@ -111,7 +111,7 @@ public class Fertilizer : MonoBehaviour
 			Debug.Log("Fertilizer bag " + bag + " lost");
 			if (Prefabs.fertelizerEffect != null && Prefabs.fertelizerEffect.Length > 0 && Prefabs.fertelizerEffect[0] != null && _this.bags[bag] != null)
 			{
-				GameObject effect = (GameObject)Instantiate(Prefabs.fertelizerEffect[0]);
+				GameObject effect = Instantiate(Prefabs.fertelizerEffect[0]);
 				effect.transform.position = _this.bags[bag].transform.position;
 				effect.SetActive(true);
 				Destroy(effect, 2f);

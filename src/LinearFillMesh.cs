@@ -82,10 +82,9 @@ public class LinearFillMesh : MonoBehaviour
     /// </summary>
     public void UpdateMesh()
     {
-        bool flag = this._mesh == null;
         // Topology never changes, so the index list and the mesh are created only once. Vertex,
         // colour and UV data are rewritten on every call.
-        if (flag)
+        if (this._mesh == null)
         {
             this._vertices = new Vector3[]
             {
@@ -131,8 +130,7 @@ public class LinearFillMesh : MonoBehaviour
         };
         // Horizontal fills from left to right. With fill 0.75 the split lies at x = -0.5 + 0.75 =
         // 0.25, and the split UV lies at textureRect.x + 0.75 * width.
-        bool flag2 = this._type == LinearFillMesh.TYPE.HORIZONTAL;
-        if (flag2)
+        if (this._type == LinearFillMesh.TYPE.HORIZONTAL)
         {
             this._vertices = new Vector3[]
             {
@@ -196,42 +194,36 @@ public class LinearFillMesh : MonoBehaviour
 
     public void LateUpdate()
     {
-        bool flag = false;
-        bool flag2 = this._fill != this.fill;
-        if (flag2)
+        bool changed = false;
+        if (this._fill != this.fill)
         {
             // Values typed outside 0..1 are clamped and written back, which keeps the vertices
             // inside the quad.
             this.fill = Mathf.Clamp(this.fill, 0f, 1f);
             this._fill = this.fill;
-            flag = true;
+            changed = true;
         }
-        bool flag3 = this._activeColor != this.activeColor;
-        if (flag3)
+        if (this._activeColor != this.activeColor)
         {
             this._activeColor = this.activeColor;
-            flag = true;
+            changed = true;
         }
-        bool flag4 = this._inactiveColor != this.inactiveColor;
-        if (flag4)
+        if (this._inactiveColor != this.inactiveColor)
         {
             this._inactiveColor = this.inactiveColor;
-            flag = true;
+            changed = true;
         }
-        bool flag5 = this._type != this.type;
-        if (flag5)
+        if (this._type != this.type)
         {
             this._type = this.type;
-            flag = true;
+            changed = true;
         }
-        bool flag6 = this._textureRect != this.textureRect;
-        if (flag6)
+        if (this._textureRect != this.textureRect)
         {
             this._textureRect = this.textureRect;
-            flag = true;
+            changed = true;
         }
-        bool flag7 = flag;
-        if (flag7)
+        if (changed)
         {
             this.UpdateMesh();
         }

@@ -10,9 +10,9 @@ public class RockAmmo : BaseAmmo
 		_radius = 0.415f;
 	}
 
-	protected override void UpdatePosition(float deltaTime)
+	protected override void UpdatePosition(float time)
 	{
-		_transform.position = PathClass.CalculatePositionLine(_startPosition, _startVelocity, deltaTime);
+		_transform.position = PathClass.CalculatePositionLine(_startPosition, _startVelocity, time);
 	}
 
 	protected override void CheckCollision(Vector3 oldPosition, Vector3 newPosition)
@@ -38,11 +38,11 @@ public class RockAmmo : BaseAmmo
 	{
 		// Scale comes from downward speed: velocity.y of -8 gives factor 1, and an upward throw
 		// gives a negative size.
-		float num = 0f - velocity.y / 8f;
+		float scale = 0f - velocity.y / 8f;
 		// Visual scale is kept proportional to the collision radius, with 0.3 as the model's
 		// native size.
-		base.transform.localScale *= num * 0.415f / 0.3f;
-		_radius *= num;
+		base.transform.localScale *= scale * 0.415f / NATIVE_SIZE;
+		_radius *= scale;
 		base.Throw(velocity);
 		_transform.eulerAngles = new Vector3(240f + 60f * Random.value, 90f, 270f);
 	}
