@@ -9,7 +9,7 @@ public class Captain : DefaultBoss
 
 	public AudioClip[] sounds;
 	private int _dmg;
-	private float _time_;
+	private float _clipTimeLeft;
 	private float _timeIdle;
 	/// <summary>
 	/// Damage texture stages at 75%, 50% and 25% of max health; _dmg indexes the next threshold.
@@ -64,15 +64,15 @@ public class Captain : DefaultBoss
 		// detected.
 		int healthStep = Mathf.FloorToInt (_health / healthMax / step);
 		base.ApplyDamage(value);
-		// At level end only damage of at least 10000 gets reactions.
-		if (_health <= 0f || (GameLogic.isEnd && value < 10000f)) return;
+		// At level end only damage of at least Enemies.DEATH_DAMAGE gets reactions.
+		if (_health <= 0f || (GameLogic.isEnd && value < Enemies.DEATH_DAMAGE)) return;
 
 		int healthStepNew = Mathf.FloorToInt (_health / healthMax / step);
-		// Reaction is suppressed while another timed animation (_time_ > 0) is still playing.
-		if (healthStep != healthStepNew && _time_ <= 0f) {
+		// Reaction is suppressed while another timed animation (_clipTimeLeft > 0) is still playing.
+		if (healthStep != healthStepNew && _clipTimeLeft <= 0f) {
 			_audio.GetComponent<AudioSource>().clip = sounds[2];
 			_audio.GetComponent<AudioSource>().Play();
-			_time_ = PlayAnim(1);
+			_clipTimeLeft = PlayAnim(1);
 		}
 
 		if(_dmg < _percent.Length && _health / _healthMax < _percent[_dmg])
@@ -113,27 +113,27 @@ public class Captain : DefaultBoss
 	{
 		CameraDebug.Shake();
 		if (CONST.MUST_BOSS_DIE (BOSS_TYPE.DEFAULT, GameLogic.locationNumber, GameLogic.levelNumber)) {
-			_time_ = PlayAnim (4);
+			_clipTimeLeft = PlayAnim (4);
 		} else {
-			_time_ = PlayAnim (5);
+			_clipTimeLeft = PlayAnim (5);
 		}
 	}
 
 	protected override void PhaseUpdate()
 	{
 		base.PhaseUpdate();
-		// After death _time_ counts down the death or retire clip, then the level ends as a win.
+		// After death _clipTimeLeft counts down the death or retire clip, then the level ends as a win.
 		if(_health <= 0)
 		{
-			_time_ -= Time.deltaTime;
-			if(_time_ <= 0)
+			_clipTimeLeft -= Time.deltaTime;
+			if(_clipTimeLeft <= 0)
 			{
 				GameLogic.GameOver(true);
 			}
-		}else if(_time_ > 0)
+		}else if(_clipTimeLeft > 0)
 		{
-			_time_ -= Time.deltaTime;
-			if(_time_ <= 0)
+			_clipTimeLeft -= Time.deltaTime;
+			if(_clipTimeLeft <= 0)
 			{
 				PlayAnim(0);
 			}
@@ -144,7 +144,7 @@ public class Captain : DefaultBoss
 			// sound.
 			if(_timeIdle >= 15)
 			{
-				_time_ = PlayAnim(3);
+				_clipTimeLeft = PlayAnim(3);
 				_timeIdle = 0;
 				_audio.GetComponent<AudioSource>().clip = sounds[1];
 				_audio.GetComponent<AudioSource>().Play();
@@ -157,10 +157,10 @@ public class Captain : DefaultBoss
 	/// </summary>
 	public static void AirHelp()
 	{
-		if(_this != null && _this._time_ <= 0)
+		if(_this != null && _this._clipTimeLeft <= 0)
 		{
 			
-			_this._time_ = _this.PlayAnim(2);
+			_this._clipTimeLeft = _this.PlayAnim(2);
 			_this._audio.GetComponent<AudioSource>().clip = _this.sounds[0];
 			_this._audio.GetComponent<AudioSource>().Play();
 		}

@@ -167,14 +167,14 @@ public class JumpEnemy : BaseEnemy {
 
 	public void Start()
 	{
-		foreach (JUMP_ENEMY_ANIM anim in new[]{JUMP_ENEMY_ANIM.MOVE, JUMP_ENEMY_ANIM.MOVE_2})
+		foreach (JUMP_ENEMY_ANIM moveAnim in new[]{JUMP_ENEMY_ANIM.MOVE, JUMP_ENEMY_ANIM.MOVE_2})
 		{
-			if (XUtility.GetAnim(this.anim, animName[(int) anim]))
+			if (XUtility.GetAnim(this.anim, animName[(int) moveAnim]))
 			{
 				// Dividing the length and multiplying the clip speed by the same factor keeps the
 				// move cycle matched to the animation.
-				animLength[(int) anim] /= speedScale;
-				XUtility.GetAnim(this.anim, _animName[(int) anim]).speed *= speedScale;
+				animLength[(int) moveAnim] /= speedScale;
+				XUtility.GetAnim(this.anim, _animName[(int) moveAnim]).speed *= speedScale;
 			}
 		}
 	}
@@ -765,9 +765,9 @@ public class JumpEnemy : BaseEnemy {
 			_burnMat.mainTextureOffset         = new Vector2(0, 0.666f);
 
 			smr.sharedMaterial = _burnMat;
-			foreach (var smr in smrAdd)
+			foreach (var item in smrAdd)
 			{
-				smr.sharedMaterial = _burnMat;
+				item.sharedMaterial = _burnMat;
 			}
 			_burnFX        = Instantiate(Prefabs.burnFX);
 			_burnFX.transform.parent = transform.parent;
@@ -833,7 +833,7 @@ public class JumpEnemy : BaseEnemy {
 	{
 		// The speeds are saved only once, before any slowdown or freeze changes them, so
 		// SetDefaultEffect can restore the real values.
-		if (_animSpeed == null && _animSpeed == null)
+		if (_animSpeed == null)
 		{
 			if (animLength[(int) JUMP_ENEMY_ANIM.MOVE_2] > 0)
 			{
@@ -1006,7 +1006,7 @@ public class Kamikaze : JumpEnemy
 		base.NextPhase(blend);
 
 		// The wick is turned off for the length of the jump when the enemy leaves toward column 2.
-		if (_phase == JUMP_ENEMY_PHASE.JUMP_START && _nextNode.x == 2)
+		if (_phase == JUMP_ENEMY_PHASE.JUMP_START && _nextNode.x == PathClass.END_COLUMN)
 		{
 			wick.Disable(animLength[(int) JUMP_ENEMY_ANIM.JUMP]);
 		}
@@ -1057,10 +1057,10 @@ public  class KamikazeParameter
 		// treated as a comment. Fields are separated by spaces, and missing fields fall back to
 		// the default constructor's values. float.Parse uses the invariant culture (a '.' decimal
 		// point) and throws on text it can't read.
-		var temp = data.Split("//".ToCharArray())[0].Split(" ".ToCharArray());
-		moveSpeed   = (temp.Length <= 0 ? 0.7f : float.Parse(temp[0], CultureInfo.InvariantCulture));
-		wickTimeMin = (temp.Length <= 1 ? 5 : float.Parse(temp[1], CultureInfo.InvariantCulture));
-		wickTimeMax = (temp.Length <= 2 ? 20 : float.Parse(temp[2], CultureInfo.InvariantCulture));
+		var fields = data.Split("//".ToCharArray())[0].Split(" ".ToCharArray());
+		moveSpeed   = (fields.Length <= 0 ? 0.7f : float.Parse(fields[0], CultureInfo.InvariantCulture));
+		wickTimeMin = (fields.Length <= 1 ? 5 : float.Parse(fields[1], CultureInfo.InvariantCulture));
+		wickTimeMax = (fields.Length <= 2 ? 20 : float.Parse(fields[2], CultureInfo.InvariantCulture));
 	}
 
 	public override string ToString()

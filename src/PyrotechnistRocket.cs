@@ -170,7 +170,7 @@ public class PyrotechnistRocket : BaseEnemy
 	{
 		Object.Destroy(base.gameObject);
 		// Each unit in the count returned by Boom.Show adds one step to the WICK achievement.
-		for (int num = Boom.Show(base.transform.position, 1.3f * CONST.CELL_RADIUS, 5.1f, true, 0, true); num > 0; num--)
+		for (int hits = Boom.Show(base.transform.position, 1.3f * CONST.CELL_RADIUS, 5.1f, true, 0, true); hits > 0; hits--)
 		{
 			MelriRo_Progress.IncParam(ACHIEVEMENT.WICK);
 		}
