@@ -83,7 +83,7 @@ public class BirdEnemy : BaseEnemy
 		}
 
 		Vector3 position = CacheTransform.position;
-		Vector3 target = _escape ? position + new Vector3(-1, 2, 0) : (Vector3) PathClass.XYToCellCenter(2, 3 + 2 * _target);
+		Vector3 target = _escape ? position + new Vector3(-1, 2, 0) : PathClass.XYToCellCenter(2, 3 + 2 * _target);
 		Vector3 way = target - position;
 		way.z = 0;
 		float step = _speed * CONST.CELL_SIZE.x * Time.deltaTime * GetCoef();

@@ -24,11 +24,11 @@ public class BonusChanses {
 	public BonusChanses(string data) {
 		// Format is "totalCount w0 w1 ..." with one weight per BONUS_TYPE in enum order; anything
 		// after "/" is ignored and missing weights are 0.
-		var temp = data.Split("//".ToCharArray())[0].Split(" ".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
-		totalCount = (temp.Length <= 0 ? 0 : int.Parse(temp[0]));
+		var fields = data.Split("//".ToCharArray())[0].Split(" ".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
+		totalCount = (fields.Length <= 0 ? 0 : int.Parse(fields[0]));
 		chanses = new float[Enum.GetValues(typeof(BONUS_TYPE)).Length];
 		for (int i = 0; i < chanses.Length; i++) {
-			chanses[i] = (temp.Length <= i + 1 ? 0 : float.Parse(temp[i + 1], CultureInfo.InvariantCulture));
+			chanses[i] = (fields.Length <= i + 1 ? 0 : float.Parse(fields[i + 1], CultureInfo.InvariantCulture));
 		}
 	}
 

@@ -35,9 +35,9 @@ public class Carrot : JumpEnemy
 	{
 		// Captured before the base call changes _phase, so only the DEATH_START to DEATH_LOOP
 		// transition fires the hint.
-		bool t = _phase == JUMP_ENEMY_PHASE.DEATH_START;
+		bool wasDeathStart = _phase == JUMP_ENEMY_PHASE.DEATH_START;
 		base.NextPhase (blend);
-		if (t && _phase == JUMP_ENEMY_PHASE.DEATH_LOOP) {
+		if (wasDeathStart && _phase == JUMP_ENEMY_PHASE.DEATH_LOOP) {
 			if (GameLogic.levelLocationNumber == 3)
 				GameLogic.SetHint (12);
 		}

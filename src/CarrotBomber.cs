@@ -8,7 +8,7 @@ public class CarrotBomber : BaseEnemy
 	protected float _speed;
 	private bool _wasView;
 	protected PILOT_PHASE _phase = PILOT_PHASE.NO;//Переменная хранит историю о текущей фазе врага.
-	private int d_num = -1;
+	private int _descentSlot = -1;
 	private int _descentCount;
 	private Vector3 _startEscapePosition = Vector3.zero;
 	private Vector3 _startEscapeVelocity = Vector3.zero;
@@ -17,7 +17,7 @@ public class CarrotBomber : BaseEnemy
 
 	public CARROT_BOX_TYPE boxType;
 	/// <summary>
-	/// One flag per drop slot; the slot index d_num is matched against these as the bomber flies.
+	/// One flag per drop slot; the slot index _descentSlot is matched against these as the bomber flies.
 	/// </summary>
 	private bool[] descentPosition = new bool[6] { false, false, false, false, false, false }; //Определяем есть ли сброс в данной позиции?
 
@@ -86,7 +86,7 @@ public class CarrotBomber : BaseEnemy
 			case PILOT_PHASE.DESCENT:
 				// Once the drop animation finishes, the bomber leaves if no drops remain,
 				// otherwise keeps flying.
-				if(_phase == PILOT_PHASE.DESCENT && (_time > animLength[1]))
+				if(_phase == PILOT_PHASE.DESCENT && (_time > animLength[(int)PILOT_ANIM.ATTACK]))
 				{
 					if (_descentCount <= 0)
 					{
@@ -101,14 +101,14 @@ public class CarrotBomber : BaseEnemy
 				if (transform.position.x > PathClass.XToCellCenterX(13))
 					Destroy(gameObject);
 				// Each slot window is one cell wide starting 4.25 cells past the current index;
-				// d_num is pre-incremented so each slot is checked once, up to index 5.
-				if(transform.position.x > PathClass.XToCellCenterX(d_num + 4.25f)) //4.25 cells.
+				// _descentSlot is pre-incremented so each slot is checked once, up to index 5.
+				if(transform.position.x > PathClass.XToCellCenterX(_descentSlot + 4.25f)) //4.25 cells.
 				{
-					if(transform.position.x < PathClass.XToCellCenterX(d_num + 5.25f) && d_num < 5) //5.25 cells.
+					if(transform.position.x < PathClass.XToCellCenterX(_descentSlot + 5.25f) && _descentSlot < 5) //5.25 cells.
 					{
-						if(descentPosition[d_num += 1] == true)
+						if(descentPosition[_descentSlot += 1] == true)
 						{
-							StartDescent(d_num);
+							StartDescent(_descentSlot);
 						}
 					}
 				}
@@ -141,10 +141,10 @@ public class CarrotBomber : BaseEnemy
 					Destroy(gameObject);
 				}
 
-				if(_phase == PILOT_PHASE.DEATH_START && (_time > animLength[2]))
+				if(_phase == PILOT_PHASE.DEATH_START && (_time > animLength[(int)PILOT_ANIM.DEATH_START]))
 				{
 					_phase = PILOT_PHASE.DEATH_LOOP;
-					PlayAnim(3);
+					PlayAnim((int)PILOT_ANIM.DEATH_LOOP);
 				}
 				break;
 			case PILOT_PHASE.ESCAPE:
@@ -173,7 +173,7 @@ public class CarrotBomber : BaseEnemy
 		jumpEnemy.Appearance(true, position);
 		(jumpEnemy as CarrotBox).boxType = boxType;
 		_time = 0;
-		PlayAnim(1);
+		PlayAnim((int)PILOT_ANIM.ATTACK);
 		_phase = PILOT_PHASE.DESCENT;
 		_descentCount--;
 	}
@@ -288,7 +288,7 @@ public class CarrotBomber : BaseEnemy
 
 	public override void ApplyDamage(float value, bool burn)
 	{
-		if (_health <= 0 || _isEating || (GameLogic.isEnd && value < 10000f)) return;
+		if (_health <= 0 || _isEating || (GameLogic.isEnd && value < Enemies.DEATH_DAMAGE)) return;
 		// Captured before damage so the achievement counts only kills made while slowed.
 		bool isSlow = _health > 0 && !_isEating && _slowdownTime > 0;
 		base.ApplyDamage(value, burn);

@@ -12,46 +12,46 @@ public class CarrotBox : JumpEnemy
 	public static List<CarrotBox> all = new List<CarrotBox> ();
 
 	/// <summary>
-	/// Despite local names, tracks the highest gadget level and how many gadgets share it, then
+	/// Tracks the highest gadget level and how many gadgets share it, then
 	/// aims _target at one below that level.
 	/// </summary>
 	private int SelectTargeet() 
 	{
 
-		int minLevel = 0;
-		int minCount = 0;
+		int maxLevel = 0;
+		int maxCount = 0;
 		for (int i = 0; i < 3; i++) {
-			if (gadgetLevels [i] > minLevel) {
-				minLevel = gadgetLevels [i];
-				minCount = 1;
-			} else if (gadgetLevels [i] == minLevel) {
-				minCount++;
+			if (gadgetLevels [i] > maxLevel) {
+				maxLevel = gadgetLevels [i];
+				maxCount = 1;
+			} else if (gadgetLevels [i] == maxLevel) {
+				maxCount++;
 			}
 		}
 
-		switch (minCount) {
+		switch (maxCount) {
 		case 0:
 		// All levels equal: when all are at 3 the box becomes coins; otherwise the returned level
 		// is raised by one and a random gadget is picked.
 		case 3:
-			if (minLevel >= 3) {
+			if (maxLevel >= 3) {
 				boxType = CARROT_BOX_TYPE.COINS;
-				minLevel = 0;
+				maxLevel = 0;
 			}
-			else minLevel++;
+			else maxLevel++;
 			_target = (int)(Random.value * 3);
 			break;
 		case 1:
 			if (Random.value > 0.5f) {
 				for (int i = 0; i < 3; i++) {
-					if (gadgetLevels [i] < minLevel) {
+					if (gadgetLevels [i] < maxLevel) {
 						_target = i;
 						break;
 					}
 				}
 			} else {
 				for (int i = 2; i >= 0; i--) {
-					if (gadgetLevels [i] < minLevel) {
+					if (gadgetLevels [i] < maxLevel) {
 						_target = i;
 						break;
 					}
@@ -60,14 +60,14 @@ public class CarrotBox : JumpEnemy
 			break;
 		case 2:
 			for (int i = 0; i < 3; i++) {
-				if (gadgetLevels [i] < minLevel) {
+				if (gadgetLevels [i] < maxLevel) {
 					_target = i;
 					break;
 				}
 			}
 			break;
 		}
-		return minLevel;
+		return maxLevel;
 	}
 
 	public override void Init()
@@ -127,7 +127,7 @@ public class CarrotBox : JumpEnemy
 
 	protected override void StartAttack()
 	{
-		int targetPosition = SelectTargeet();
+		int gadgetLevel = SelectTargeet();
 
 		_back = false;
 		_phase = JUMP_ENEMY_PHASE.MOVE_IN_CELL;
@@ -147,7 +147,7 @@ public class CarrotBox : JumpEnemy
 				uv [j] = uv [j] + new Vector2 (1, 1);
 			}
 			// Index is level minus one, so a returned level of 0 would index -1.
-			glows [targetPosition - 1].SetActive(true);
+			glows [gadgetLevel - 1].SetActive(true);
 		}
 		mesh.uv = uv;
 		box.mesh = mesh;

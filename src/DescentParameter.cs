@@ -19,9 +19,9 @@ public class DescentParameter {
 	public DescentParameter(string data) {
 		// Format is "countPilot countBaron"; anything after "/" is ignored and missing fields keep
 		// the default constructor's values.
-		var temp = data.Split("//".ToCharArray())[0].Split(" ".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
-		countPilot = (temp.Length <= 0 ? 1 : int.Parse(temp[0]));
-		countBaron = (temp.Length <= 1 ? 1 : int.Parse(temp[1]));
+		var fields = data.Split("//".ToCharArray())[0].Split(" ".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
+		countPilot = (fields.Length <= 0 ? 1 : int.Parse(fields[0]));
+		countBaron = (fields.Length <= 1 ? 1 : int.Parse(fields[1]));
 	}
 
 	public override string ToString() {

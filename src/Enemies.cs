@@ -316,8 +316,8 @@ public class Enemies : MonoBehaviour {
 			// to 6. Clips 7 and 8 are kept for special cues.
 			_soundTime = Random.value * 5 + 10;
 			GetComponent<AudioSource>().clip = sounds[(int)(Random.value * 7)];
-			int tmp = GameLogic.levelLocationNumber + 1;
-			if (tmp != 13 && tmp != 29 && tmp != 34 && tmp != 42) {
+			int oneBasedLevel = GameLogic.levelLocationNumber + 1;
+			if (oneBasedLevel != 13 && oneBasedLevel != 29 && oneBasedLevel != 34 && oneBasedLevel != 42) {
 				GetComponent<AudioSource>().Play();
 			}
 		}
@@ -339,25 +339,25 @@ public class Enemies : MonoBehaviour {
 					// May spawn several enemies in one frame if time has passed more than one
 					// delta.
 					while (_time >= _appearanceTime) {
-						var c = GameLogic.enemyLoopAppearances[_currentAppearanceLoopEnemy++];
+						var loopAppearance = GameLogic.enemyLoopAppearances[_currentAppearanceLoopEnemy++];
 						if (_currentAppearanceLoopEnemy >= GameLogic.enemyLoopAppearances.Length) {
 							_currentAppearanceLoopEnemy = 0;
 							// Every full pass through the loop list halves the points each later
 							// enemy is worth.
 							pointsMul *= 0.5f;
 						}
-						_appearanceTime += c.deltaTime;
-						BaseEnemy e = NewEnemy(c.enemyType, c.speedScale);
+						_appearanceTime += loopAppearance.deltaTime;
+						BaseEnemy e = NewEnemy(loopAppearance.enemyType, loopAppearance.speedScale);
 						if (e != null) {
 							if (GameLogic.bossType != BOSS_TYPE.DYSON) {
 								// A looped enemy costs twice its value at once, unless this is a
 								// DYSON level.
-								GameLogic.AddPoints(-GetEnemyPoints(c.enemyType) * 2, "LOOP PENALTY " + c.enemyType);
+								GameLogic.AddPoints(-GetEnemyPoints(loopAppearance.enemyType) * 2, "LOOP PENALTY " + loopAppearance.enemyType);
 							}
 							e.Appearance();
 						}
-						if (c.enemyType == ENEMY_TYPE.PILOT ||
-							c.enemyType == ENEMY_TYPE.RED_BARON)
+						if (loopAppearance.enemyType == ENEMY_TYPE.PILOT ||
+							loopAppearance.enemyType == ENEMY_TYPE.RED_BARON)
 						{
 							if (GameLogic.bossType != BOSS_TYPE.NONE) {
 								Captain.AirHelp();

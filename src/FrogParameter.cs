@@ -23,10 +23,10 @@ public class FrogParameter {
 	public FrogParameter(string data) {
 		// Format is "frogCount frogMinTime frogMaxTime"; anything after "/" is ignored and missing
 		// fields are 0.
-		var temp = data.Split("//".ToCharArray())[0].Split(" ".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
-		frogCount = (temp.Length <= 0 ? 0 : int.Parse(temp[0]));
-		frogMinTime = (temp.Length <= 1 ? 0 : float.Parse(temp[1], CultureInfo.InvariantCulture));
-		frogMaxTime = (temp.Length <= 2 ? 0 : float.Parse(temp[2], CultureInfo.InvariantCulture));
+		var fields = data.Split("//".ToCharArray())[0].Split(" ".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
+		frogCount = (fields.Length <= 0 ? 0 : int.Parse(fields[0]));
+		frogMinTime = (fields.Length <= 1 ? 0 : float.Parse(fields[1], CultureInfo.InvariantCulture));
+		frogMaxTime = (fields.Length <= 2 ? 0 : float.Parse(fields[2], CultureInfo.InvariantCulture));
 	}
 
 	public override string ToString() {

@@ -25,11 +25,11 @@ public class GoodPilotParameter {
 	public GoodPilotParameter(string data) {
 		// Format is "pilotMinTime pilotMaxTime baronMinTime baronMaxTime"; anything after "/" is
 		// ignored and missing fields are 0.
-		var temp = data.Split("//".ToCharArray())[0].Split(" ".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
-		pilotMinTime = (temp.Length <= 0 ? 0 : float.Parse(temp[0], CultureInfo.InvariantCulture));
-		pilotMaxTime = (temp.Length <= 1 ? 0 : float.Parse(temp[1], CultureInfo.InvariantCulture));
-		baronMinTime = (temp.Length <= 2 ? 0 : float.Parse(temp[2], CultureInfo.InvariantCulture));
-		baronMaxTime = (temp.Length <= 3 ? 0 : float.Parse(temp[3], CultureInfo.InvariantCulture));
+		var fields = data.Split("//".ToCharArray())[0].Split(" ".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
+		pilotMinTime = (fields.Length <= 0 ? 0 : float.Parse(fields[0], CultureInfo.InvariantCulture));
+		pilotMaxTime = (fields.Length <= 1 ? 0 : float.Parse(fields[1], CultureInfo.InvariantCulture));
+		baronMinTime = (fields.Length <= 2 ? 0 : float.Parse(fields[2], CultureInfo.InvariantCulture));
+		baronMaxTime = (fields.Length <= 3 ? 0 : float.Parse(fields[3], CultureInfo.InvariantCulture));
 	}
 
 	public override string ToString() {

@@ -95,10 +95,10 @@ public class Node {
 		for (int i = 0; i < all.Count; i++) {
 			Node sourceNode = all[i];
 
-			bool[] exists = new bool[END_COUNT];
+			bool[] reachesEnd = new bool[END_COUNT];
 			for (int k = 0; k < END_COUNT; k++) {
 				// A node can feed end k only if it is that end or already reachable from it.
-				exists[k] = (sourceNode == endNodes[k] || sourceNode.shelfNodes[k].Count > 0);
+				reachesEnd[k] = (sourceNode == endNodes[k] || sourceNode.shelfNodes[k].Count > 0);
 			}
 
 			List<Shelf>[] shelfList = new List<Shelf>[] {
@@ -110,11 +110,11 @@ public class Node {
 					for (int k = 0; k < END_COUNT; k++) {
 						// Each source links to at most one node per other shelf for each end,
 						// replacing older links from its own shelf.
-						if (exists[k] && !shelfList[k].Contains(nextNode.shelf)) {
+						if (reachesEnd[k] && !shelfList[k].Contains(nextNode.shelf)) {
 							for (int m = nextNode.shelfNodes[k].Count - 1; m >= 0; m--) {
-								var temp = nextNode.shelfNodes[k][m];
-								if (temp.shelf == sourceNode.shelf) {
-									nextNode.shelfNodes[k].Remove(temp);
+								var linkedNode = nextNode.shelfNodes[k][m];
+								if (linkedNode.shelf == sourceNode.shelf) {
+									nextNode.shelfNodes[k].Remove(linkedNode);
 								}
 							}
 							nextNode.shelfNodes[k].Add(sourceNode);
@@ -149,9 +149,9 @@ public class Node {
 					Node prevNode = all[j];
 					if (CanMoveFromNextNodeReverse(sourceNode, prevNode) && hasReferens && !shelfList.Contains(prevNode.shelf)) {
 						for (int m = prevNode.shelfNodes[END_COUNT].Count - 1; m >= 0; m--) {
-							var temp = prevNode.shelfNodes[END_COUNT][m];
-							if (temp.shelf == sourceNode.shelf) {
-								prevNode.shelfNodes[END_COUNT].Remove(temp);
+							var linkedNode = prevNode.shelfNodes[END_COUNT][m];
+							if (linkedNode.shelf == sourceNode.shelf) {
+								prevNode.shelfNodes[END_COUNT].Remove(linkedNode);
 							}
 						}
 						prevNode.shelfNodes[END_COUNT].Add(sourceNode);

@@ -143,7 +143,7 @@ public static class PathClass
 		{
 			if (Prefabs.shelfStuff != null && stuff.type >= 0 && stuff.type < Prefabs.shelfStuff.Length && Prefabs.shelfStuff[stuff.type] != null)
 			{
-				GameObject go = (GameObject)Object.Instantiate(Prefabs.shelfStuff[stuff.type]);
+				GameObject go = Object.Instantiate(Prefabs.shelfStuff[stuff.type]);
 				go.transform.parent = _root.transform;
 				go.transform.position = new Vector3(XToCellCenterX(stuff.x), YToCellBottomY(stuff.y), 1f);
 				go.SetActive(true);

@@ -46,7 +46,7 @@ public class Shelf
 		{
 			return;
 		}
-		gameObject = (GameObject)Object.Instantiate(Prefabs.shelf);
+		gameObject = Object.Instantiate(Prefabs.shelf);
 		gameObject.name = "Shelf " + x + " " + y + " " + length;
 		gameObject.transform.parent = parent;
 		gameObject.transform.position = new Vector3(0.5f * (PathClass.XToCellCenterX(x) + PathClass.XToCellCenterX(x + length - 1)), PathClass.YToCellBottomY(y), 1f);

@@ -21,10 +21,10 @@ public class ShelfPosition {
 
 	public ShelfPosition(string data) {
 		// Format is "x y length"; anything after "/" is ignored. A missing length is 1.
-		var temp = data.Split("//".ToCharArray())[0].Split(" ".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
-		x = (temp.Length <= 0 ? 0 : int.Parse(temp[0]));
-		y = (temp.Length <= 1 ? 0 : int.Parse(temp[1]));
-		length = (temp.Length <= 2 ? 1 : int.Parse(temp[2]));
+		var fields = data.Split("//".ToCharArray())[0].Split(" ".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
+		x = (fields.Length <= 0 ? 0 : int.Parse(fields[0]));
+		y = (fields.Length <= 1 ? 0 : int.Parse(fields[1]));
+		length = (fields.Length <= 2 ? 1 : int.Parse(fields[2]));
 	}
 
 	public override string ToString() {

@@ -21,10 +21,10 @@ public class ShelfStuff {
 
 	public ShelfStuff(string data) {
 		// Format is "x y type"; anything after "/" is ignored and missing fields are 0.
-		var temp = data.Split("//".ToCharArray())[0].Split(" ".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
-		x = (temp.Length <= 0 ? 0 : int.Parse(temp[0]));
-		y = (temp.Length <= 1 ? 0 : int.Parse(temp[1]));
-		type = (temp.Length <= 2 ? 0 : int.Parse(temp[2]));
+		var fields = data.Split("//".ToCharArray())[0].Split(" ".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
+		x = (fields.Length <= 0 ? 0 : int.Parse(fields[0]));
+		y = (fields.Length <= 1 ? 0 : int.Parse(fields[1]));
+		type = (fields.Length <= 2 ? 0 : int.Parse(fields[2]));
 	}
 
 	public override string ToString() {
