@@ -54,19 +54,19 @@ public class GameLogic : MonoBehaviour
 		// holds at most 30 levels. For negative packed values C# truncates toward zero: -31 gives
 		// level -1 and location -1, which selects the intro level and the location-less shelf
 		// texture.
-		get { return _levelLocationNumber % 30; }
+		get { return _levelLocationNumber % CONST.LEVELS_IN_LOCATION; }
 	}
 
 	public static int locationNumber
 	{
-		get { return _levelLocationNumber / 30; }
+		get { return _levelLocationNumber / CONST.LEVELS_IN_LOCATION; }
 	}
 
 	public static void SetLevelLocationNumber(int levelNumber, int locationNumber)
 	{
 		// Inverse of levelNumber/locationNumber only while levelNumber stays in 0..29 or the pair
 		// is the negative intro encoding; for example location 2, level 5 packs to 65.
-		_levelLocationNumber = locationNumber * 30 + levelNumber;
+		_levelLocationNumber = locationNumber * CONST.LEVELS_IN_LOCATION + levelNumber;
 	}
 
 	public void Awake()
@@ -559,8 +559,8 @@ public class GameLogic : MonoBehaviour
 			coins += _this._levelCoins;
 			// Coin tables are indexed by the packed level number, so they must cover every
 			// location * 30 + level reached here.
-			int fertilizerCoins = (LevelSelectMenu.needMove ? CONST.COINS_FERTILIZER : CONST.COINS_FERTILIZER_ANOTHER)[locationNumber * 30 + levelNumber];
-			coins += Fertilizer.GetCount() * fertilizerCoins + (LevelSelectMenu.needMove ? CONST.COINS_LEVEL : CONST.COINS_LEVEL_ANOTHER)[locationNumber * 30 + levelNumber];
+			int fertilizerCoins = (LevelSelectMenu.needMove ? CONST.COINS_FERTILIZER : CONST.COINS_FERTILIZER_ANOTHER)[locationNumber * CONST.LEVELS_IN_LOCATION + levelNumber];
+			coins += Fertilizer.GetCount() * fertilizerCoins + (LevelSelectMenu.needMove ? CONST.COINS_LEVEL : CONST.COINS_LEVEL_ANOTHER)[locationNumber * CONST.LEVELS_IN_LOCATION + levelNumber];
 
 			// On packed level 4 a player without the sunflower is topped up to exactly its price,
 			// so the next purchase is always affordable.
@@ -599,8 +599,8 @@ public class GameLogic : MonoBehaviour
 		if (locationNumber >= 0)
 		{
 			ApplicationStatistics.WinLoseLevel(win, levelLocationNumber, MelriRo_Progress.GetLevelPoints(2, 29) > 0, 6 - Fertilizer.GetCount(),
-				MelriRo_Progress.GetLevelStars(levelLocationNumber / 30, levelLocationNumber % 30),
-				MelriRo_Progress.GetLocationStars(levelLocationNumber / 30),
+				MelriRo_Progress.GetLevelStars(levelLocationNumber / CONST.LEVELS_IN_LOCATION, levelLocationNumber % CONST.LEVELS_IN_LOCATION),
+				MelriRo_Progress.GetLocationStars(levelLocationNumber / CONST.LEVELS_IN_LOCATION),
 				MelriRo_Progress.GetStarCount());
 			MelriRo_Progress.SaveComplexityStatistic(win, Fertilizer.GetDeathFertilizerCount());
 			Singleton<RequestsServer>.Instance.Login(false, false);

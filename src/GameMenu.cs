@@ -153,7 +153,7 @@ public class GameMenu : BaseMenu
 			marks.Add(Mathf.RoundToInt(k * 100) + "%");
 			if (waveMarkPrefab != null && waveMarkParent != null)
 			{
-				GameObject mark = (GameObject)Instantiate(waveMarkPrefab);
+				GameObject mark = Instantiate(waveMarkPrefab);
 				mark.transform.SetParent(waveMarkParent, false);
 				mark.transform.localPosition = new Vector3(k * progressWidth, 0, 0);
 				mark.SetActive(true);

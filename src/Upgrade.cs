@@ -287,7 +287,7 @@ public class Upgrade
 			return true;
 		}
 		int level = SPEC_LEVEL[slot];
-		return MelriRo_Progress.GetLevelPoints(level / 30, level % 30) > 0 || GameLogic.levelLocationNumber == level;
+		return MelriRo_Progress.GetLevelPoints(level / CONST.LEVELS_IN_LOCATION, level % CONST.LEVELS_IN_LOCATION) > 0 || GameLogic.levelLocationNumber == level;
 	}
 
 	/// <summary>
@@ -300,7 +300,7 @@ public class Upgrade
 			return true;
 		}
 		int previous = levelLocationNumber - 1;
-		return MelriRo_Progress.GetLevelPoints(previous / 30, previous % 30) > 0;
+		return MelriRo_Progress.GetLevelPoints(previous / CONST.LEVELS_IN_LOCATION, previous % CONST.LEVELS_IN_LOCATION) > 0;
 	}
 
 	// Locations -----------------------------------------------------------------------------
