@@ -44,7 +44,7 @@ public class BaseMenu : MonoBehaviour
 		this._backMenu = backMenu;
 		// A popup starts its pop-in at 1 and Update counts it down to 0. A non-popup starts at 0,
 		// so it gets no animation and shows at full scale at once.
-		this._popupTime = (float)((!this.popup) ? 0 : 1);
+		this._popupTime = this.popup ? 1f : 0f;
 		foreach (Transform transform in this.popupScale)
 		{
 			// Popups start at scale 0 so the first frame does not flash at full size before Update
@@ -63,7 +63,7 @@ public class BaseMenu : MonoBehaviour
 		{
 			BaseMenu.CloseOpened();
 		}
-		this._popupTime = (float)((!this.popup) ? 0 : 1);
+		this._popupTime = this.popup ? 1f : 0f;
 		foreach (Transform transform in this.popupScale)
 		{
 			transform.localScale = ((!this.popup) ? 1f : 0f) * Vector3.one;
@@ -84,7 +84,7 @@ public class BaseMenu : MonoBehaviour
 			list.Add("BriefingWindow");
 			// The banner is shown when one of the listed menus closes, or when ShopMenu closes and
 			// was not opened from EndLevelWindows.
-			if(list.Contains(base.gameObject.name) || (base.gameObject.name == "ShopMenu" && ((!(this._backMenu != null)) ? 1 : ((this._backMenu.gameObject.name != "EndLevelWindows") ? 1 : 0)) != 0))
+			if(list.Contains(base.gameObject.name) || (base.gameObject.name == "ShopMenu" && (this._backMenu == null || this._backMenu.gameObject.name != "EndLevelWindows")))
 			{
 				X.Debug.Log("ShowBanner");
 				CytarenSdk.Instance.ShowBannerBottom();
@@ -173,12 +173,12 @@ public class BaseMenu : MonoBehaviour
 				// t runs from 0 to 1. With u = 1.3t - 1, the scale is (1 - u²)/0.91. At t = 0 the
 				// scale is 0, it peaks at 1/0.91 ≈ 1.10 at t ≈ 0.77, and at t = 1 it is (1 -
 				// 0.09)/0.91 = 1. This gives an overshoot that settles at exactly 1.
-				float num = 1f - this._popupTime;
-				num = 1.3f * num - 1f;
-				num = (1f - num * num) / 0.91f;
+				float scale = 1f - this._popupTime;
+				scale = 1.3f * scale - 1f;
+				scale = (1f - scale * scale) / 0.91f;
 				foreach (Transform transform2 in this.popupScale)
 				{
-					transform2.localScale = Vector3.one * num;
+					transform2.localScale = Vector3.one * scale;
 				}
 			}
 		}
@@ -198,8 +198,8 @@ public class BaseMenu : MonoBehaviour
 			return;
 		}
         BaseMenu._inited = true;
-        BaseMenu._dimentions.x = (float)Screen.width;
-		BaseMenu._dimentions.y = (float)Screen.height;
+        BaseMenu._dimentions.x = Screen.width;
+		BaseMenu._dimentions.y = Screen.height;
        
         // The layout is always computed in landscape terms: x is the longer side and y is the
         // shorter side, whatever the orientation at startup.

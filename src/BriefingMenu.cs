@@ -22,8 +22,8 @@ public class BriefingMenu : BaseMenu
 	public void Setup(int number)
 	{
 		_number = number;
-		int locationNumber = number / 30;
-		int levelNumber = number % 30;
+		int locationNumber = number / CONST.LEVELS_IN_LOCATION;
+		int levelNumber = number % CONST.LEVELS_IN_LOCATION;
 		caption.text = LocalizedTexts.GetValue((TEXT_ID)((int)TEXT_ID.LOCATION_NAME_1 + locationNumber)) + " " + (levelNumber + 1);
 		int levelPoints = MelriRo_Progress.GetLevelPoints(locationNumber, levelNumber);
 		points.text = LocalizedTexts.GetValue(TEXT_ID.SCORE) + ": " + Mathf.Max(levelPoints, 0);
@@ -42,7 +42,7 @@ public class BriefingMenu : BaseMenu
 			return;
 		}
 		Debug.Log("StartLevel " + _number);
-		GameLogic.SetLevelLocationNumber(_number % 30, _number / 30);
+		GameLogic.SetLevelLocationNumber(_number % CONST.LEVELS_IN_LOCATION, _number / CONST.LEVELS_IN_LOCATION);
 		loadingMenu.Open();
 		Application.LoadLevelAsync("02_back_3");
 	}

@@ -158,8 +158,8 @@ public class LevelSelectMenu : CurrencyMenu
         for (int i = 0; i < buttons.Length; i++)
         {
             // There are 30 levels per location. For example, i = 65 gives location 2, level 5.
-            int locationNumber = i / 30;
-            int levelNumber = i % 30;
+            int locationNumber = i / CONST.LEVELS_IN_LOCATION;
+            int levelNumber = i % CONST.LEVELS_IN_LOCATION;
             LevelButtonNew b = buttons[i];
 
             // A level is shown when it is the first one, has points, or directly follows a level
@@ -190,7 +190,7 @@ public class LevelSelectMenu : CurrencyMenu
             flags.ShowFlag(removeNum);
         }
         // This is the location of the current level, since removeNum + 1 is the current index.
-        int unlockedLocationNumber = (removeNum + 1) / 30;
+        int unlockedLocationNumber = (removeNum + 1) / CONST.LEVELS_IN_LOCATION;
 
         // The next location is unlocked automatically once enough stars are collected.
         // OpenLocation calls Setup again, so this call returns to avoid a second pass.
@@ -205,7 +205,7 @@ public class LevelSelectMenu : CurrencyMenu
 
         // The current level is in a locked location, so the avatar waits on the last level of the
         // previous location.
-        if (!Upgrade.WasLocationUnlocked((removeNum + 1) / 30))
+        if (!Upgrade.WasLocationUnlocked((removeNum + 1) / CONST.LEVELS_IN_LOCATION))
         {
             currButton.SetStarCount(-1);
 
@@ -256,10 +256,10 @@ public class LevelSelectMenu : CurrencyMenu
         for (int bossTypeIndex = 0; bossTypeIndex < 5; bossTypeIndex++)
 		{
             int i = removeNum + 1;
-            if (CONST.MUST_BOSS_DIE(bosses[bossTypeIndex], i / 30, i % 30) || CONST.MUST_BOSS_RETIRE(bosses[bossTypeIndex], i / 30, i % 30))
+            if (CONST.MUST_BOSS_DIE(bosses[bossTypeIndex], i / CONST.LEVELS_IN_LOCATION, i % CONST.LEVELS_IN_LOCATION) || CONST.MUST_BOSS_RETIRE(bosses[bossTypeIndex], i / CONST.LEVELS_IN_LOCATION, i % CONST.LEVELS_IN_LOCATION))
             {
                 // i < 88 keeps the next-level search from passing the end of the button range.
-                if (MelriRo_Progress.GetLevelPoints(i / 30, i % 30) > 0 && i < 88)
+                if (MelriRo_Progress.GetLevelPoints(i / CONST.LEVELS_IN_LOCATION, i % CONST.LEVELS_IN_LOCATION) > 0 && i < 88)
                 {
                     bossAvatars[bossTypeIndex].gameObject.SetActive(true);
                     bossAvatars[bossTypeIndex].GetComponent<RectTransform>().anchorMin = bossAvatars[bossTypeIndex].GetComponent<RectTransform>().anchorMax = buttons[i].GetComponent<RectTransform>().anchorMax;
@@ -270,7 +270,7 @@ public class LevelSelectMenu : CurrencyMenu
 
                     for (; i < 120; i++)
                     {
-                        if (CONST.MUST_BOSS_DIE(bosses[bossTypeIndex], i / 30, i % 30) || CONST.MUST_BOSS_RETIRE(bosses[bossTypeIndex], i / 30, i % 30))
+                        if (CONST.MUST_BOSS_DIE(bosses[bossTypeIndex], i / CONST.LEVELS_IN_LOCATION, i % CONST.LEVELS_IN_LOCATION) || CONST.MUST_BOSS_RETIRE(bosses[bossTypeIndex], i / CONST.LEVELS_IN_LOCATION, i % CONST.LEVELS_IN_LOCATION))
                         {
                             _bossMoveTo = i;
                             break;
@@ -286,7 +286,7 @@ public class LevelSelectMenu : CurrencyMenu
             // placed.
             for (; i < 120; i++)
             {
-                if (CONST.MUST_BOSS_DIE(bosses[bossTypeIndex], i / 30, i % 30) || CONST.MUST_BOSS_RETIRE(bosses[bossTypeIndex], i / 30, i % 30))
+                if (CONST.MUST_BOSS_DIE(bosses[bossTypeIndex], i / CONST.LEVELS_IN_LOCATION, i % CONST.LEVELS_IN_LOCATION) || CONST.MUST_BOSS_RETIRE(bosses[bossTypeIndex], i / CONST.LEVELS_IN_LOCATION, i % CONST.LEVELS_IN_LOCATION))
                 {
                     bossAvatars[bossTypeIndex].gameObject.SetActive(true);
                     bossAvatars[bossTypeIndex].GetComponent<RectTransform>().anchorMin = bossAvatars[bossTypeIndex].GetComponent<RectTransform>().anchorMax = buttons[i].GetComponent<RectTransform>().anchorMax;
@@ -295,7 +295,7 @@ public class LevelSelectMenu : CurrencyMenu
                 }
             }
 
-            if (i >= 90 || MelriRo_Progress.GetLevelPoints(i / 30, i % 30) > 0)
+            if (i >= 90 || MelriRo_Progress.GetLevelPoints(i / CONST.LEVELS_IN_LOCATION, i % CONST.LEVELS_IN_LOCATION) > 0)
             {
                 bossAvatars[bossTypeIndex].gameObject.SetActive(false);
             }
@@ -447,7 +447,7 @@ public class LevelSelectMenu : CurrencyMenu
             _time -= Time.deltaTime / 2.75f;
 
             // Index of the previous (just-completed) level.
-            int i = GameLogic.locationNumber * 30 + GameLogic.levelNumber - 1;
+            int i = GameLogic.locationNumber * CONST.LEVELS_IN_LOCATION + GameLogic.levelNumber - 1;
 
             if (_time <= 0.25f && currButton != null)
             {
@@ -462,13 +462,13 @@ public class LevelSelectMenu : CurrencyMenu
                     // segment along the Bezier path. Each segment's fraction is passed through
                     // smoothstep twice.
                     float tt = (i + (1f - _time) * 4);
-                    LevelButtonNew boss1 = buttons[Mathf.FloorToInt(tt + 1)];
-                    LevelButtonNew boss2 = buttons[Mathf.FloorToInt(tt)];
+                    LevelButtonNew segmentEnd = buttons[Mathf.FloorToInt(tt + 1)];
+                    LevelButtonNew segmentStart = buttons[Mathf.FloorToInt(tt)];
                     tt = (1 - (tt % 1));
                     tt = (3f - 2f * tt) * tt * tt;
                     tt = (3f - 2f * tt) * tt * tt;
 
-                    _bossMove.position = CalculateBezier(boss1.transform.position, boss2.transform.position, boss1.inTangent.transform.position, boss2.outTangent.transform.position, tt);
+                    _bossMove.position = CalculateBezier(segmentEnd.transform.position, segmentStart.transform.position, segmentEnd.inTangent.transform.position, segmentStart.outTangent.transform.position, tt);
                 }
                 else
                 {
@@ -537,13 +537,13 @@ public class LevelSelectMenu : CurrencyMenu
             {
                 // On a location's last level with no boss, all stars are shown at once. Otherwise
                 // stars fill in over time at up to 5 per full animation.
-                if ((i + 1) % 30 == 0 && _bossMove == null)
+                if ((i + 1) % CONST.LEVELS_IN_LOCATION == 0 && _bossMove == null)
                 {
-                    prevButton.SetStarCount(MelriRo_Progress.GetLevelStars(i / 30, i % 30));
+                    prevButton.SetStarCount(MelriRo_Progress.GetLevelStars(i / CONST.LEVELS_IN_LOCATION, i % CONST.LEVELS_IN_LOCATION));
                 }
                 else
                 {
-                    prevButton.SetStarCount(Mathf.Min(MelriRo_Progress.GetLevelStars(i / 30, i % 30), (int)((1f - _time) * 5)));
+                    prevButton.SetStarCount(Mathf.Min(MelriRo_Progress.GetLevelStars(i / CONST.LEVELS_IN_LOCATION, i % CONST.LEVELS_IN_LOCATION), (int)((1f - _time) * 5)));
 
                 }
 
@@ -850,17 +850,17 @@ public class LevelSelectMenu : CurrencyMenu
         // avatars are never removed, only hidden.
         if (friendAvatars.Length < places.Length)
         {
-            List<FriendAvatar> temp = new List<FriendAvatar>(friendAvatars);
-            int ff = places.Length - friendAvatars.Length;
-            for (int i = 0; i < ff; i++)
+            List<FriendAvatar> avatars = new List<FriendAvatar>(friendAvatars);
+            int missingCount = places.Length - friendAvatars.Length;
+            for (int i = 0; i < missingCount; i++)
             {
                 FriendAvatar t = Instantiate<FriendAvatar>(friendAvatars[0]);
                 t.rectTransform.parent = friendAvatars[0].rectTransform.parent;
                 t.rectTransform.localScale = friendAvatars[0].rectTransform.localScale;
                 t.rectTransform.position = friendAvatars[0].rectTransform.position;
-                temp.Add(t);
+                avatars.Add(t);
             }
-            friendAvatars = temp.ToArray();
+            friendAvatars = avatars.ToArray();
         }
 
         #region SiblingIndexation
@@ -874,24 +874,24 @@ public class LevelSelectMenu : CurrencyMenu
 
         #endregion
 
-        Dictionary<int, int> sponsors = new Dictionary<int, int>();
+        Dictionary<int, int> markersOnLevel = new Dictionary<int, int>();
         for (int i = 0; i < friendAvatars.Length; i++)
         {
             if (i < places.Length)
             {
-                if (sponsors.ContainsKey(places[i].place))
+                if (markersOnLevel.ContainsKey(places[i].place))
                 {
-                    sponsors[places[i].place]++;
+                    markersOnLevel[places[i].place]++;
                 }
                 else
                 {
                     // The count starts at 1 on the player's own level, so friends there are offset
                     // from the player's avatar.
-                    sponsors.Add(places[i].place, (GameLogic.locationNumber * 30 + GameLogic.levelNumber) == places[i].place ? 1 : 0);
+                    markersOnLevel.Add(places[i].place, (GameLogic.locationNumber * CONST.LEVELS_IN_LOCATION + GameLogic.levelNumber) == places[i].place ? 1 : 0);
                 }
 
                 // Shows at most three markers per level, including the player's.
-                if (sponsors[places[i].place] >= 3)
+                if (markersOnLevel[places[i].place] >= 3)
                 {
                     friendAvatars[i].gameObject.SetActive(false);
                     continue;
@@ -903,8 +903,8 @@ public class LevelSelectMenu : CurrencyMenu
                 friendAvatars[i].rectTransform.anchoredPosition = Vector2.zero;
                 // Each stacked friend is shifted 0.1 diagonally. Only the first marker on a level
                 // shows an arrow.
-                friendAvatars[i].rectTransform.position += new Vector3(1, 1, 0) * sponsors[places[i].place] * 0.1f;
-                friendAvatars[i].arrow.SetActive(sponsors[places[i].place] == 0);
+                friendAvatars[i].rectTransform.position += new Vector3(1, 1, 0) * markersOnLevel[places[i].place] * 0.1f;
+                friendAvatars[i].arrow.SetActive(markersOnLevel[places[i].place] == 0);
             }
             else
             {

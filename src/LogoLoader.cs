@@ -60,7 +60,7 @@ public class LogoLoader : MonoBehaviour {
 		ortoCamera.orthographicSize *= ( 1024f / max ) * ( min / 768f );
         // Wider screens (aspect above 1.35, e.g. 16:9 = 1.78) use 3.2 as reference size, 4:3 ones
         // use 3.84.
-        if ((float)max / (float)min > 1.35f) {
+        if ((float)max / min > 1.35f) {
             chamoline.transform.position = -Vector3.up * 2.3f * (ortoCamera.orthographicSize / 3.2f);
             chamoline.transform.localScale *= ortoCamera.orthographicSize / 3.2f;
         } else {

@@ -91,7 +91,7 @@ public class ShopMenu : CurrencyMenu
 		
 		shopSalesTab.OnEnable();
 				
-		int index = 26 + plantIndex - 7;
+		int index = (int)SHOP_ITEM.UPGRADE_ALL + plantIndex - 7;
 		string[] text = ShopDesc.list[ index ].description[ (int)Localization_MelriRo.language ].Split('\n');
 		successMenu.Show( text[0], text[1], this, SuccessMenu.SUCCESS_TYPE.PLANTS, plantIndex, delegate(bool result)
 		{	
@@ -145,7 +145,7 @@ public class ShopMenu : CurrencyMenu
                         break;
 				}	
 				
-				int index = 26 + value - 7;
+				int index = (int)SHOP_ITEM.UPGRADE_ALL + value - 7;
 				string[] text = ShopDesc.list[ index ].description[ (int)Localization_MelriRo.language ].Split('\n');
 				successMenu.Show( text[0], text[1], this, SuccessMenu.SUCCESS_TYPE.PLANTS, value, delegate(bool result)
 				{	
@@ -219,9 +219,9 @@ public class ShopMenu : CurrencyMenu
 		if ( i > 4 )
 			return;
 			
-		string[] bma = LocalizedTexts.GetValue(TEXT_ID.NOT_ENOUGH_TEXT).Split('\n');
+		string[] notEnoughTexts = LocalizedTexts.GetValue(TEXT_ID.NOT_ENOUGH_TEXT).Split('\n');
 		waitMenu.Show( LocalizedTexts.GetValue(TEXT_ID.NOT_ENOUGH_CAPTION),  
-			bma[0] + needPrice.ToString() + bma[1] + "\n" + bma[2] + CONST.PRICE_COINS[i].ToString() + bma[3], 
+			notEnoughTexts[0] + needPrice.ToString() + notEnoughTexts[1] + "\n" + notEnoughTexts[2] + CONST.PRICE_COINS[i].ToString() + notEnoughTexts[3], 
 			false, true, true, this, delegate(bool ok) 
 		{
 			if ( ok )

@@ -55,7 +55,7 @@ public class ShopPlantsTab : MonoBehaviour
 		
 		for (int i = 7; i < 9; i++)
 		{
-			int index = 26 + i - 7;
+			int index = (int)SHOP_ITEM.UPGRADE_ALL + i - 7;
 			ShopPlantsSlot slot = slots[i];
 			string[] text = ShopDesc.list[ index ].description[ (int)Localization_MelriRo.language ].Split('\n');
 			slot.caption.text = text[0];
@@ -121,10 +121,9 @@ public class ShopPlantsTab : MonoBehaviour
 			if (slot.gameObject.activeInHierarchy)
 			{
 				slot.GetComponent<RectTransform>().anchoredPosition = new Vector2( 0.0f, -posY );
-				float height = posY;
 				Vector2 size = new Vector2( 0.0f, _selectedSlot != slot.index ? 188 : 332 );
 				slot.GetComponent<RectTransform>().sizeDelta = size;
-				posY = height + ( size.y + 8 );
+				posY += size.y + 8;
 				for (int j = 1; j < 3; j++)
 					slot.description[ j ].gameObject.SetActive( _selectedSlot == slot.index );
 				slot.toDisable[0].SetActive( _selectedSlot == slot.index );

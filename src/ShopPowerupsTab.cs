@@ -103,10 +103,9 @@ public class ShopPowerupsTab : MonoBehaviour
 			if (slot.gameObject.activeInHierarchy)
 			{
 				slot.GetComponent<RectTransform>().anchoredPosition = new Vector2( 0.0f, -posY );
-				float height = posY;
 				Vector2 size = new Vector2( 0.0f, _selectedSlot != slot.index ? 188 : 332 );
 				slot.GetComponent<RectTransform>().sizeDelta = size;
-				posY = height + ( size.y + 8 );
+				posY += size.y + 8;
 				for (int j = 1; j < 2; j++)
 					slot.description[ j ].gameObject.SetActive( _selectedSlot == slot.index );
 				slot.toDisable[0].SetActive( _selectedSlot == slot.index );
