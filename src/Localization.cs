@@ -11,13 +11,11 @@ public class Localization
         get
         {
             // The mapping runs only while the cached value is UNKNOWN.
-            bool flag = Localization._language == LANGUAGE.UNKNOWN;
-            if (flag)
+            if (Localization._language == LANGUAGE.UNKNOWN)
             {
                 // Any system language without a case below falls back to English.
                 Localization._language = LANGUAGE.ENGLISH;
-                SystemLanguage systemLanguage = Application.systemLanguage;
-                switch (systemLanguage)
+                switch (Application.systemLanguage)
                 {
                     // Belarusian and Ukrainian users get Russian, the closest available language.
                     case SystemLanguage.Belarusian:
@@ -53,12 +51,7 @@ public class Localization
                         break;
                 }
                 // Logs the system language and the chosen language, separated by " > ".
-                Debug.Log(string.Concat(new object[]
-                {
-                    Application.systemLanguage,
-                    " > ",
-                    Localization._language
-                }));
+                Debug.Log(Application.systemLanguage + " > " + Localization._language);
             }
             return Localization._language;
         }

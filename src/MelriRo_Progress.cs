@@ -408,7 +408,7 @@ public class MelriRo_Progress {
     public static int GetLocationStars( int locationNumber ) {
         int number  = 0;
         // Assumes 30 levels per location and 3 locations, matching CONST.STAR_PRICE dimensions.
-        for( int i = 0; i < 30; ++i ) {
+        for( int i = 0; i < CONST.LEVELS_IN_LOCATION; ++i ) {
             number  += GetLevelStars( locationNumber, i );
         }
         return number;
@@ -481,14 +481,14 @@ public class MelriRo_Progress {
         do  {
             --an;
         }while( System.Array.IndexOf(CONST.COMPLEXITY_IGNORE_LEVELS,an) >= 0 );
-        kp              = "melriro_" + (an/30).ToString("0") + "_" + (an%30).ToString("00") + "_";
+        kp              = "melriro_" + (an/CONST.LEVELS_IN_LOCATION).ToString("0") + "_" + (an%CONST.LEVELS_IN_LOCATION).ToString("00") + "_";
         int prevLosed   = PlayerPrefs.GetInt( kp + "lose", 0 );
         int prevBags    = PlayerPrefs.GetInt( kp + "bags", 0 );
         // PREV - 2 //
         do  {
             --an;
         }while( System.Array.IndexOf(CONST.COMPLEXITY_IGNORE_LEVELS,an) >= 0 );
-        kp              = "melriro_" + (an/30).ToString("0") + "_" + (an%30).ToString("00") + "_";
+        kp              = "melriro_" + (an/CONST.LEVELS_IN_LOCATION).ToString("0") + "_" + (an%CONST.LEVELS_IN_LOCATION).ToString("00") + "_";
         int prev2Losed  = PlayerPrefs.GetInt( kp + "lose", 0 );
         int prev2Bags   = PlayerPrefs.GetInt( kp + "bags", 0 );
         // CALC //

@@ -110,16 +110,16 @@ public class RequestsServer : Singleton<RequestsServer>
 		if (!_isGetting)
 		{
 			_isGetting = true;
-			Dictionary<string, int> dictionary = new Dictionary<string, int>();
+			Dictionary<string, int> levelScores = new Dictionary<string, int>();
 			for (int i = 0; i < 3; i++)
 			{
-				for (int j = 0; j < 30; j++)
+				for (int j = 0; j < CONST.LEVELS_IN_LOCATION; j++)
 				{
 					int levelPoints = MelriRo_Progress.GetLevelPoints(i, j);
 					if (levelPoints > 0)
 					{
 						// Keys look like "01-07" (location-level); ParseScores splits them on '-'.
-						dictionary.Add(i.ToString("00") + "-" + j.ToString("00"), levelPoints);
+						levelScores.Add(i.ToString("00") + "-" + j.ToString("00"), levelPoints);
 					}
 				}
 			}
@@ -129,7 +129,7 @@ public class RequestsServer : Singleton<RequestsServer>
 			{
 				fbid = meId,
 				friends = friendIds,
-				scores = dictionary
+				scores = levelScores
 			};
 		}
 	}
@@ -158,41 +158,41 @@ public class RequestsServer : Singleton<RequestsServer>
 	{
 		// Sized 3 locations by 30 levels; a key outside that range throws
 		// IndexOutOfRangeException.
-		int[,] array = new int[3, 30];
+		int[,] scores = new int[3, CONST.LEVELS_IN_LOCATION];
 		if (scoresDictionary != null)
 		{
 			foreach (KeyValuePair<string, object> item in scoresDictionary)
 			{
-				string[] array2 = item.Key.Split('-');
+				string[] keyParts = item.Key.Split('-');
 				// Only long values are accepted; other numeric types are skipped silently.
-				if (int.TryParse(array2[0], out int result) && int.TryParse(array2[1], out int result2) && item.Value is long)
+				if (int.TryParse(keyParts[0], out int location) && int.TryParse(keyParts[1], out int level) && item.Value is long)
 				{
-					array[result, result2] = (int)(long)item.Value;
+					scores[location, level] = (int)(long)item.Value;
 				}
 			}
 		}
-		return array;
+		return scores;
 	}
 
 	public ScoreItem[] GetPlaces()
 	{
-		int num = 0;
+		int entryIndex = 0;
 		List<ScoreItem> list = new List<ScoreItem>();
 		foreach (KeyValuePair<long, UserData> userData in _userDatas)
 		{
 			UserData value = userData.Value;
 			// Skips the first entry, which is the local player.
-			if (num++ != 0)
+			if (entryIndex++ != 0)
 			{
 				// Scans from level 89 down; place is the flat index of the friend's furthest
 				// scored level (location*30 + level).
-				for (int num2 = 89; num2 >= 0; num2--)
+				for (int flatLevel = 89; flatLevel >= 0; flatLevel--)
 				{
-					if (value.scores != null && value.scores[num2 / 30, num2 % 30] > 0)
+					if (value.scores != null && value.scores[flatLevel / CONST.LEVELS_IN_LOCATION, flatLevel % CONST.LEVELS_IN_LOCATION] > 0)
 					{
 						list.Add(new ScoreItem
 						{
-							place = num2,
+							place = flatLevel,
 							name = value.name,
 							avatar = value.avatar
 						});
@@ -209,19 +209,19 @@ public class RequestsServer : Singleton<RequestsServer>
 		List<ScoreItem> list = new List<ScoreItem>();
 		if (locationNumber >= 0)
 		{
-			int num = 0;
+			int entryIndex = 0;
 			foreach (KeyValuePair<long, UserData> userData in _userDatas)
 			{
 				UserData value = userData.Value;
 				// The first entry takes its score from local progress, and is always listed even
 				// with zero points.
-				int num2 = ((num++ != 0) ? ((value.scores == null) ? 0 : value.scores[locationNumber, levelNumber]) : MelriRo_Progress.GetLevelPoints(locationNumber, levelNumber));
-				if (num2 > 0 || num == 1)
+				int points = ((entryIndex++ != 0) ? ((value.scores == null) ? 0 : value.scores[locationNumber, levelNumber]) : MelriRo_Progress.GetLevelPoints(locationNumber, levelNumber));
+				if (points > 0 || entryIndex == 1)
 				{
 					list.Add(new ScoreItem
 					{
 						name = value.name,
-						score = num2,
+						score = points,
 						avatar = value.avatar
 					});
 				}
@@ -232,31 +232,31 @@ public class RequestsServer : Singleton<RequestsServer>
 		{
 			list[i].place = i + 1;
 		}
-		int num3 = -1;
+		int playerIndex = -1;
 		for (int j = 0; j < list.Count; j++)
 		{
 			// The player is located by avatar reference, because GetPlayerAvatar returns the first
 			// entry's avatar.
 			if (list[j].avatar == GetPlayerAvatar())
 			{
-				num3 = j;
+				playerIndex = j;
 				break;
 			}
 		}
 		// When the player is ranked below 4th, entries from index 2 are dropped so the player
 		// lands at index 3. Example: player at index 6 removes 3 entries.
-		int num4 = num3 - 3;
-		if (num3 > 0 && num4 > 0)
+		int removeCount = playerIndex - 3;
+		if (playerIndex > 0 && removeCount > 0)
 		{
-			list.RemoveRange(2, num4);
+			list.RemoveRange(2, removeCount);
 		}
 		// Five slots but at most four are filled; unused slots stay null.
-		ScoreItem[] array = new ScoreItem[5];
+		ScoreItem[] top = new ScoreItem[5];
 		for (int k = 0; k < 4 && k < list.Count; k++)
 		{
-			array[k] = list[k];
+			top[k] = list[k];
 		}
-		return array;
+		return top;
 	}
 
 	public static void ValidatePurchase(object obj, Action<bool> callback)
@@ -311,16 +311,16 @@ public class RequestsServer : Singleton<RequestsServer>
 			}
 			// Stored as ids joined by '|', for example "12|13|14"; an entry that is not an integer
 			// throws.
-			string[] array = PlayerPrefs.GetString("NotifyId", string.Empty).Split(new char[1]
+			string[] parts = PlayerPrefs.GetString("NotifyId", string.Empty).Split(new char[1]
 			{
 				'|'
 			}, StringSplitOptions.RemoveEmptyEntries);
-			int[] array2 = new int[array.Length];
-			for (int i = 0; i < array.Length; i++)
+			int[] ids = new int[parts.Length];
+			for (int i = 0; i < parts.Length; i++)
 			{
-				array2[i] = int.Parse(array[i]);
+				ids[i] = int.Parse(parts[i]);
 			}
-			return array2;
+			return ids;
 		}
 		set
 		{
@@ -413,15 +413,15 @@ public class RequestsServer : Singleton<RequestsServer>
 		{
 			return;
 		}
-		int[] array = new int[CONST.NOTIFICATION_PERIOD.Length];
+		int[] ids = new int[CONST.NOTIFICATION_PERIOD.Length];
 		for (int i = 0; i < CONST.NOTIFICATION_PERIOD.Length; i++)
 		{
 			string text = LocalizedTexts.values[39 + (int)(UnityEngine.Random.value * 3f)].values[(int)Localization_MelriRo.language];
 			// Delay equals NOTIFICATION_PERIOD[i] days in seconds; the text is one of three at
 			// indices 39 to 41.
-			array[i] = EtceteraAndroid.scheduleNotification((long)(DateTime.UtcNow.AddDays(CONST.NOTIFICATION_PERIOD[i]) - DateTime.UtcNow).TotalSeconds, "Zombie Harvest", text, text, string.Empty);
+			ids[i] = EtceteraAndroid.scheduleNotification((long)(DateTime.UtcNow.AddDays(CONST.NOTIFICATION_PERIOD[i]) - DateTime.UtcNow).TotalSeconds, "Zombie Harvest", text, text, string.Empty);
 		}
-		_notifyId = array;
+		_notifyId = ids;
 	}
 
 	private void RemoveNotifications()
@@ -513,33 +513,30 @@ public class RequestsServer : Singleton<RequestsServer>
 
 	private void OnDialogCompletedWithUrlEvent(string url)
 	{
-		string[] array = url.Split('?');
-		if (array.Length != 2 || !(array[0] == "fbconnect://success"))
+		string[] urlParts = url.Split('?');
+		if (urlParts.Length != 2 || urlParts[0] != "fbconnect://success")
 		{
 			return;
 		}
-		url = array[1];
-		string[] array2 = url.Split('&');
-		if (array2.Length <= 0)
+		url = urlParts[1];
+		string[] queryParts = url.Split('&');
+		if (queryParts.Length <= 0)
 		{
 			return;
 		}
-		string key;
-		if ((key = array2[0].Split('=')[0]) != null && key == "request")
+		if (queryParts[0].Split('=')[0] == "request")
 		{
 			List<long> list = new List<long>();
-			for (int i = 1; i < array2.Length; i++)
+			for (int i = 1; i < queryParts.Length; i++)
 			{
-				string[] array3 = array2[i].Split('=');
-				long item = long.Parse(array3[1]);
-				list.Add(item);
+				string[] pair = queryParts[i].Split('=');
+				list.Add(long.Parse(pair[1]));
 			}
 			if (_userDatas.Count > 0)
 			{
 				Dictionary<long, UserData>.Enumerator enumerator = _userDatas.GetEnumerator();
 				enumerator.MoveNext();
-				KeyValuePair<long, UserData> current = enumerator.Current;
-				InviteFriends(current.Key, list);
+				InviteFriends(enumerator.Current.Key, list);
 			}
 		}
 	}
@@ -565,12 +562,12 @@ public class RequestsServer : Singleton<RequestsServer>
 		_userDatas = new Dictionary<long, UserData>();
 		if (_faceBookWallPostCallback != null)
 		{
-			_faceBookWallPostCallback(obj: false);
+			_faceBookWallPostCallback(false);
 			_faceBookWallPostCallback = null;
 		}
 		if (_faceBookLikeCallback != null)
 		{
-			_faceBookLikeCallback(obj: false);
+			_faceBookLikeCallback(false);
 			_faceBookLikeCallback = null;
 		}
 		state = STATE.OFFLINE;
@@ -680,13 +677,13 @@ public class RequestsServer : Singleton<RequestsServer>
 	{
 		// Prefixes the stored name in place, so each call adds the prefix again.
 		_twImage = Application.streamingAssetsPath + "/raw/" + _twImage;
-		WWW wWW = new WWW(_twImage);
+		WWW imageRequest = new WWW(_twImage);
 		// Busy-waits on the main thread until the image loads.
-		while (!wWW.isDone)
+		while (!imageRequest.isDone)
 		{
 			System.Threading.Thread.Sleep(10);
 		}
-		TwitterAndroid.postStatusUpdate(_twMsg + " " + _twLink, wWW.bytes);
+		TwitterAndroid.postStatusUpdate(_twMsg + " " + _twLink, imageRequest.bytes);
 	}
 
 	private void _checkFollow()
@@ -758,7 +755,7 @@ public class RequestsServer : Singleton<RequestsServer>
 	{
 		if (string.IsNullOrEmpty(MelriRo_Platform.twKey) || Application.internetReachability == NetworkReachability.NotReachable || _twitterCallback != null || _followCallback != null)
 		{
-			callback(obj: false);
+			callback(false);
 			return;
 		}
 		_followCallback = callback;

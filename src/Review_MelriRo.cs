@@ -27,10 +27,10 @@ public static class Review_MelriRo
 		{
 			return false;
 		}
-		int num = _step - 1;
-		if (num >= 0 && num < MelriRo_Platform.review_level_numbers.Length)
+		int startIndex = _step - 1;
+		if (startIndex >= 0 && startIndex < MelriRo_Platform.review_level_numbers.Length)
 		{
-			for (int i = num; i < MelriRo_Platform.review_level_numbers.Length; i++)
+			for (int i = startIndex; i < MelriRo_Platform.review_level_numbers.Length; i++)
 			{
 				// number is 0-based while the configured level numbers are 1-based.
 				if (number + 1 == MelriRo_Platform.review_level_numbers[i])
@@ -53,8 +53,8 @@ public static class Review_MelriRo
 			// MustShow has already advanced _step, so this skips one further configured level.
 			_step++;
 			// The RATE_US text must hold a title and a message separated by a newline.
-			string[] array = LocalizedTexts.GetValue(TEXT_ID.RATE_US).Split('\n');
-			Debug.Log(AMAlerts.Show(array[0], array[1], new string[2]
+			string[] titleAndMessage = LocalizedTexts.GetValue(TEXT_ID.RATE_US).Split('\n');
+			Debug.Log(AMAlerts.Show(titleAndMessage[0], titleAndMessage[1], new string[2]
 			{
 				LocalizedTexts.GetValue(TEXT_ID.LATER),
 				LocalizedTexts.GetValue(TEXT_ID.RATE)
