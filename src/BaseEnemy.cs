@@ -53,7 +53,7 @@ public abstract class BaseEnemy : MonoBehaviour
 	protected bool _deathStarted;
 	private bool _paused;
 
-	protected ZeroZed _audio;
+	protected SoundHolder _audio;
 	private Transform _cacheTransform;
 
 	private static readonly string[] _noAnimName = new string[0];
@@ -458,7 +458,7 @@ public abstract class BaseEnemy : MonoBehaviour
 		GameObject go = new GameObject("Sound");
 		go.transform.parent = CacheTransform;
 		go.transform.localPosition = Vector3.zero;
-		_audio = go.AddComponent<ZeroZed>();
+		_audio = go.AddComponent<SoundHolder>();
 		AudioSource audioSource = go.AddComponent<AudioSource>();
 		audioSource.maxDistance = 20f;
 		audioSource.rolloffMode = AudioRolloffMode.Linear;

@@ -657,7 +657,7 @@ public class BasePlant : MonoBehaviour
 		GameObject soundObject = new GameObject("Sound");
 		soundObject.transform.parent = base.transform;
 		soundObject.transform.localPosition = Vector3.zero;
-		this._audio = soundObject.AddComponent<ZeroZed>();
+		this._audio = soundObject.AddComponent<SoundHolder>();
 		AudioSource audioSource = soundObject.AddComponent<AudioSource>();
 		audioSource.maxDistance = 20f;
 		audioSource.rolloffMode = AudioRolloffMode.Linear;
@@ -738,7 +738,7 @@ public class BasePlant : MonoBehaviour
 
 	public AudioClip attackSound;
 
-	protected ZeroZed _audio;
+	protected SoundHolder _audio;
 
 	protected static readonly string[] _animName = new string[]
 	{

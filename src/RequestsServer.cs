@@ -101,7 +101,7 @@ public class RequestsServer : Singleton<RequestsServer>
 
 	public void Start()
 	{
-		Start1();
+		StartSessions();
 		Login(false, true);
 	}
 
@@ -344,7 +344,7 @@ public class RequestsServer : Singleton<RequestsServer>
 		}
 	}
 
-	public void Start1()
+	public void StartSessions()
 	{
 		if (!string.IsNullOrEmpty(MelriRo_Platform.google_accountid))
 		{

@@ -3,6 +3,6 @@ using UnityEngine;
 /// <summary>
 /// Marks the child object that holds a character's AudioSource.
 /// </summary>
-public class ZeroZed : MonoBehaviour
+public class SoundHolder : MonoBehaviour
 {
 }
