@@ -736,7 +736,7 @@ public class LevelSelectMenu : CurrencyMenu
 
     public void OpenLocation(int index)
     {
-            openLocationWindow.Show(LocalizedTexts.values[93 + index].values[(int)Localization_MelriRo.language], MelriRo_Progress.GetStarCount() + "/" + CONST.LOCATION_START_PRICE[index], false, true, true, this, delegate (bool result)
+            openLocationWindow.Show(LocalizedTexts.values[(int)TEXT_ID.LOCATION_NAME_1 + index].values[(int)Localization.language], MelriRo_Progress.GetStarCount() + "/" + CONST.LOCATION_START_PRICE[index], false, true, true, this, delegate (bool result)
             {
                 if (result)
                 {

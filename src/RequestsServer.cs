@@ -402,8 +402,8 @@ public class RequestsServer : Singleton<RequestsServer>
 		Debug.Log("AddNotifications");
 		if (Upgrade.GetLifes() < CONST.MAX_LIFE_COUNT && !_notifyLifeId.HasValue)
 		{
-			// Picks one of three localized texts, indices 98 to 100.
-			string notificationText = LocalizedTexts.values[98 + (int)(UnityEngine.Random.value * 3f)].values[(int)Localization_MelriRo.language];
+			// Picks one of three localized texts, PUSH_LIFE_0 to PUSH_LIFE_2.
+			string notificationText = LocalizedTexts.values[(int)TEXT_ID.PUSH_LIFE_0 + (int)(UnityEngine.Random.value * 3f)].values[(int)Localization.language];
 			// Scheduled to fire when lives are full again; the delay is in seconds from now.
 			_notifyLifeId = EtceteraAndroid.scheduleNotification((long)(Upgrade.maxLifesTime - DateTime.UtcNow).TotalSeconds, "Zombie Harvest", notificationText, notificationText, string.Empty);
 		}
@@ -416,9 +416,9 @@ public class RequestsServer : Singleton<RequestsServer>
 		int[] ids = new int[CONST.NOTIFICATION_PERIOD.Length];
 		for (int i = 0; i < CONST.NOTIFICATION_PERIOD.Length; i++)
 		{
-			string text = LocalizedTexts.values[39 + (int)(UnityEngine.Random.value * 3f)].values[(int)Localization_MelriRo.language];
+			string text = LocalizedTexts.values[(int)TEXT_ID.PUSH_0 + (int)(UnityEngine.Random.value * 3f)].values[(int)Localization.language];
 			// Delay equals NOTIFICATION_PERIOD[i] days in seconds; the text is one of three at
-			// indices 39 to 41.
+			// PUSH_0 to PUSH_2.
 			ids[i] = EtceteraAndroid.scheduleNotification((long)(DateTime.UtcNow.AddDays(CONST.NOTIFICATION_PERIOD[i]) - DateTime.UtcNow).TotalSeconds, "Zombie Harvest", text, text, string.Empty);
 		}
 		_notifyId = ids;

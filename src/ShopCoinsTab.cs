@@ -16,7 +16,7 @@ public class ShopCoinsTab : MonoBehaviour
 		{
 			ShopCoinsSlot slot = slots[i];
 			ShopDesc desc = ShopDesc.list[(int)items[i]];
-			string[] text = desc.description[(int)Localization_MelriRo.language].Split('\n');
+			string[] text = desc.description[(int)Localization.language].Split('\n');
 			slot.caption.text = text[0];
 			slot.description[0].text = text.Length > 1 ? text[1] : string.Empty;
 			bool done = IsDone(items[i]);

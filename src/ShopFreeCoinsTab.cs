@@ -11,10 +11,10 @@ public class ShopFreeCoinsTab : MonoBehaviour
 		for (int i = 0; i < slots.Length; i++)
 		{
 			ShopCoinsSlot slot = slots[i];
-			string[] text = ShopDesc.list[21 + i].description[(int)Localization_MelriRo.language].Split('\n');
+			string[] text = ShopDesc.list[(int)SHOP_ITEM.COINS_10 + i].description[(int)Localization.language].Split('\n');
 			slot.caption.text = text[0];
 			slot.description[0].text = text[1];
-			slot.price.text = ShopDesc.list[21 + i].price;
+			slot.price.text = ShopDesc.list[(int)SHOP_ITEM.COINS_10 + i].price;
 		}
 	}
 }

@@ -11,7 +11,7 @@ public class ShopMedalsTab : MonoBehaviour
 		for (int i = 0; i < slots.Length; i++)
 		{
 			ShopCoinsSlot slot = slots[i];
-			string[] text = ShopDesc.list[31 + i].description[(int)Localization_MelriRo.language].Split('\n');
+			string[] text = ShopDesc.list[(int)SHOP_ITEM.MEDAL_5 + i].description[(int)Localization.language].Split('\n');
 			slot.caption.text = text[0];
 			slot.description[0].text = text[1];
 		}

@@ -92,7 +92,7 @@ public class ShopMenu : CurrencyMenu
 		shopSalesTab.OnEnable();
 				
 		int index = (int)SHOP_ITEM.UPGRADE_ALL + plantIndex - 7;
-		string[] text = ShopDesc.list[ index ].description[ (int)Localization_MelriRo.language ].Split('\n');
+		string[] text = ShopDesc.list[ index ].description[ (int)Localization.language ].Split('\n');
 		successMenu.Show( text[0], text[1], this, SuccessMenu.SUCCESS_TYPE.PLANTS, plantIndex, delegate(bool result)
 		{	
 			OpenTab( plantIndex != 7 ? 0 : 5 );
@@ -115,7 +115,7 @@ public class ShopMenu : CurrencyMenu
 				shopPlantsTab.OnEnable();
 								
 				int index = value*2 + Mathf.Min( Mathf.Max( curValue-1, 0 ), 1 );
-				string[] text = ShopDesc.list[ index ].description[ (int)Localization_MelriRo.language ].Split('\n');
+				string[] text = ShopDesc.list[ index ].description[ (int)Localization.language ].Split('\n');
 				successMenu.Show( text[0], text[1], this, SuccessMenu.SUCCESS_TYPE.PLANTS, value, delegate(bool result)
 				{	
 					OpenTab(0);
@@ -146,7 +146,7 @@ public class ShopMenu : CurrencyMenu
 				}	
 				
 				int index = (int)SHOP_ITEM.UPGRADE_ALL + value - 7;
-				string[] text = ShopDesc.list[ index ].description[ (int)Localization_MelriRo.language ].Split('\n');
+				string[] text = ShopDesc.list[ index ].description[ (int)Localization.language ].Split('\n');
 				successMenu.Show( text[0], text[1], this, SuccessMenu.SUCCESS_TYPE.PLANTS, value, delegate(bool result)
 				{	
 					OpenTab( value != 7 ? 0 : 5 );
@@ -186,7 +186,7 @@ public class ShopMenu : CurrencyMenu
 			for (int i = 0; i < 3; i++)
 				Upgrade.AddSpec(i, CONST.POWERUP_ADD_COUNT[i * 7 + value]);
 		
-			string[] text = ShopDesc.list[14 + value].description[(int)Localization_MelriRo.language].Split('\n');
+			string[] text = ShopDesc.list[(int)SHOP_ITEM.FIRS_AID + value].description[(int)Localization.language].Split('\n');
 			successMenu.Show(text[0], text[1], this, SuccessMenu.SUCCESS_TYPE.POWERUPS, value, delegate(bool result)
 			{
 				OpenTab(value != 6 ? 1 : 5);
@@ -281,7 +281,7 @@ public class ShopMenu : CurrencyMenu
 			int backTab = 2;
 			if ( success )
 			{
-				string[] text = ShopDesc.list[index].description[ (int)Localization_MelriRo.language ].Split('\n');
+				string[] text = ShopDesc.list[index].description[ (int)Localization.language ].Split('\n');
 				successMenu.Show( text[0], text[1], this, 
 				successType, 5, delegate(bool result)
 				{	
@@ -340,7 +340,7 @@ public class ShopMenu : CurrencyMenu
 			break;
 		}	
 		
-		string[] text = ShopDesc.list[index].description[ (int)Localization_MelriRo.language ].Split('\n');
+		string[] text = ShopDesc.list[index].description[ (int)Localization.language ].Split('\n');
 		successMenu.Show( text[0], text[1], this, 
 			successType, value, delegate(bool result)
 		{	

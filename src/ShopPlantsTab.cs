@@ -31,7 +31,7 @@ public class ShopPlantsTab : MonoBehaviour
 			int value = Upgrade.GetValue( adapter[i] );
 			int index = i*2 + Mathf.Min( Mathf.Max( value, 0 ), 1 );
 			ShopPlantsSlot slot = slots[i];
-			string[] text = ShopDesc.list[ index ].description[ (int)Localization_MelriRo.language ].Split('\n');
+			string[] text = ShopDesc.list[ index ].description[ (int)Localization.language ].Split('\n');
 			slot.caption.text = text[0];
 			slot.description[0].text = text[1];
 			if ( value < 0 )
@@ -57,7 +57,7 @@ public class ShopPlantsTab : MonoBehaviour
 		{
 			int index = (int)SHOP_ITEM.UPGRADE_ALL + i - 7;
 			ShopPlantsSlot slot = slots[i];
-			string[] text = ShopDesc.list[ index ].description[ (int)Localization_MelriRo.language ].Split('\n');
+			string[] text = ShopDesc.list[ index ].description[ (int)Localization.language ].Split('\n');
 			slot.caption.text = text[0];
 			slot.description[0].text = text[1];
 			slot.description[1].text = text[2];

@@ -18,11 +18,11 @@ public class ShopPowerupsTab : MonoBehaviour
 		for (int i = 0; i < slots.Length; i++)
 		{
 			ShopPowerupsSlot slot = slots[i];
-			string[] text = ShopDesc.list[ 14 + i ].description[ (int)Localization_MelriRo.language ].Split('\n');
+			string[] text = ShopDesc.list[ (int)SHOP_ITEM.FIRS_AID + i ].description[ (int)Localization.language ].Split('\n');
 			slot.caption.text = text[0];
 			slot.description[0].text = text[1];
 			slot.description[1].text = text[2];
-			slot.price.text = ShopDesc.list[ 14 + i ].price;
+			slot.price.text = ShopDesc.list[ (int)SHOP_ITEM.FIRS_AID + i ].price;
 			
 			bool disable = false;
 			switch ( i )

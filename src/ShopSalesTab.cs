@@ -16,7 +16,7 @@ public class ShopSalesTab : MonoBehaviour
 		{
 			ShopPowerupsSlot slot = slots[i];
 			ShopDesc desc = ShopDesc.list[(int)items[i]];
-			string[] text = desc.description[(int)Localization_MelriRo.language].Split('\n');
+			string[] text = desc.description[(int)Localization.language].Split('\n');
 			slot.caption.text = text[0];
 			for (int j = 0; j < slot.description.Length; j++)
 			{
