@@ -238,10 +238,10 @@ public class BaseMenu : MonoBehaviour
 		CONST.CELL_RADIUS = 0.5f * (CONST.CELL_SIZE.x + CONST.CELL_SIZE.y);
 		CONST.CHARACTER_SIZE_MULTIPLIER = CONST.CELL_RADIUS / 0.8f;
 		// 1.3962634 rad is 80°. The maximum aim angle is that angle stretched by the cell aspect
-		// ratio, then converted to degrees with 57.29578.
-		CONST.MAX_ANGLE = Mathf.Atan(CONST.CELL_SIZE.y / CONST.CELL_SIZE.x * Mathf.Tan(1.3962634f)) * 57.29578f;
+		// ratio, then converted to degrees with Mathf.Rad2Deg.
+		CONST.MAX_ANGLE = Mathf.Atan(CONST.CELL_SIZE.y / CONST.CELL_SIZE.x * Mathf.Tan(1.3962634f)) * Mathf.Rad2Deg;
 		MelriRo_Progress.Init();
-		AM_Purchase.productPricesReceived = (Action<string[]>)Delegate.Combine(AM_Purchase.productPricesReceived, new Action<string[]>(BaseMenu.OnProductPricesReceived));
+		AM_Purchase.productPricesReceived += BaseMenu.OnProductPricesReceived;
 		if(!string.IsNullOrEmpty(MelriRo_Platform.validateURL))
 		{
 			MelriRo_Purchase.Init(new Action<object, Action<bool>>(RequestsServer.ValidatePurchase));
@@ -268,57 +268,54 @@ public class BaseMenu : MonoBehaviour
 		{
 			if(!string.IsNullOrEmpty(itemPrice[i]))
 			{
-				ShopDesc.list[21 + i].price = itemPrice[i];
+				ShopDesc.list[(int)SHOP_ITEM.COINS_10 + i].price = itemPrice[i];
 			}
 			else
 			{
-				ShopDesc.list[21 + i].price = LocalizedTexts.GetValue(TEXT_ID.BUY_BUTTON);
+				ShopDesc.list[(int)SHOP_ITEM.COINS_10 + i].price = LocalizedTexts.GetValue(TEXT_ID.BUY_BUTTON);
 			}
 		}
 		for(int j = 0; j < 7; j++)
 		{
 			// When a discount price is missing, the existing value is kept instead of being set to
 			// the buy-button text.
-			if(!string.IsNullOrEmpty(itemPrice[j + 11]))
+			if(!string.IsNullOrEmpty(itemPrice[(int)MelriRo_ITEM.PARTIAL + j]))
 			{
-				Discount.prices[j] = itemPrice[j + 11];
+				Discount.prices[j] = itemPrice[(int)MelriRo_ITEM.PARTIAL + j];
 			}
 		}
 		for(int k = 0; k < 3; k++)
 		{
-			int num = 31 + k;
-			int num2 = k + 18;
-			if(!string.IsNullOrEmpty(itemPrice[num2]))
+			int entry = (int)SHOP_ITEM.MEDAL_5 + k;
+			int priceIndex = (int)MelriRo_ITEM.STACK + k;
+			if(!string.IsNullOrEmpty(itemPrice[priceIndex]))
 			{
-				ShopDesc.list[num].price = itemPrice[num2];
+				ShopDesc.list[entry].price = itemPrice[priceIndex];
 			}
 			else
 			{
-				ShopDesc.list[num].price = LocalizedTexts.GetValue(TEXT_ID.BUY_BUTTON);
+				ShopDesc.list[entry].price = LocalizedTexts.GetValue(TEXT_ID.BUY_BUTTON);
 			}
 		}
-		if(!string.IsNullOrEmpty(itemPrice[21]))
+		if(!string.IsNullOrEmpty(itemPrice[(int)MelriRo_ITEM.DOUBLE]))
 		{
-			ShopDesc.list[35].price = itemPrice[21];
+			ShopDesc.list[(int)SHOP_ITEM.DOUBLE].price = itemPrice[(int)MelriRo_ITEM.DOUBLE];
 		}
 		else
 		{
-			ShopDesc.list[35].price = LocalizedTexts.GetValue(TEXT_ID.BUY_BUTTON);
+			ShopDesc.list[(int)SHOP_ITEM.DOUBLE].price = LocalizedTexts.GetValue(TEXT_ID.BUY_BUTTON);
 		}
 		// Shop tabs that are already enabled will not see the new prices until OnEnable runs
 		// again, so it is called by hand.
-		ShopCoinsTab[] array = UnityEngine.Object.FindObjectsOfType<ShopCoinsTab>();
-		foreach(ShopCoinsTab shopCoinsTab in array)
+		foreach(ShopCoinsTab shopCoinsTab in UnityEngine.Object.FindObjectsOfType<ShopCoinsTab>())
 		{
 			shopCoinsTab.OnEnable();
 		}
-		ShopMedalsTab[] array2 = UnityEngine.Object.FindObjectsOfType<ShopMedalsTab>();
-		foreach(ShopMedalsTab shopMedalsTab in array2)
+		foreach(ShopMedalsTab shopMedalsTab in UnityEngine.Object.FindObjectsOfType<ShopMedalsTab>())
 		{
 			shopMedalsTab.OnEnable();
 		}
-		ShopSalesTab[] array3 = UnityEngine.Object.FindObjectsOfType<ShopSalesTab>();
-		foreach(ShopSalesTab shopSalesTab in array3)
+		foreach(ShopSalesTab shopSalesTab in UnityEngine.Object.FindObjectsOfType<ShopSalesTab>())
 		{
 			shopSalesTab.OnEnable();
 		}
