@@ -272,7 +272,7 @@ public class ShopMenu : CurrencyMenu
 		
 		waitMenu.Restore( delegate(bool success)
 		{									
-			int index = 34;		
+			int index = (int)SHOP_ITEM.RESTORE;		
 			SuccessMenu.SUCCESS_TYPE successType = SuccessMenu.SUCCESS_TYPE.COINS;
 			if ( success )								
 				Upgrade.doubleCoins = true;
@@ -318,21 +318,19 @@ public class ShopMenu : CurrencyMenu
 		switch ( type )
 		{
 		case BUY_TYPE.COINS:
-			index = 21 + value;
+			index = (int)SHOP_ITEM.COINS_10 + value;
 			successType = SuccessMenu.SUCCESS_TYPE.COINS;
-			int s = CONST.PRICE_COINS[ value ];
-			Upgrade.AddCoins( s );
+			Upgrade.AddCoins( CONST.PRICE_COINS[ value ] );
 			backTab = 2;			
 			break;
 		case BUY_TYPE.MEDALS:
-			index = 31 + value;
+			index = (int)SHOP_ITEM.MEDAL_5 + value;
 			successType = SuccessMenu.SUCCESS_TYPE.MEDALS;
-			int s2 = CONST.MEDAL_PRICE[ value ];
-			Upgrade.AddMedals( s2 );
+			Upgrade.AddMedals( CONST.MEDAL_PRICE[ value ] );
 			backTab = 3;
 			break;
 		case BUY_TYPE.COINS_DOUBLE:
-			index = 35;
+			index = (int)SHOP_ITEM.DOUBLE;
 			successType = SuccessMenu.SUCCESS_TYPE.COINS;
 			Upgrade.doubleCoins = true;
 			backTab = 2;
