@@ -534,7 +534,7 @@ public class BasePlant : MonoBehaviour
 		// CHARACTER_SIZE_MULTIPLIER is set in BaseMenu.Init, so a menu must wake before plants are
 		// created or they get the default scale.
 		base.transform.localScale = Vector3.one * CONST.CHARACTER_SIZE_MULTIPLIER * BasePlant.SIZE;
-		CameraDebug.onPostRenderCallback = (CameraDebug.DeferredResultDelegate)Delegate.Combine(CameraDebug.onPostRenderCallback, new CameraDebug.DeferredResultDelegate(this.ShowAim));
+		CameraDebug.onPostRenderCallback += this.ShowAim;
 		this.Init();
 		if(this.ammoInfo)
 		{
@@ -624,7 +624,7 @@ public class BasePlant : MonoBehaviour
 
 	public virtual void OnDestroy()
 	{
-		CameraDebug.onPostRenderCallback = (CameraDebug.DeferredResultDelegate)Delegate.Remove(CameraDebug.onPostRenderCallback, new CameraDebug.DeferredResultDelegate(this.ShowAim));
+		CameraDebug.onPostRenderCallback -= this.ShowAim;
 	}
 
 	protected virtual void InitParameters()

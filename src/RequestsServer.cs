@@ -311,10 +311,7 @@ public class RequestsServer : Singleton<RequestsServer>
 			}
 			// Stored as ids joined by '|', for example "12|13|14"; an entry that is not an integer
 			// throws.
-			string[] parts = PlayerPrefs.GetString("NotifyId", string.Empty).Split(new char[1]
-			{
-				'|'
-			}, StringSplitOptions.RemoveEmptyEntries);
+			string[] parts = PlayerPrefs.GetString("NotifyId", string.Empty).Split(new[] { '|' }, StringSplitOptions.RemoveEmptyEntries);
 			int[] ids = new int[parts.Length];
 			for (int i = 0; i < parts.Length; i++)
 			{
