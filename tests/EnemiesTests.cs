@@ -1,4 +1,4 @@
-// The shooting job and the enemy rules it rests on, played in the level scene the host builds,
+// Shooting and the enemy rules it rests on, played in the level scene the host builds,
 // each on a small level of its own.
 using System.IO;
 using System.Linq;
