@@ -45,11 +45,11 @@ public class BaseMenu : MonoBehaviour
 		// A popup starts its pop-in at 1 and Update counts it down to 0. A non-popup starts at 0,
 		// so it gets no animation and shows at full scale at once.
 		this._popupTime = this.popup ? 1f : 0f;
-		foreach (Transform transform in this.popupScale)
+		foreach (Transform scaled in this.popupScale)
 		{
 			// Popups start at scale 0 so the first frame does not flash at full size before Update
 			// begins growing them.
-			transform.localScale = ((!this.popup) ? 1f : 0f) * Vector3.one;
+			scaled.localScale = (this.popup ? 0f : 1f) * Vector3.one;
 		}
 		this.SetActive(true);
 		this.ClickButton();
@@ -64,9 +64,9 @@ public class BaseMenu : MonoBehaviour
 			BaseMenu.CloseOpened();
 		}
 		this._popupTime = this.popup ? 1f : 0f;
-		foreach (Transform transform in this.popupScale)
+		foreach (Transform scaled in this.popupScale)
 		{
-			transform.localScale = ((!this.popup) ? 1f : 0f) * Vector3.one;
+			scaled.localScale = (this.popup ? 0f : 1f) * Vector3.one;
 		}
 		this.SetActive(true);
 		this.ClickButton();
@@ -163,9 +163,9 @@ public class BaseMenu : MonoBehaviour
 			this._popupTime -= Time.deltaTime * 4f;
 			if(this._popupTime <= 0f)
 			{
-				foreach (Transform transform in this.popupScale)
+				foreach (Transform scaled in this.popupScale)
 				{
-					transform.localScale = Vector3.one;
+					scaled.localScale = Vector3.one;
 				}
 			}
 			else
@@ -176,9 +176,9 @@ public class BaseMenu : MonoBehaviour
 				float scale = 1f - this._popupTime;
 				scale = 1.3f * scale - 1f;
 				scale = (1f - scale * scale) / 0.91f;
-				foreach (Transform transform2 in this.popupScale)
+				foreach (Transform scaled in this.popupScale)
 				{
-					transform2.localScale = Vector3.one * scale;
+					scaled.localScale = Vector3.one * scale;
 				}
 			}
 		}
