@@ -180,27 +180,27 @@ public class DataManager
     public void FirstBuy()
     {
         GetData();
-        int count = 0;
-        int count1 = 0;
+        int boughtCount = 0;
+        int firstBuyCount = 0;
         foreach (EventCount e in GameData.EventCounts)
         {
             if (e.Id == "Bought_coins")
             {
-                count++;
+                boughtCount++;
             }
         }
 
-        if (count > 0)
+        if (boughtCount > 0)
         {
             foreach (EventCount e in GameData.EventCounts)
             {
                 if (e.Id == "First_buy_after_purchase")
                 {
-                    count1++;
+                    firstBuyCount++;
                 }
             }
 
-            if (count1 <= 0)
+            if (firstBuyCount <= 0)
             {
                 CountedEvent("First_buy_after_purchase");
             }

@@ -62,9 +62,9 @@ public class MelriRo_Achievement
 	public void Save()
 	{
 		UnityEngine.PlayerPrefs.SetFloat(GetKey() + "_p", (float)progress);
-		UnityEngine.PlayerPrefs.SetInt(GetKey() + "_r", !wasReported ? 0 : 1);
+		UnityEngine.PlayerPrefs.SetInt(GetKey() + "_r", wasReported ? 1 : 0);
 		UnityEngine.PlayerPrefs.SetInt(GetKey() + "_o", param);
-		UnityEngine.PlayerPrefs.SetInt(GetKey() + "_f", !facebook ? 0 : 1);
-		UnityEngine.PlayerPrefs.SetInt(GetKey() + "_t", !twitter ? 0 : 1);
+		UnityEngine.PlayerPrefs.SetInt(GetKey() + "_f", facebook ? 1 : 0);
+		UnityEngine.PlayerPrefs.SetInt(GetKey() + "_t", twitter ? 1 : 0);
 	}
 }
